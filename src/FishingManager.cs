@@ -1,0 +1,72 @@
+using UnityEngine;
+
+/// <summary>
+/// Trigger zone that spawns the fishing prompt on enter and removes it on exit.
+/// </summary>
+public class FishingManager : MonoBehaviour 
+{
+    GameObject m_object;
+
+    void OnTriggerEnter(Collider other)
+    {
+        // Offline every collider counts; in a room only the local player's hero does.
+        if(!PhotonNetwork.inRoom)
+        {
+            // Replaces any previous prompt, so at most one exists per zone.
+            if (m_object != null)
+            {
+                Destroy(m_object);
+            }
+
+            m_object = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_WINDOW + "FishingEnterUI")) as GameObject;
+            m_object.transform.parent = FindObjectOfType<UIRoot>().transform;
+            m_object.transform.localPosition = Vector3.zero;
+            m_object.transform.localScale = Vector3.one;
+            m_object.GetComponent<UI_EnterFishing>().SetData(transform);
+        }
+        else
+        {
+            // Assumes the collider carries a HeroController; any other collider would throw here.
+            HeroController hero = other.GetComponent<HeroController>();
+            if (hero.PhotonView.ownerId == LobbyManager.Instance.m_heroController.PhotonView.ownerId)
+            {
+                if (m_object != null)
+                {
+                    Destroy(m_object);
+                }
+
+                m_object = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_WINDOW + "FishingEnterUI")) as GameObject;
+                m_object.transform.parent = FindObjectOfType<UIRoot>().transform;
+                m_object.transform.localPosition = Vector3.zero;
+                m_object.transform.localScale = Vector3.one;
+                m_object.GetComponent<UI_EnterFishing>().SetData(transform);
+            }
+        }
+
+
+    }
+
+    void OnTriggerExit(Collider other)
+    {
+
+        if (!PhotonNetwork.inRoom)
+        {
+            if (m_object != null)
+            {
+                Destroy(m_object);
+            }
+        }
+        else
+        {
+            HeroController hero = other.GetComponent<HeroController>();
+            if (hero.PhotonView.ownerId == LobbyManager.Instance.m_heroController.PhotonView.ownerId)
+            {
+                if (m_object != null)
+                {
+                    Destroy(m_object);
+                }
+            }
+
+        }
+    }
+}

@@ -1,0 +1,112 @@
+using UnityEngine;
+using System.Collections;
+using System.Globalization;
+
+/// <summary>
+/// Regrows stamina one point per STAMINA_NEXT_TIME seconds up to the level's cap. It survives scene
+/// loads.
+/// </summary>
+public class StaminaManager : MonoSingleton<StaminaManager>
+{
+    private USER_LEVEL_DATA m_userLevelData;
+
+    private System.DateTime m_staminaTime;
+
+    public System.DateTime StaminaTime
+    {
+        get { return m_staminaTime; }
+    }
+
+    private void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+
+    private IEnumerator Start()
+    {
+        // Waits one frame end before reading user data.
+        yield return new WaitForEndOfFrame();
+
+        SetData();
+        
+        if(UserData.Instance.Stamina < m_userLevelData.Stamina)
+        {
+            System.DateTime stamTime;
+
+            try
+            {
+                int stamina = 0;
+                stamTime = System.DateTime.ParseExact(UserData.Instance.NextStaminaTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+                if(UnbiasedTime.Instance.Now() > stamTime)
+                {
+                    System.TimeSpan ts = UnbiasedTime.Instance.Now() - stamTime;
+                    // Offline catch-up. The elapsed time divided by the interval gives the points
+                    // earned, clamped to the cap. For example, with a 300 s interval and 1000 s
+                    // elapsed, 3 points are added.
+                    if (ts.TotalSeconds > GlobalValue.STAMINA_NEXT_TIME)
+                    {
+                        stamina = (int)(ts.TotalSeconds / GlobalValue.STAMINA_NEXT_TIME);
+                        if (stamina + UserData.Instance.Stamina > m_userLevelData.Stamina)
+                            stamina = m_userLevelData.Stamina - UserData.Instance.Stamina;
+
+                        UserData.Instance.Stamina += stamina;
+                        SetStaminaTime();
+                    }
+                }
+            }
+            catch
+            {
+
+            }
+        }
+    }
+
+    /// <summary>
+    /// Levels missing from the table use level 59's data.
+    /// </summary>
+    public void SetData()
+    {
+        if (DataManager.UserLevelDB.USER_LEVEL_DATA.ContainsKey(UserData.Instance.Level) == true)
+            m_userLevelData = DataManager.UserLevelDB.USER_LEVEL_DATA[UserData.Instance.Level];
+        else
+            m_userLevelData = DataManager.UserLevelDB.USER_LEVEL_DATA[59];
+    }
+
+    /// <summary>
+    /// Keeps a stored next-tick time that is still in the future. A past or unparsable one is
+    /// replaced by now plus one interval and saved back.
+    /// </summary>
+    public void SetStaminaTime()
+    {
+        try
+        {
+            m_staminaTime = System.DateTime.ParseExact(UserData.Instance.NextStaminaTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+            if(UnbiasedTime.Instance.Now() > m_staminaTime)
+            {
+                m_staminaTime = UnbiasedTime.Instance.Now().AddSeconds(GlobalValue.STAMINA_NEXT_TIME);
+                UserData.Instance.NextStaminaTime = m_staminaTime.ToString("yyyyMMddHHmmss");
+            }
+        }
+        catch
+        {
+            m_staminaTime = UnbiasedTime.Instance.Now().AddSeconds(GlobalValue.STAMINA_NEXT_TIME);
+            UserData.Instance.NextStaminaTime = m_staminaTime.ToString("yyyyMMddHHmmss");
+        }
+    }
+
+    private void Update()
+    {
+        if (m_userLevelData == null)
+            return;
+
+        // At or above the cap nothing ticks and m_staminaTime is left untouched.
+        if (UserData.Instance.Stamina >= m_userLevelData.Stamina)
+            return;
+
+        if (UnbiasedTime.Instance.Now() > m_staminaTime)
+        {
+            UserData.Instance.Stamina += 1;
+            SetStaminaTime();
+        }
+    }
+}
