@@ -41,6 +41,7 @@ public class CharacterCtrl : MonoBehaviour
 
     protected int m_dropGold;
     protected int m_dropIndex;
+    protected int m_dropExp;
 
     protected bool m_isWave = false;
     protected int m_monsterIndex;

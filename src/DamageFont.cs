@@ -15,7 +15,7 @@ public class DamageFont : MonoBehaviour
 		m_label = GetComponent<UILabel>();
     }
 
-    public void Damage(Vector3 _pos, Vector3 _originPos, int _damage, bool _critical, bool _poison, bool _heal, float _delay)
+    public void Damage(Vector3 _pos, Vector3 _originPos, int _damage, bool _critical, bool _poison, bool _heal, float _delay = 0f)
     {
         m_damage = true;
         StartCoroutine(CoroutineDamage(_pos, _originPos, _damage, _critical, _poison, _heal, _delay));

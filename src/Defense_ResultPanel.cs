@@ -27,7 +27,7 @@ public class Defense_ResultPanel : MonoBehaviour
             return;
 
         m_end = true;
-        UserData.Instance.SetDailyQuest(MISSION_TYPE.DUNGEON);
+        UserData.Instance.SetDailyQuest(MISSION_TYPE.DUNGEON, 1);
         gameObject.SetActive(true);
 
         // The clear bonus is added to the battle's running exp before SetItem reads it, so it

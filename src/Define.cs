@@ -172,6 +172,7 @@ public enum GET_ITEM_TYPE
 
 public enum EQUIP_TYPE
 {
+    NONE = -1,
     WEAPON = 0,
     ARMOR,
     HAIR,
@@ -185,6 +186,18 @@ public enum ETC_LEVEL_TYPE
     NONE = 0,
     FISHING,
     COMPOSE,
+}
+
+/// <summary>
+/// Cast from UseItemTable's Effect column, so these numbers must match the table data.
+/// </summary>
+public enum USE_ITEM_TYPE
+{
+    HP_RECOVERY = 0,
+    ATK_UP,
+    DEF_UP,
+    MOVE_SPEED_UP,
+    MANA_RECOVERY,
 }
 
 public enum LOBBY_USE_ITEM_TYPE
@@ -236,4 +249,5 @@ public delegate void DelegateSkillData(SKILL_DATA skillData);
 public delegate void DelegateStatusData(STATUS_DATA statusData);
 public delegate void DelegateRewardTypeInt(REWARD_TYPE rewardType, int count);
 public delegate void DelegateBool(bool value);
+public delegate void DelegateInt(int value);
 #endregion

@@ -292,7 +292,7 @@ public class MonsterAI : CharacterCtrl
             // 골드드롭
             MonoSingleton<BattleManager>.Instance.SetDropGold(m_dropGold);
             //경험치 드롭
-            MonoSingleton<BattleManager>.Instance.SetAddExp(jt);
+            MonoSingleton<BattleManager>.Instance.SetAddExp(m_dropExp);
 
             // 아이템 드롭
             List<int> _list = MonoSingleton<BattleManager>.Instance.GetDropItem(m_dropIndex);
@@ -353,7 +353,7 @@ public class MonsterAI : CharacterCtrl
 
         m_dropIndex = (int)_MonsterData.DropIndex;
         m_dropGold = (int)_MonsterData.DropGold;
-        jt = (int)_MonsterData.Exp;
+        m_dropExp = (int)_MonsterData.Exp;
 
 
         m_isBoss = _MonsterData.isBoss;

@@ -24,6 +24,6 @@ public class TestBattle : MonoBehaviour
 
         MonoSingleton<BattleManager>.Instance.SetHero();
         // Spawns a monster group for the test; its arguments are passed as they stand.
-        MonoSingleton<BattleManager>.Instance.SetMonsterList(new Vector3(0f, 0f, -16f), Vector3.zero, new Vector3(1.2f, 1.2f, 1.2f), 2, 1);
+        MonoSingleton<BattleManager>.Instance.SetMonsterList(new Vector3(0f, 0f, -16f), Vector3.zero, new Vector3(1.2f, 1.2f, 1.2f), 2, 1, false);
     }
 }

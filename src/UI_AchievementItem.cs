@@ -49,7 +49,7 @@ public class UI_AchievementItem : MonoBehaviour
 			m_labelCount.text = string.Format ("{0}/{1}", UserData.Instance.GetAchievementDataCount ((int)m_achievementData.Index), m_achievementData.Count);
 			break;
 		case ACHIEVEMENT_TERMS_TYPE.USE_CASH:
-			switch ((CASH_TYPE)m_achievementData.ValueIndex) 
+			switch ((CASH_TYPE)(int)m_achievementData.ValueIndex) 
 			{
 			case CASH_TYPE.CASH:
 				m_labelTitle.text = string.Format ("[BFFF76FF]{0} 캐시[-] 소모하기!", m_achievementData.Count);

@@ -129,7 +129,7 @@ public class UI_SellStore : UIWindow
 
             SellItemPrice(data);
 
-            m_equipItem.SetData(m_index);
+            m_equipItem.SetData(m_index, 0);
         }
 
         m_cuiListView.Refresh();

@@ -1,0 +1,16 @@
+// Stand-in for NGUI's TweenPosition (NGUI not available here): moves its object's local position from `from` to `to`.
+using UnityEngine;
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    public Vector3 value
+    {
+        get { return transform.localPosition; }
+        set { transform.localPosition = value; }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { value = from + (to - from) * factor; }
+}

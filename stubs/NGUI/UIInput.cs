@@ -1,0 +1,19 @@
+// Stand-in for NGUI's UIInput (NGUI not available here): keeps the typed text and shows it on its label.
+using UnityEngine;
+
+public class UIInput : MonoBehaviour
+{
+    public UILabel label;
+
+    [SerializeField] string mValue = "";
+
+    public string value
+    {
+        get { return mValue; }
+        set
+        {
+            mValue = value ?? "";
+            if (label != null) label.text = mValue;
+        }
+    }
+}
