@@ -67,8 +67,8 @@ public static partial class Prefabs
     static GameObject CharacterNameTag()
     {
         CharacterNameTag tag = Scenes.Add<CharacterNameTag>(null, "CharacterNameTag");
-        tag.m_labelName = Scenes.Label(tag.gameObject, "label_name");
-        tag.m_labelChat = Scenes.Label(tag.gameObject, "label_chat", "", false);
+        tag.m_labelName = Scenes.Label(tag.gameObject, "nametag_name");
+        tag.m_labelChat = Scenes.Label(tag.gameObject, "nametag_chat", "", false);
         return tag.gameObject;
     }
 }

@@ -51,7 +51,7 @@ public static partial class Scenes
     public static UIInput Input(GameObject parent, string name)
     {
         UIInput input = Add<UIInput>(parent, name);
-        input.label = Label(input.gameObject, "Label");
+        input.label = Label(input.gameObject, name);
         return input;
     }
 

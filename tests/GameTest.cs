@@ -24,6 +24,30 @@ public abstract class GameTest : IDisposable
         UserData.Instance = null;
     }
 
+    /// <summary>
+    /// A fresh start of the program on the data folder, then scene Logo. The tables stay loaded
+    /// from an earlier test, so LogoManager's DataManager.Init would not read the profile: it is
+    /// read here, as a new process's DataManager.Init does.
+    /// </summary>
+    protected static void Launch()
+    {
+        EngineHost.Reset();
+        PlayerPrefs.Reload();
+        UserData.Instance = null;
+        DataManager.Init();
+        UserData.Init();
+        Program.Start();
+    }
+
+    /// <summary>Runs typed lines, as the Player does; returns what they printed.</summary>
+    protected static string Play(params string[] lines)
+    {
+        StringWriter output = new StringWriter();
+        foreach (string line in lines)
+            Program.Execute(line, output);
+        return output.ToString();
+    }
+
     public void Dispose()
     {
         EngineHost.Reset();

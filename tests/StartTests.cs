@@ -2,7 +2,6 @@
 // logo to the lobby, played by typed lines against the local web services.
 using System;
 using System.IO;
-using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
@@ -14,26 +13,6 @@ public class StartTests : GameTest, IClassFixture<WebServerFixture>
     {
         m_web = web;
         m_web.SetVersion("1");
-    }
-
-    /// <summary>A fresh start of the program on the data folder: profile read from it, scene Logo.</summary>
-    static void Launch()
-    {
-        EngineHost.Reset();
-        PlayerPrefs.Reload();
-        UserData.Instance = null;
-        DataManager.Init();
-        UserData.Init();
-        Program.Start();
-    }
-
-    /// <summary>Runs typed lines; returns what they printed.</summary>
-    static string Play(params string[] lines)
-    {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines)
-            Program.Execute(line, output);
-        return output.ToString();
     }
 
     /// <summary>First launch to the hero creation: the five story pages, then the logo. Returns the first page's screen.</summary>
@@ -57,7 +36,7 @@ public class StartTests : GameTest, IClassFixture<WebServerFixture>
         Play("quit");
         Launch();
         Assert.DoesNotContain("label_comment", Play("screen"));
-        Play("wait 5");
+        Play("wait 4");
         Assert.Equal("Intro", EngineHost.ActiveScene);
     }
 
@@ -118,7 +97,8 @@ public class StartTests : GameTest, IClassFixture<WebServerFixture>
         Play("quit");
 
         Launch();
-        Play("wait 5", "tap IntroManager.OnClickStart", "wait 3");
+        Play("wait 4");
+        Play("tap IntroManager.OnClickStart", "wait 3");
         Assert.Equal("Lobby", EngineHost.ActiveScene);
         Assert.Equal("Hero", (string)UserData.Instance.NickName);
         Assert.Equal(10, UserData.Instance.UserItemList.Count);

@@ -25,6 +25,7 @@ namespace UnityEngine
 
         private readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
         private volatile bool m_done;
+        private Task m_fetch = Task.CompletedTask;
         private byte[] m_bytes = Array.Empty<byte>();
         private string m_error;
 
@@ -36,7 +37,7 @@ namespace UnityEngine
             this.url = url;
             string target = MapToLocal(url, out string refusal);
             if (target == null) { Finish(null, refusal); return; }
-            Task.Run(() => Fetch(target, form));
+            m_fetch = Task.Run(() => Fetch(target, form));
         }
 
         public string url { get; }
@@ -46,7 +47,9 @@ namespace UnityEngine
         public byte[] bytes => m_done ? m_bytes : Array.Empty<byte>();
         public string text => m_done ? Encoding.UTF8.GetString(m_bytes).TrimStart('\uFEFF') : "";
 
-        bool IEngineAwaitable.IsDoneForEngine => m_done;
+        // A coroutine waiting on it waits for the reply, so the reply lands on the next simulated
+        // frame however fast the frames run.
+        bool IEngineAwaitable.IsDoneForEngine { get { m_fetch.Wait(); return m_done; } }
 
         public void Dispose() => m_cancel.Cancel();
 
