@@ -39,12 +39,14 @@ public static partial class Prefabs
 
     /// <summary>
     /// The hero: HeroController loads its body under it; it walks by its NavMeshAgent and is
-    /// networked by its PhotonView. "Camera" is the front camera a remote hero drops.
+    /// networked by its PhotonView; its collider walks into the lobby's triggers. "Camera" is the
+    /// front camera a remote hero drops.
     /// </summary>
     static GameObject Hero()
     {
         GameObject hero = new GameObject("Character");
         hero.AddComponent<NavMeshAgent>();
+        hero.AddComponent<CapsuleCollider>();
         hero.AddComponent<PhotonView>();
         HeroController controller = hero.AddComponent<HeroController>();
         controller.m_frontCamera = Scenes.Add<Camera>(hero, "Camera").gameObject;
