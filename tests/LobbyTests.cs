@@ -35,8 +35,8 @@ public class LobbyTests : GameTest
     {
         ToLobby();
         string screen = Walk("1,0,0", 1.6f);
-        Assert.Contains("label_name: 대장장이", screen);
-        Assert.Matches("label_chat: (재료만 있으면 뭐든 만들어 드리죠.|쇠는 달궈졌을 때 두드려야지!)", screen);
+        Assert.Contains("nametag_name: 대장장이", screen);
+        Assert.Matches("nametag_chat: (재료만 있으면 뭐든 만들어 드리죠.|쇠는 달궈졌을 때 두드려야지!)", screen);
         Assert.Contains("label_btnName: 제작", screen);
 
         screen = Walk("-1,0,0", 1);
@@ -44,7 +44,7 @@ public class LobbyTests : GameTest
         Assert.Null(GameObject.Find("ComposeEnterUI"));
 
         screen = Walk("-1,0,0", 2);
-        Assert.Contains("label_name: 촌장", screen);
+        Assert.Contains("nametag_name: 촌장", screen);
         Assert.Contains("label_btnName: 퀘스트", screen);
     }
 }
