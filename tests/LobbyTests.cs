@@ -1,6 +1,9 @@
 // Tests of the lobby town (J4-J11): the hero walks by the joystick into the Player's portals,
 // NPCs, gathering spot and firepit, and the menus are tapped as a player would.
+using System;
+using System.Globalization;
 using System.IO;
+using SA.Common.Pattern;
 using UnityEngine;
 using Xunit;
 
@@ -30,6 +33,31 @@ public class LobbyTests : GameTest
         return Play("set ControllerManager.JoyStick " + direction, "wait " + seconds, "set ControllerManager.JoyStick 0,0,0", "screen");
     }
 
+    static Vector3 HeroPosition { get { return LobbyManager.Instance.m_heroController.transform.position; } }
+
+    [Fact]
+    public void J4_JoystickWalksTheHeroIntoThePortalsThatTeleport()
+    {
+        ToLobby();
+        Assert.Contains("windows: Portal", Walk("0,0,1", 1.7f));
+        Assert.Contains("label_go: 상점가기", Play("screen"));
+        Assert.True(HeroPosition.z > 8);
+
+        Play("tap UI_Portal.OnClickGo", "wait 3");
+        Assert.Equal(new Vector3(0, 0, 60), HeroPosition);
+        Assert.Equal(LobbyManager.PLACE_TYPE.STORE, LobbyManager.Instance.m_PLACE_STATE);
+        Assert.True(Vector3.Distance(CameraManager.Instance.transform.position, HeroPosition) < 1);
+        Assert.DoesNotContain("Portal", Play("screen"));
+
+        Assert.Contains("label_go: 상점 나가기", Walk("0,0,-1", 0.6f));
+        Play("tap UI_Portal.OnClickGo", "wait 1");
+        Assert.Equal(new Vector3(0, 0, 5), HeroPosition);
+        Assert.Equal(LobbyManager.PLACE_TYPE.LOBBY_STORE, LobbyManager.Instance.m_PLACE_STATE);
+
+        Assert.Contains("windows: Portal", Walk("0,0,1", 0.6f));
+        Assert.DoesNotContain("Portal", Play("tap UI_Portal.OnClickCancel", "screen"));
+    }
+
     [Fact]
     public void J5_WalkingUpToAnNpcShowsItsChatAndEnterWindow()
     {
@@ -46,5 +74,114 @@ public class LobbyTests : GameTest
         screen = Walk("-1,0,0", 2);
         Assert.Contains("label_name: 촌장", screen);
         Assert.Contains("label_btnName: 퀘스트", screen);
+    }
+
+    [Fact]
+    public void J6_GatheringGivesAnItemThenWaitsForTheCooldown()
+    {
+        ToLobby();
+        string screen = Walk("1,0,-1", 1.7f);
+        Assert.Contains("label_comment: 나무 열매를 얻을 수 있습니다.", screen);
+        Assert.Contains("label_btnName: 채집하기", screen);
+
+        screen = Play("tap UI_GetItem.OnClickItem", "screen");
+        UserItemData got = UserData.Instance.UserItemList.Find(i => i.Index == 2001 || i.Index == 2002);
+        Assert.InRange((int)got.Count, 1, 2);
+        Assert.Contains(string.Format(" {0}개 획득!", (int)got.Count), screen);
+        Assert.Equal(1, (int)UserData.Instance.DailyQuest.Find(q => q.Type == MISSION_TYPE.COLLECT).Count);
+        Assert.Contains("채집 가능 시간까지 / 09:5", screen);
+
+        // MISTAKE: during the cooldown nothing is given.
+        Assert.Contains("label_notice: 획득 할 수 없습니다.", Play("tap UI_GetItem.OnClickItem", "screen"));
+        Assert.Equal(11, UserData.Instance.UserItemList.Count);
+    }
+
+    [Fact]
+    public void J7_FirepitCostsFiveGemsAndGivesStamina()
+    {
+        ToLobby();
+        UserData.Instance.Stamina = 3;
+        UserData.Instance.NextStaminaTime = UnbiasedTime.Instance.Now().AddHours(1).ToString("yyyyMMddHHmmss");
+        Assert.Contains("label_play: 모닥불 피우기", Walk("-1,0,-1", 1.7f));
+
+        // MISTAKE: a new profile has no gems.
+        Assert.Contains("label_notice: 보석이 부족합니다.", Play("tap FirepitUI.OnClickPlay", "tap UI_Message.OnClickBtnA", "screen"));
+        Assert.Equal(FirepitManager.FIREPIT_TYPE.IDLE, FirepitManager.Instance.FIRE_PIT_TYPE);
+
+        UserData.Instance.Cash = 7;
+        string screen = Play("tap UI_Message.OnClickBtnA", "screen");
+        Assert.Equal(2, (int)UserData.Instance.Cash);
+        Assert.Contains("label_timer: Hero의 모닥불 /  / 스테미너 충전까지 / 02:5", screen);
+        Play("wait 180");
+        Assert.Equal(4, (int)UserData.Instance.Stamina);
+    }
+
+    [Fact]
+    public void J8_EmotesPlayOnTheHeroAndFlyingNeedsABackItem()
+    {
+        ToLobby();
+        Animator animator = LobbyManager.Instance.m_heroController.Animator;
+        Play("tap UI_MainMenu.OnClickMotionPanel", "wait 0.5");
+        Assert.Equal(1, UI_MainMenu.Instance.m_objMotionPanel.transform.localScale.x);
+
+        Play("tap UI_MainMenu.OnClickMotion_Sit");
+        Assert.True(animator.GetBool("Sitting"));
+        Walk("1,0,0", 1);
+        Assert.Equal(Vector3.zero, HeroPosition);
+        Play("tap UI_MainMenu.OnClickMotion_Yes");
+        Assert.False(animator.GetBool("Sitting"));
+
+        // MISTAKE: no back item, no flying.
+        Assert.Contains("label_notice: 날개가 있어야 날 수 있습니다.", Play("tap UI_MainMenu.OnClickMotion_Fly", "screen"));
+        UserData.Instance.UserCharacterData[UserData.Instance.SelectSkinIndex].Back_ID = 40000;
+        Play("tap UI_MainMenu.OnClickMotion_Fly", "wait 0.5");
+        Assert.True(animator.GetBool("Fly Idle"));
+        Assert.Equal(1.5f, animator.transform.localPosition.y, 2);
+    }
+
+    [Fact]
+    public void J9_ChatInARoomShowsInTheListAndOverTheHero()
+    {
+        ToLobby();
+        // MISTAKE: not in a room.
+        Assert.Contains("label_notice: 멀티에 접속되어야 합니다.", Play("set ChatSystem.m_inputChat hello", "tap ChatSystem.OnClickSendMessage", "screen"));
+
+        Play("tap PhotonManager.Init", "wait 1", "tap PhotonManager.OnJoinRoom 1", "wait 3");
+        Assert.True(PhotonNetwork.inRoom);
+        Assert.True(LobbyManager.Instance.m_heroController.PhotonView.isMine);
+        string screen = Play("set ChatSystem.m_inputChat hello", "tap ChatSystem.OnClickSendMessage", "screen");
+        Assert.Contains("label_message:  / [8EFF85FF]Hero[-]:hello", screen);
+        Assert.Contains("label_chat: [8EFF85FF]Hero[-]:hello", screen);
+    }
+
+    [Fact]
+    public void J10_FirstLobbyLoadOpensTheCafeOnce()
+    {
+        Singleton<GooglePlayConnection>.Instance.Connect();
+        ToLobby();
+        Assert.Equal(new[] { "executeHome", "syncGameUserId " + Singleton<GooglePlayManager>.Instance.player.playerId + ":Hero" }, GLink.Opened);
+
+        Play("tap LoadingManager.LoadScene Lobby", "wait 3");
+        Assert.Equal(2, GLink.Opened.Count);
+    }
+
+    [Fact]
+    public void J11_StaminaComesBackForTimeAwayAndCountsDown()
+    {
+        DataManager.Init();
+        UserData.Init();
+        UserData.Instance.Stamina = 2;
+        UserData.Instance.NextStaminaTime = UnbiasedTime.Instance.Now().AddSeconds(-2500).ToString("yyyyMMddHHmmss");
+        ToLobby();
+        Assert.Equal(4, (int)UserData.Instance.Stamina);
+        Assert.Matches("label_stamina: 4/5 / (19:5[0-9]|20:00)", Play("screen"));
+    }
+
+    [Fact]
+    public void J11_StaminaSpentFromTheCapWaitsItsTime()
+    {
+        ToLobby();
+        UserData.Instance.SetStamina(1, false);  // what a battle's start costs (UI_CharacterSelect)
+        Assert.Matches("label_stamina: 4/5 / (19:5[0-9]|20:00)", Play("wait 1", "screen"));
     }
 }
