@@ -2,29 +2,20 @@
 // NPCs, gathering spot and firepit, and the menus are tapped as a player would.
 using System;
 using System.Globalization;
-using System.IO;
 using SA.Common.Pattern;
 using UnityEngine;
 using Xunit;
 
 public class LobbyTests : GameTest
 {
-    /// <summary>A named hero with a new profile, started at the logo and taken to the lobby.</summary>
-    static void ToLobby()
+    /// <summary>The program started on the saved (or a new) profile, its hero named, and taken to the lobby.</summary>
+    static void ToLobby(bool signedIn = false)
     {
-        DataManager.Init();
-        UserData.Init();
+        Launch();
+        if (signedIn)
+            Singleton<GooglePlayConnection>.Instance.Connect();  // the logo's sign-in
         UserData.Instance.NickName = "Hero";
-        Program.Start();
         Play("tap LoadingManager.LoadScene Lobby", "wait 3");
-    }
-
-    static string Play(params string[] lines)
-    {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines)
-            Program.Execute(line, output);
-        return output.ToString();
     }
 
     /// <summary>Holds the move joystick in a direction (x,0,z) for some seconds, then lets go; returns the screen.</summary>
@@ -63,8 +54,8 @@ public class LobbyTests : GameTest
     {
         ToLobby();
         string screen = Walk("1,0,0", 1.6f);
-        Assert.Contains("label_name: 대장장이", screen);
-        Assert.Matches("label_chat: (재료만 있으면 뭐든 만들어 드리죠.|쇠는 달궈졌을 때 두드려야지!)", screen);
+        Assert.Contains("nametag_name: 대장장이", screen);
+        Assert.Matches("nametag_chat: (재료만 있으면 뭐든 만들어 드리죠.|쇠는 달궈졌을 때 두드려야지!)", screen);
         Assert.Contains("label_btnName: 제작", screen);
 
         screen = Walk("-1,0,0", 1);
@@ -72,7 +63,7 @@ public class LobbyTests : GameTest
         Assert.Null(GameObject.Find("ComposeEnterUI"));
 
         screen = Walk("-1,0,0", 2);
-        Assert.Contains("label_name: 촌장", screen);
+        Assert.Contains("nametag_name: 촌장", screen);
         Assert.Contains("label_btnName: 퀘스트", screen);
     }
 
@@ -151,14 +142,13 @@ public class LobbyTests : GameTest
         Assert.True(LobbyManager.Instance.m_heroController.PhotonView.isMine);
         string screen = Play("set ChatSystem.m_inputChat hello", "tap ChatSystem.OnClickSendMessage", "screen");
         Assert.Contains("label_message:  / [8EFF85FF]Hero[-]:hello", screen);
-        Assert.Contains("label_chat: [8EFF85FF]Hero[-]:hello", screen);
+        Assert.Contains("nametag_chat: [8EFF85FF]Hero[-]:hello", screen);
     }
 
     [Fact]
     public void J10_FirstLobbyLoadOpensTheCafeOnce()
     {
-        Singleton<GooglePlayConnection>.Instance.Connect();
-        ToLobby();
+        ToLobby(true);
         Assert.Equal(new[] { "executeHome", "syncGameUserId " + Singleton<GooglePlayManager>.Instance.player.playerId + ":Hero" }, GLink.Opened);
 
         Play("tap LoadingManager.LoadScene Lobby", "wait 3");
@@ -168,10 +158,10 @@ public class LobbyTests : GameTest
     [Fact]
     public void J11_StaminaComesBackForTimeAwayAndCountsDown()
     {
-        DataManager.Init();
-        UserData.Init();
+        Launch();
         UserData.Instance.Stamina = 2;
         UserData.Instance.NextStaminaTime = UnbiasedTime.Instance.Now().AddSeconds(-2500).ToString("yyyyMMddHHmmss");
+        Play("quit");
         ToLobby();
         Assert.Equal(4, (int)UserData.Instance.Stamina);
         Assert.Matches("label_stamina: 4/5 / (19:5[0-9]|20:00)", Play("screen"));
