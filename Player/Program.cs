@@ -1,6 +1,7 @@
 // The host's part of the game: what Unity does for a player. It starts at scene Logo, runs the
 // frame loop on simulated time and turns typed lines into a player's taps:
 //   tap Type.Method [arg...]   calls the method on the active instance of Type, as its button would
+//                              (Type[N]: the N-th active one, e.g. a list's row N from 0)
 //   set Type.member value      sets a field or property (a UIInput takes the text; x,y,z for a Vector3)
 //   wait SECONDS               runs the frame loop for that much simulated time
 //   screen                     prints the scene, the open windows and every active label's text
@@ -80,22 +81,27 @@ public static class Program
         return true;
     }
 
-    /// <summary>The active scene object of the named type (the last one made, when there are several).</summary>
+    /// <summary>
+    /// The active scene object of the named type (the last one made, when there are several);
+    /// "Type[N]" names the N-th active one in the order made (a list's row N, from 0).
+    /// </summary>
     public static Component Find(string typeName)
     {
-        Type type = FindType(typeName);
-        Component found = null;
+        int bracket = typeName.IndexOf('[');
+        int n = bracket < 0 ? -1 : int.Parse(typeName.Substring(bracket + 1).TrimEnd(']'));
+        Type type = FindType(bracket < 0 ? typeName : typeName.Substring(0, bracket));
+        List<Component> found = new List<Component>();
         foreach (GameObject go in EngineHost.SceneObjects)
         {
             if (go == null || !go.activeInHierarchy)
                 continue;
             Component c = go.GetComponent(type);
             if (c != null)
-                found = c;
+                found.Add(c);
         }
-        if (found == null)
+        if (found.Count == 0 || n >= found.Count)
             throw new InvalidOperationException("no active " + typeName);
-        return found;
+        return n < 0 ? found[found.Count - 1] : found[n];
     }
 
     public static Type FindType(string typeName)

@@ -187,6 +187,7 @@ public static partial class Scenes
 
         Add<CafeSDKManager>(null, "CafeSDKManager");
         Add<PhotonManager>(null, "PhotonManager");
+        Add<IAPManager>(null, "IAPManager");
 
         LobbyTown(ui);
     }

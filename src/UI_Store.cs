@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 /// <summary>
 /// Timed shop: shows randomly rolled stock, buys items, restocks on timer, on request, or when sold
@@ -235,8 +236,8 @@ public class UI_Store : UIWindow
         ITEM_DATA _itemData = DataManager.ItemDB.ITEM_DATA[m_index];
         SHOP_ITEM_DATA _shopItemData = UserData.Instance.ShopItemList.Find( I => I.Index == m_index );
 
-        // 가격비교
-        if (UserData.Instance.CashCompare(_itemData.CashType, (int)_itemData.BuyCash) == false)
+        // 가격비교: the bundle's price, unit buy cash times its count, as the price label shows it.
+        if (UserData.Instance.CashCompare(_itemData.CashType, (int)_itemData.BuyCash * (int)_shopItemData.Count) == false)
         {
             GlobalValue.LackCashMessage(_itemData.CashType);
             return;
@@ -249,7 +250,7 @@ public class UI_Store : UIWindow
             return;
         }
 
-        UserData.Instance.SetCash(_itemData.CashType, (int)_itemData.BuyCash, false);
+        UserData.Instance.SetCash(_itemData.CashType, (int)_itemData.BuyCash * (int)_shopItemData.Count, false);
         UserData.Instance.SetItemCount((int)_itemData.Index, (int)_shopItemData.Count, true);
 		MonoSingleton<NoticeManager>.Instance.ShowMessage( string.Format("{0} 아이템을 구입했습니다.", _itemData.Name), "UI" );
 
@@ -325,19 +326,20 @@ public class UI_Store : UIWindow
         SHOP_DATA _shopData = DataManager.ShopDB.SHOP_DATA.Find( I => I.Index == _sellIndex );
 
         // Each pass picks a sell group by cumulative percent, then a random item in it; duplicates
-        // repeat the pass via i -= 1.
-        for (int i = 0, iMax = 12; i < iMax; i++ )
+        // repeat the pass via i -= 1. Twelve entries, or every item the groups hold when fewer.
+        int itemMax = DataManager.ShopDB.SELL_GROUP_DATA.FindAll( I => _shopData.SellIndex.Contains(I.Index) ).SelectMany( I => I.ItemIndex ).Distinct().Count();
+        for (int i = 0, iMax = Mathf.Min(12, itemMax); i < iMax; i++ )
         {
-            // Rolls 1 to 100, and the check needs the running total to exceed it, so a group of
-            // 30% first covers rolls 1 to 29.
+            // Rolls 1 to 100 against the running total, so a first group of 30% covers rolls 1 to
+            // 30.
             int randomValue     = UnityEngine.Random.Range(1, 101);
             int offsetPercent   = 0;
             for (int j = 0, jMax = _shopData.SellIndex.Count; j < jMax; j++ )
             {
                 offsetPercent += _shopData.Percent[j];
-                // If no group total exceeds the roll, no item is added in this pass and the loop
-                // moves on, so fewer than 12 entries can result.
-                if( offsetPercent > randomValue)
+                // If the percents add up to less than the roll, no item is added in this pass and
+                // the loop moves on, so fewer than 12 entries can result.
+                if( offsetPercent >= randomValue)
                 {
                     SELL_GROUP_DATA _data = DataManager.ShopDB.SELL_GROUP_DATA.Find( I => I.Index == _shopData.SellIndex[j] );
                     int randomIndex = UnityEngine.Random.Range(0, _data.ItemIndex.Count);
@@ -440,6 +442,11 @@ public class UI_Store : UIWindow
         // set case.
         m_trParent.localScale                       = new Vector3(m_scale, m_scale, m_scale);
         m_trParent.localPosition                    = new Vector3( m_trParent.localPosition.x, m_postionYOffset, m_trParent.localPosition.z );
+        // A type without a preview (potions, materials, shields, pages) has no model to put on the layer.
+        if (m_baseObj == null)
+        {
+            return;
+        }
         // Both the root and the children go on the 3D UI layer so that camera draws them.
         m_baseObj.layer                             = LayerMask.NameToLayer("Item_3D_UI");
         NGUITools.SetChildLayer(m_baseObj.transform, LayerMask.NameToLayer("Item_3D_UI"));
