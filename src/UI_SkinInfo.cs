@@ -144,6 +144,8 @@ public class UI_SkinInfo : MonoBehaviour
             return;
         }
         UserData.Instance.SelectSkinIndex = _index;
+        // Closing the character panel then reloads the lobby hero in the new skin.
+        UI_CharacterInfoPanel.Instance.Changed = true;
         LoadCharacter();
         // Redraws the buttons so the selection highlight follows the new index.
         m_cuiListView.Refresh(false);
