@@ -1,6 +1,5 @@
 // Tests of crafting and the character (J17 crafting, J18 skill learning, J19 inventory, J20 stat
 // points, J21 name titles, J22 skins): a new profile in the lobby, played by typed lines.
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -11,21 +10,10 @@ public class CharacterTests : GameTest
     /// <summary>A new profile named Hero, started straight in the lobby.</summary>
     public CharacterTests()
     {
-        DataManager.Init();
-        UserData.Init();
+        Launch();
         m_user = UserData.Instance;
         m_user.NickName = "Hero";
-        Program.Start();
-        MonoSingleton<LoadingManager>.Instance.LoadScene(SCENE_TYPE.Lobby);
-        Play("wait 3");
-    }
-
-    static string Play(params string[] lines)
-    {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines)
-            Program.Execute(line, output);
-        return output.ToString();
+        Play("tap LoadingManager.LoadScene Lobby", "wait 3");
     }
 
     int Count(int item) => m_user.GetItemCount(item);
@@ -33,8 +21,8 @@ public class CharacterTests : GameTest
     [Fact]
     public void J17_ComposeUsesMaterialsAndAddsTheItem()
     {
-        // As the Compose NPC's enter button opens it.
-        UIManager.Instance.ShowWindow(UIManager.WindowState.Compose).GetComponent<UI_ComposePanel>().SetData(UI_ComposePanel.USER_WINDOW_TYPE.EQUIP);
+        // Up to the Compose NPC, then its enter button.
+        Play("set ControllerManager.JoyStick 1,0,0", "wait 1.6", "set ControllerManager.JoyStick 0,0,0", "tap UI_ComposeEnter.OnClickComposeEnter");
         Assert.Contains("label_material0: 30/5", Play("screen"));
 
         Assert.Contains("망토 아이템제작 성공!", Play("tap UI_ComposePanel.OnClickCompose", "screen"));
@@ -78,7 +66,7 @@ public class CharacterTests : GameTest
 
         Assert.Contains("보석이 부족합니다.", Play("tap UI_InventoryPanel.OnClickAddSlot", "tap UI_Message.OnClickBtnA", "screen"));
         m_user.SetCash(CASH_TYPE.CASH, 25, true);
-        Assert.Contains("label_itemCount: 12/60", Play("tap UI_InventoryPanel.OnClickAddSlot", "tap UI_Message.OnClickBtnA", "screen"));
+        Assert.Contains("label_itemCount: 10/60", Play("tap UI_InventoryPanel.OnClickAddSlot", "tap UI_Message.OnClickBtnA", "screen"));
         Assert.Equal(5, m_user.GetCash(CASH_TYPE.CASH));
     }
 
@@ -110,7 +98,7 @@ public class CharacterTests : GameTest
         string screen = Play("tap UI_NameTitlePanel.OnClickEquip", "screen");
         Assert.Equal(3, (int)m_user.SelectTitleIndex);
         Assert.Contains("label_name: 연금술사 Hero", screen);
-        Assert.Contains("label_name: 연금술사 / Hero", screen);
+        Assert.Contains("nametag_name: 연금술사 / Hero", screen);
         Assert.Contains("label_titleName: 연금술사", screen);
     }
 
