@@ -81,7 +81,7 @@ public static partial class Prefabs
         compose.m_labelItemName = Scenes.Label(go, "label_itemName");
         compose.m_labelItemComment = Scenes.Label(go, "label_itemComment");
         compose.m_labelPercent = Scenes.Label(go, "label_percent");
-        compose.m_labelLevel = Scenes.Label(go, "label_level");
+        compose.m_labelLevel = Scenes.Label(go, "label_composeGrade");
         compose.m_spriteExpGage = Scenes.Add<UISprite>(go, "sprite_expGage");
         compose.m_fxCompose = Effect(go, "fx_compose");
         AddCloseButton(go);
