@@ -60,7 +60,11 @@ public class PhotonManager : MonoSingleton<PhotonManager>
         MonoSingleton<LoadingManager>.Instance.LoadScene(SCENE_TYPE.Lobby);
     }
 
-    void OnDisconnectedFromPhoton()
+    /// <summary>
+    /// Leaving a room (the disconnect sends it first) brings the offline hero back; a disconnect
+    /// outside a room, as the channel window closes, leaves the lobby as it is.
+    /// </summary>
+    void OnLeftRoom()
     {
         if (MonoSingleton<LoadingManager>.Instance.GetCurrentScene() == SCENE_TYPE.Lobby)
         {

@@ -37,6 +37,11 @@ public class SoundManager : MonoSingleton<SoundManager>
         else                m_bgmSource.volume = 0f;
     }
 
+    public void SetSFX(bool _enable)
+    {
+        m_sfx = _enable;
+    }
+
     public void PlayBGM(BGM_SOUND_TYPE _type, string _name)
     {
         string path = string.Empty;
@@ -67,6 +72,8 @@ public class SoundManager : MonoSingleton<SoundManager>
 
         public void OnPlaySFX (string _audioName)
 	{
+           if(m_sfx == false)   return;
+
            // 현재 오디오 리스트에 없으면 리스트에 추가하고 클립을 불러옴
 		if(m_audioClip.ContainsKey(_audioName) == false)
 		{

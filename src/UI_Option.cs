@@ -92,6 +92,7 @@ public class UI_Option : UIWindow
             m_spriteSfx.spriteName = "switch_on_bg";
             m_spriteSfx.GetComponent<UIButton>().normalSprite = "switch_on_bg";
         }
+        MonoSingleton<SoundManager>.Instance.SetSFX(m_sfx);
     }
 
     public void OnClickGetCash()

@@ -27,6 +27,7 @@ namespace UnityEngine
         private volatile bool m_done;
         private byte[] m_bytes = Array.Empty<byte>();
         private string m_error;
+        private readonly Task m_fetch;
 
         public WWW(string url) : this(url, (WWWForm)null) { }
 
@@ -36,7 +37,7 @@ namespace UnityEngine
             this.url = url;
             string target = MapToLocal(url, out string refusal);
             if (target == null) { Finish(null, refusal); return; }
-            Task.Run(() => Fetch(target, form));
+            m_fetch = Task.Run(() => Fetch(target, form));
         }
 
         public string url { get; }
@@ -46,7 +47,8 @@ namespace UnityEngine
         public byte[] bytes => m_done ? m_bytes : Array.Empty<byte>();
         public string text => m_done ? Encoding.UTF8.GetString(m_bytes).TrimStart('\uFEFF') : "";
 
-        bool IEngineAwaitable.IsDoneForEngine => m_done;
+        // A yielding coroutine gets the local answer within the frame: simulated frames take no real time.
+        bool IEngineAwaitable.IsDoneForEngine { get { m_fetch?.Wait(); return m_done; } }
 
         public void Dispose() => m_cancel.Cancel();
 
