@@ -1,6 +1,5 @@
 // Tests of the options and online windows opened from the lobby's main menu (J34 options, J35
 // coupon against the local web service, J36 cloud save and load, J37 ad reward, J38 multiplayer rooms).
-using System;
 using System.IO;
 using System.Linq;
 using SA.Common.Pattern;
@@ -9,29 +8,14 @@ using Xunit;
 
 public class OptionTests : GameTest, IClassFixture<WebServerFixture>
 {
-    public OptionTests(WebServerFixture web)
-    {
-        web.SetVersion("1");
-    }
-
     /// <summary>A hero named Hero, signed in, in the lobby: the start's way from sign-in through Intro.</summary>
     static void ToLobby()
     {
-        DataManager.Init();
-        UserData.Init();
+        Launch();
         UserData.Instance.NickName = "Hero";
-        Program.Start();
         Singleton<GooglePlayConnection>.Instance.Connect();
         Play("wait 3", "tap IntroManager.OnClickStart", "wait 3");
         Assert.Equal("Lobby", EngineHost.ActiveScene);
-    }
-
-    static string Play(params string[] lines)
-    {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines)
-            Program.Execute(line, output);
-        return output.ToString();
     }
 
     static int Cash { get { return UserData.Instance.Cash; } }

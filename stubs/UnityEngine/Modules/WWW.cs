@@ -25,9 +25,9 @@ namespace UnityEngine
 
         private readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
         private volatile bool m_done;
+        private Task m_fetch = Task.CompletedTask;
         private byte[] m_bytes = Array.Empty<byte>();
         private string m_error;
-        private readonly Task m_fetch;
 
         public WWW(string url) : this(url, (WWWForm)null) { }
 
@@ -47,8 +47,9 @@ namespace UnityEngine
         public byte[] bytes => m_done ? m_bytes : Array.Empty<byte>();
         public string text => m_done ? Encoding.UTF8.GetString(m_bytes).TrimStart('\uFEFF') : "";
 
-        // A yielding coroutine gets the local answer within the frame: simulated frames take no real time.
-        bool IEngineAwaitable.IsDoneForEngine { get { m_fetch?.Wait(); return m_done; } }
+        // A coroutine waiting on it waits for the reply, so the reply lands on the next simulated
+        // frame however fast the frames run.
+        bool IEngineAwaitable.IsDoneForEngine { get { m_fetch.Wait(); return m_done; } }
 
         public void Dispose() => m_cancel.Cancel();
 
