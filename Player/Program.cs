@@ -156,6 +156,8 @@ public static class Program
             return text;
         if (type.IsEnum)
             return Enum.Parse(type, text);
+        if (type == typeof(GameObject))
+            return GameObject.Find(text);
         if (type == typeof(Vector3))
         {
             float[] v = text.Split(',').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
