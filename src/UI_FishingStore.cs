@@ -204,15 +204,15 @@ public class UI_FishingStore : UIWindow
 
         SHOP_ITEM_DATA shopItemData = m_shopItemList.Find(I => I.Index == m_index);
 
-        if (!UserData.Instance.CashCompare(itemData.CashType, itemData.BuyCash))
+        if (!UserData.Instance.CashCompare(itemData.CashType, itemData.BuyCash * shopItemData.Count))
         {
             GlobalValue.LackCashMessage(itemData.CashType, "UI");
             return;
         }
 
-        // The charge and the balance check both use the unit price, while the bundle count of
-        // items is given.
-        UserData.Instance.SetCash(itemData.CashType, itemData.BuyCash, false);
+        // The balance check and the charge use the shown price, the unit price times the bundle
+        // count of items given.
+        UserData.Instance.SetCash(itemData.CashType, itemData.BuyCash * shopItemData.Count, false);
         UserData.Instance.SetItemCount(itemData.Index, shopItemData.Count, true);
 
         MonoSingleton<NoticeManager>.Instance.ShowMessage(string.Format("{0} 아이템을 구입했습니다.", itemData.Name), "UI");

@@ -1,0 +1,112 @@
+// Tests of fishing (J33): scene Fishing played by taps, the casting bar watched frame by frame as a
+// player watches it, and the fishing store.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class FishingTests : GameTest
+{
+    /// <summary>The game started (DataManager.Init in scene Logo), the profile given gold and bait, then scene Fishing as the map's FISHING label loads it.</summary>
+    static UserData ToFishing(int gold, int bait, int rod)
+    {
+        DataManager.Init();
+        UserData.Init();
+        Program.Start();
+        UserData user = UserData.Instance;
+        user.Gold = gold;
+        if (bait > 0)
+            user.SetItemCount(117, bait, true);
+        if (rod > 0)
+            Wear(user, rod);
+        UnityEngine.Random.InitState(7);
+        Play("tap LoadingManager.LoadScene Fishing", "wait 3");
+        return user;
+    }
+
+    /// <summary>The rod in the inventory and in the hand, as the skin window's OnClickEquip leaves it.</summary>
+    static void Wear(UserData user, int rod)
+    {
+        if (user.GetItemCount(rod) == 0)
+            user.SetItemCount(rod, 1, true);
+        user.UserCharacterData[user.SelectSkinIndex].Weapon_ID = rod;
+    }
+
+    static string Play(params string[] lines)
+    {
+        StringWriter output = new StringWriter();
+        foreach (string line in lines)
+            Program.Execute(line, output);
+        return output.ToString();
+    }
+
+    /// <summary>
+    /// Starts a cast, watches the bar until the thumb is over the zone (or, for a miss, has crossed
+    /// it and is well away), then taps the casting button. Returns the screen after the tap.
+    /// </summary>
+    static string Cast(bool inside)
+    {
+        Play("tap UI_EnterFishing.OnClickStart");
+        FishingUI ui = (FishingUI)Program.Find("FishingUI");
+        bool crossed = false;
+        for (int frame = 0; frame < 600; frame++)
+        {
+            EngineHost.Step();
+            if (!ui.m_CastingSlider.gameObject.activeSelf)
+                continue;
+            float dx = Math.Abs(ui.m_CastingThumb.transform.localPosition.x - ui.m_CastingThumbRange.transform.localPosition.x);
+            crossed |= dx < 20;
+            if (inside ? dx < 20 : crossed && dx > 100)
+                break;
+        }
+        return Play("tap FishingUI.OnClickCasting CastingUI", "screen");
+    }
+
+    static int Fish(UserData user)
+    {
+        int count = 0;
+        for (int index = 6001; index <= 6005; index++)
+            count += user.GetItemCount(index);
+        return count;
+    }
+
+    [Fact]
+    public void J33_RodAndBaitFromTheStoreThenACastInsideCatchesAFishAndOneOutsideBreaksTheLine()
+    {
+        UserData user = ToFishing(150, 0, 0);
+        Assert.Contains("label_fishingLevel: 초보 낚시꾼 (0%)", Play("screen"));
+        Assert.Contains("낚싯대를 착용하여야 낚시를 할 수 있습니다.", Play("tap UI_EnterFishing.OnClickStart", "screen"));
+
+        string screen = Play("tap FishingUI.OnClickFishingShop", "tap UI_FishingStore.OnClickItem 70000", "tap UI_FishingStore.OnClickBuy", "screen");
+        Assert.Contains("label_notice: 초보 낚싯대 아이템을 구입했습니다.", screen);
+        Assert.Equal(1, user.GetItemCount(70000));
+        Assert.Contains("label_price: 100", Play("tap UI_FishingStore.OnClickItem 117", "screen"));
+        Play("tap UI_FishingStore.OnClickBuy", "tap UIManager.HideWindow");
+        Assert.Equal(10, user.GetItemCount(117));
+        Assert.Equal(0, (int)user.Gold);
+
+        Wear(user, 70000);
+        screen = Cast(true);
+        Assert.Equal(9, user.GetItemCount(117));
+        Assert.Equal(1, Fish(user));
+        Assert.Contains("개 획득!", screen);
+        Assert.True(user.FishingExp > 0);
+        Assert.Contains("label_fishingLevel: 초보 낚시꾼 (" + user.FishingExp * 100 / 30 + "%)", screen);
+        Assert.Equal(1, (int)user.DailyQuest.Find(q => q.Type == MISSION_TYPE.FISHING).Count);
+
+        screen = Cast(false);
+        Assert.Contains("label_notice: 줄이 끊어졌습니다.", screen);
+        Assert.Equal(8, user.GetItemCount(117));
+        Assert.Equal(1, Fish(user));
+    }
+
+    [Fact]
+    public void J33_NoBaitAndARodAboveTheFishingLevelAreRefused()
+    {
+        UserData user = ToFishing(1000, 0, 70000);
+        Assert.Contains("낚싯바늘이 부족합니다.", Play("tap UI_EnterFishing.OnClickStart", "screen"));
+        Assert.Contains("label_notice: 낚시 숙련도가 부족합니다.", Play("tap FishingUI.OnClickFishingShop", "tap UI_FishingStore.OnClickItem 70001", "tap UI_FishingStore.OnClickBuy", "screen"));
+        Assert.Equal(0, user.GetItemCount(70001));
+        Assert.Equal(1000, (int)user.Gold);
+    }
+}
