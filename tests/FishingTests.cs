@@ -41,22 +41,18 @@ public class FishingTests : GameTest
     }
 
     /// <summary>
-    /// Starts a cast, watches the bar until the thumb is over the zone (or, for a miss, has crossed
-    /// it and is well away), then taps the casting button. Returns the screen after the tap.
+    /// Starts a cast, watches the bar until the thumb is over the zone (or, for a miss, well away
+    /// from it), then taps the casting button. Returns the screen after the tap.
     /// </summary>
     static string Cast(bool inside)
     {
         Play("tap UI_EnterFishing.OnClickStart");
         FishingUI ui = (FishingUI)Program.Find("FishingUI");
-        bool crossed = false;
         for (int frame = 0; frame < 600; frame++)
         {
             EngineHost.Step();
-            if (!ui.m_CastingSlider.gameObject.activeSelf)
-                continue;
             float dx = Math.Abs(ui.m_CastingThumb.transform.localPosition.x - ui.m_CastingThumbRange.transform.localPosition.x);
-            crossed |= dx < 20;
-            if (inside ? dx < 20 : crossed && dx > 100)
+            if (ui.m_CastingSlider.gameObject.activeSelf && (inside ? dx < 20 : dx > 100))
                 break;
         }
         return Play("tap FishingUI.OnClickCasting CastingUI", "screen");

@@ -63,7 +63,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < live2.Count; j++)
                     if ((live2[i].isTrigger || live2[j].isTrigger) && Overlap2D(box2[i], box2[j]) && !SameBody(live2[i].transform, live2[j].transform))
                         now2.Add(new Pair<Collider2D>(live2[i], live2[j]));
-            s_touching2D = Dispatch(s_touching2D, now2, "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D");
+            // As Physics2D.callbacksOnDisable (on by default): a 2D collider switched off or deactivated still hears its exit.
+            s_touching2D = Dispatch(s_touching2D, now2, "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D", true);
         }
 
         // Colliders on one object or on an object and its own parent or child count as one body and do not trigger each other.
@@ -75,21 +76,21 @@ namespace UnityEngine
             return amin.x <= bmax.x && amax.x >= bmin.x && amin.y <= bmax.y && amax.y >= bmin.y;
         }
 
-        private static HashSet<Pair<T>> Dispatch<T>(HashSet<Pair<T>> before, HashSet<Pair<T>> now, string enter, string stay, string exit)
+        private static HashSet<Pair<T>> Dispatch<T>(HashSet<Pair<T>> before, HashSet<Pair<T>> now, string enter, string stay, string exit, bool exitWhenOff = false)
             where T : Component
         {
             foreach (Pair<T> p in now)
                 Send(p, before.Contains(p) ? stay : enter);
             foreach (Pair<T> p in before)
-                if (!now.Contains(p)) Send(p, exit);
+                if (!now.Contains(p)) Send(p, exit, exitWhenOff);
             return now;
         }
 
-        // Each side hears about the other, while its object is still there and active.
-        private static void Send<T>(Pair<T> p, string message) where T : Component
+        // Each side hears about the other, while its object is still there and active (or, for a 2D exit, even when off).
+        private static void Send<T>(Pair<T> p, string message, bool evenOff = false) where T : Component
         {
-            if (p.a != null && p.a.gameObject.activeInHierarchy) p.a.gameObject.SendMessage(message, p.b, SendMessageOptions.DontRequireReceiver);
-            if (p.b != null && p.b.gameObject.activeInHierarchy) p.b.gameObject.SendMessage(message, p.a, SendMessageOptions.DontRequireReceiver);
+            if (p.a != null && (evenOff || p.a.gameObject.activeInHierarchy)) p.a.gameObject.SendMessage(message, p.b, SendMessageOptions.DontRequireReceiver);
+            if (p.b != null && (evenOff || p.b.gameObject.activeInHierarchy)) p.b.gameObject.SendMessage(message, p.a, SendMessageOptions.DontRequireReceiver);
         }
     }
 }
