@@ -70,16 +70,12 @@ public class UI_NpcQuest : UIWindow
 	{
 		m_npcQuestData = DataManager.NpcDB.NPC_QUEST_DATA[m_npcData.Value];
 
-		int questIndex = 0;
-		while(true)
-		{
-			questIndex = Random.Range(0, m_npcQuestData.QuestIndex.Count - 1);
-
-			if ((int)m_npcQuestData.QuestLevel[questIndex] <= (int)UserData.Instance.Level)
-			{
-				break;
-			}
-		}
+		// A random one of the quests the user's level allows (the first quest when none does).
+		List<int> fits = new List<int>();
+		for (int i = 0; i < m_npcQuestData.QuestIndex.Count; i++)
+			if ((int)m_npcQuestData.QuestLevel[i] <= (int)UserData.Instance.Level)
+				fits.Add(i);
+		int questIndex = fits.Count > 0 ? fits[Random.Range(0, fits.Count)] : 0;
 
 		m_questData = DataManager.QuestDB.QUEST_DATA[m_npcQuestData.QuestIndex[questIndex]];
 		m_itemData = DataManager.ItemDB.ITEM_DATA[m_questData.ItemIndex];

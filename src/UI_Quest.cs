@@ -314,7 +314,7 @@ public class UI_Quest : UIWindow
 						UserData.Instance.AddExp((int)m_questData.RewardCount[i]);
 						break;
 					case REWARD_TYPE.STAMINA:
-						UserData.Instance.SetStamina((int)m_questData.RewardCount[i]);
+						UserData.Instance.SetStamina((int)m_questData.RewardCount[i], true);
 						break;
 					case REWARD_TYPE.ITEM:
 						UserData.Instance.SetItemCount((int)m_questData.RewardIndex[i], (int)m_questData.RewardCount[i], true);
@@ -378,7 +378,7 @@ public class UI_Quest : UIWindow
 						UserData.Instance.AddExp((int)m_questData.RewardCount[i]);
 						break;
 					case REWARD_TYPE.STAMINA:
-						UserData.Instance.SetStamina((int)m_questData.RewardCount[i]);
+						UserData.Instance.SetStamina((int)m_questData.RewardCount[i], true);
 						break;
 					case REWARD_TYPE.ITEM:
 						UserData.Instance.SetItemCount((int)m_questData.RewardIndex[i], (int)m_questData.RewardCount[i], true);

@@ -1,0 +1,113 @@
+// Tests of the quests and achievements (J23 daily and normal quests, J24 NPC quests, J25
+// achievements): a new user in the lobby taps through the windows; progress is put in the profile
+// by the counters the other jobs call.
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class QuestTests : GameTest
+{
+    /// <summary>A new user's profile, the game started and the lobby loaded.</summary>
+    static UserData ToLobby()
+    {
+        DataManager.Init();
+        UserData.Init();
+        Program.Start();
+        Play("tap LoadingManager.LoadScene Lobby", "wait 3");
+        return UserData.Instance;
+    }
+
+    static string Play(params string[] lines)
+    {
+        StringWriter output = new StringWriter();
+        foreach (string line in lines)
+            Program.Execute(line, output);
+        return output.ToString();
+    }
+
+    [Fact]
+    public void J23_FinishedDailyQuestPaysOnceAndNormalQuestTakesItsItems()
+    {
+        UserData user = ToLobby();
+        user.SetStamina(3);     // as a battle costs it; the manager's timer then runs from now
+        ((StaminaManager)Program.Find("StaminaManager")).SetStaminaTime();
+        Play("tap UI_MainMenu.OnClickQuest", "tap UI_Quest.OnClickItem 3", "tap UI_Quest.OnClickFinish");
+        Assert.True(((UI_Quest)Program.Find("UI_Quest")).m_spriteFinishBtn.isGray);
+        Assert.Equal(2, (int)user.Stamina);
+
+        for (int i = 0; i < 3; i++)
+            user.SetDailyQuest(MISSION_TYPE.COLLECT, 1);
+        string screen = Play("tap UI_Quest.OnClickItem 3", "screen", "tap UI_Quest.OnClickFinish", "tap UI_Quest.OnClickFinish");
+        Assert.Contains("label_progress: 3/3", screen);
+        Assert.Equal(3, (int)user.Stamina);
+        Assert.True(user.DailyQuest.Find(q => q.Index == 3).Finish);
+
+        user.SetNormalQuest(4, 8);
+        user.SetItemCount(2002, 3, true);
+        screen = Play("tap UI_Quest.OnClickNormalQuest", "screen", "tap UI_Quest.OnClickFinish", "screen");
+        Assert.Contains("label_request: 요청인 : 촌장", screen);
+        Assert.Contains("label_progress: 3/3", screen);
+        Assert.Equal(5, (int)user.Cash);
+        Assert.Equal(4, (int)user.Stamina);
+        Assert.Equal(0, user.GetItemCount(2002));
+        Assert.Empty(user.NormalQuest);
+    }
+
+    /// <summary>The Quest NPC's window, opened as its enter button (UI_QuestEnter.OnClickQuestEnter) does.</summary>
+    static void OpenNpcQuest()
+    {
+        UIManager.Instance.ShowWindow(UIManager.WindowState.NpcQuest).GetComponent<UI_NpcQuest>().SetData(4);
+        Play("wait 0.1");
+    }
+
+    [Fact]
+    public void J24_NpcQuestIsRefreshedForFiveGemsAcceptedAndHandedIn()
+    {
+        UserData user = ToLobby();
+        user.Cash = 100;
+        OpenNpcQuest();
+        System.Collections.Generic.HashSet<int> offered = new System.Collections.Generic.HashSet<int>();
+        for (int i = 0; i < 20; i++)
+        {
+            offered.Add(user.GetNpcQuest(4).QuestIndex);
+            Play("tap UI_NpcQuest.OnClickRefresh");
+        }
+        Assert.Equal(0, (int)user.Cash);
+        Assert.Equal(new[] { 7, 8, 9 }, offered.OrderBy(q => q));
+
+        QUEST_DATA quest = DataManager.QuestDB.QUEST_DATA[user.GetNpcQuest(4).QuestIndex];
+        Assert.Contains("퀘스트 수락했습니다.", Play("tap UI_NpcQuest.OnClickYes", "screen"));
+        Assert.Equal((int)quest.Index, (int)user.NormalQuest[0].Index);
+        OpenNpcQuest();
+        Assert.Contains("퀘스트 조건을 만족하지 못했습니다.", Play("tap UI_NpcQuest.OnClickYes", "screen"));
+
+        user.SetItemCount(quest.ItemIndex, quest.Count, true);
+        int before = user.Gold + user.Cash + user.GetItemCount(1001);
+        OpenNpcQuest();
+        Assert.Contains("퀘스트 보상을 얻었습니다.", Play("tap UI_NpcQuest.OnClickYes", "screen"));
+        Assert.Equal(before + quest.RewardCount[0], user.Gold + user.Cash + user.GetItemCount(1001));
+        Assert.Equal(0, user.GetItemCount(quest.ItemIndex));
+        Assert.Empty(user.NormalQuest);
+        Assert.Empty(user.NpcQuest);
+    }
+
+    [Fact]
+    public void J25_AchievementPaysOnceWhenItsCountIsReached()
+    {
+        UserData user = ToLobby();
+        Assert.Contains("조건에 맞지 않습니다.", Play("tap UI_MainMenu.OnClickAchievement", "tap UI_AchievementPanel.OnClickBattle", "tap UI_AchievementItem.OnClickFinish", "screen"));
+        Assert.Equal(0, (int)user.Cash);
+
+        user.SetCountBattleEnter(1);    // as a battle's start counts it
+        string screen = Play("tap UI_AchievementPanel.OnClickBattle", "screen", "tap UI_AchievementItem.OnClickFinish", "screen");
+        Assert.Contains("label_progress: 1/1", screen);
+        Assert.Contains("업적 달성 !", screen);
+        Assert.Contains("label_gem: 10", screen);
+        Assert.Contains("아무 전투나 5[-]회 입장하기", screen);
+        Assert.Contains(1, user.Title.ConvertAll(t => (int)t));
+
+        Play("tap UI_AchievementItem.OnClickFinish");
+        Assert.Equal(10, (int)user.Cash);
+    }
+}
