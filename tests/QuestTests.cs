@@ -1,9 +1,8 @@
 // Tests of the quests and achievements (J23 daily and normal quests, J24 NPC quests, J25
 // achievements): a new user in the lobby taps through the windows; progress is put in the profile
 // by the counters the other jobs call.
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 public class QuestTests : GameTest
@@ -11,19 +10,9 @@ public class QuestTests : GameTest
     /// <summary>A new user's profile, the game started and the lobby loaded.</summary>
     static UserData ToLobby()
     {
-        DataManager.Init();
-        UserData.Init();
-        Program.Start();
+        Launch();
         Play("tap LoadingManager.LoadScene Lobby", "wait 3");
         return UserData.Instance;
-    }
-
-    static string Play(params string[] lines)
-    {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines)
-            Program.Execute(line, output);
-        return output.ToString();
     }
 
     [Fact]
@@ -36,29 +25,22 @@ public class QuestTests : GameTest
         Assert.True(((UI_Quest)Program.Find("UI_Quest")).m_spriteFinishBtn.isGray);
         Assert.Equal(2, (int)user.Stamina);
 
-        for (int i = 0; i < 3; i++)
-            user.SetDailyQuest(MISSION_TYPE.COLLECT, 1);
+        user.SetDailyQuest(MISSION_TYPE.COLLECT, 1);     // as gathering counts it
         string screen = Play("tap UI_Quest.OnClickItem 3", "screen", "tap UI_Quest.OnClickFinish", "tap UI_Quest.OnClickFinish");
-        Assert.Contains("label_progress: 3/3", screen);
+        Assert.Contains("label_progress: 1/1", screen);
         Assert.Equal(3, (int)user.Stamina);
+        Assert.Equal(50, (int)user.Gold);
         Assert.True(user.DailyQuest.Find(q => q.Index == 3).Finish);
 
         user.SetNormalQuest(4, 8);
-        user.SetItemCount(2002, 3, true);
+        user.SetItemCount(2002, 1, true);
         screen = Play("tap UI_Quest.OnClickNormalQuest", "screen", "tap UI_Quest.OnClickFinish", "screen");
         Assert.Contains("label_request: 요청인 : 촌장", screen);
-        Assert.Contains("label_progress: 3/3", screen);
+        Assert.Contains("label_progress: 1/1", screen);
         Assert.Equal(5, (int)user.Cash);
         Assert.Equal(4, (int)user.Stamina);
         Assert.Equal(0, user.GetItemCount(2002));
         Assert.Empty(user.NormalQuest);
-    }
-
-    /// <summary>The Quest NPC's window, opened as its enter button (UI_QuestEnter.OnClickQuestEnter) does.</summary>
-    static void OpenNpcQuest()
-    {
-        UIManager.Instance.ShowWindow(UIManager.WindowState.NpcQuest).GetComponent<UI_NpcQuest>().SetData(4);
-        Play("wait 0.1");
     }
 
     [Fact]
@@ -66,8 +48,9 @@ public class QuestTests : GameTest
     {
         UserData user = ToLobby();
         user.Cash = 100;
-        OpenNpcQuest();
-        System.Collections.Generic.HashSet<int> offered = new System.Collections.Generic.HashSet<int>();
+        Play("set ControllerManager.JoyStick -1,0,0", "wait 1.6", "set ControllerManager.JoyStick 0,0,0");   // to the Quest NPC
+        Play("tap UI_QuestEnter.OnClickQuestEnter");
+        HashSet<int> offered = new HashSet<int>();
         for (int i = 0; i < 20; i++)
         {
             offered.Add(user.GetNpcQuest(4).QuestIndex);
@@ -79,12 +62,12 @@ public class QuestTests : GameTest
         QUEST_DATA quest = DataManager.QuestDB.QUEST_DATA[user.GetNpcQuest(4).QuestIndex];
         Assert.Contains("퀘스트 수락했습니다.", Play("tap UI_NpcQuest.OnClickYes", "screen"));
         Assert.Equal((int)quest.Index, (int)user.NormalQuest[0].Index);
-        OpenNpcQuest();
+        Play("tap UI_QuestEnter.OnClickQuestEnter");
         Assert.Contains("퀘스트 조건을 만족하지 못했습니다.", Play("tap UI_NpcQuest.OnClickYes", "screen"));
 
         user.SetItemCount(quest.ItemIndex, quest.Count, true);
         int before = user.Gold + user.Cash + user.GetItemCount(1001);
-        OpenNpcQuest();
+        Play("tap UI_QuestEnter.OnClickQuestEnter");
         Assert.Contains("퀘스트 보상을 얻었습니다.", Play("tap UI_NpcQuest.OnClickYes", "screen"));
         Assert.Equal(before + quest.RewardCount[0], user.Gold + user.Cash + user.GetItemCount(1001));
         Assert.Equal(0, user.GetItemCount(quest.ItemIndex));
