@@ -19,17 +19,9 @@ public static partial class Prefabs
         EngineHost.RegisterPrefab(item + "item_dropMonster", () => MonsterTexture(null, "item_dropMonster").gameObject);
     }
 
-    /// <summary>A tab button: its sprite and button show which tab is on.</summary>
-    static GameObject TabButton(GameObject parent, string name)
-    {
-        GameObject tab = Scenes.Add<UISprite>(parent, name).gameObject;
-        tab.AddComponent<UIButton>();
-        return tab;
-    }
-
     static GameObject[] TabButtons(GameObject parent, params string[] names)
     {
-        return System.Array.ConvertAll(names, n => TabButton(parent, n));
+        return System.Array.ConvertAll(names, n => TabButton(parent, n).gameObject);
     }
 
     /// <summary>The close button: pops the top window.</summary>

@@ -25,6 +25,14 @@ public static partial class Prefabs
         return Scenes.Add<UIScrollView>(parent, name);
     }
 
+    /// <summary>A tab button: its sprite and the button whose normal sprite the window swaps.</summary>
+    public static UISprite TabButton(GameObject parent, string name)
+    {
+        UISprite sprite = Scenes.Add<UISprite>(parent, name);
+        sprite.gameObject.AddComponent<UIButton>();
+        return sprite;
+    }
+
     /// <summary>The item slot: icon, count, grade stars, selection and equipped marks.</summary>
     public static UI_EquipItem EquipItem(GameObject parent, string name, bool active = true)
     {

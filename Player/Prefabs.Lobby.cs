@@ -55,7 +55,7 @@ public static partial class Prefabs
         GetItemCtrl popup = Scenes.Add<GetItemCtrl>(null, "GetItem");
         popup.gameObject.AddComponent<UISprite>();
         popup.m_textureIcon = Scenes.Add<UITexture>(popup.gameObject, "texture_icon");
-        popup.m_labelComment = Scenes.Label(popup.gameObject, "label_comment");
+        popup.m_labelComment = Scenes.Label(popup.gameObject, "label_getItem");
         popup.m_tweenAlpha = Scenes.Tween<TweenAlpha>(popup.gameObject);
         popup.m_tweenPosition = Scenes.Tween<TweenPosition>(popup.gameObject);
         return popup.gameObject;

@@ -11,14 +11,6 @@ public static partial class Prefabs
         EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI_WINDOW + "AchievementUI", AchievementWindow);
     }
 
-    /// <summary>A tab button: its sprite, lit by the window through the UIButton's normal sprite.</summary>
-    static UISprite TabButton(GameObject parent, string name)
-    {
-        UISprite sprite = Scenes.Add<UISprite>(parent, name);
-        sprite.gameObject.AddComponent<UIButton>();
-        return sprite;
-    }
-
     /// <summary>A reward grid inside its own scroll view (the scripts reset the view around the grid).</summary>
     static UIGrid RewardGrid(GameObject parent)
     {
