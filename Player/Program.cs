@@ -1,6 +1,7 @@
 // The host's part of the game: what Unity does for a player. It starts at scene Logo, runs the
 // frame loop on simulated time and turns typed lines into a player's taps:
 //   tap Type.Method [arg...]   calls the method on the active instance of Type, as its button would
+//                              (Type#N: the N-th active one made, e.g. a row of a list)
 //   set Type.member value      sets a field or property (a UIInput takes the text; x,y,z for a Vector3)
 //   wait SECONDS               runs the frame loop for that much simulated time
 //   screen                     prints the scene, the open windows and every active label's text
@@ -80,20 +81,28 @@ public static class Program
         return true;
     }
 
-    /// <summary>The active scene object of the named type (the last one made, when there are several).</summary>
+    /// <summary>
+    /// The active scene object of the named type (the last one made, when there are several);
+    /// "Type#N" names the N-th one made (a row of a list, a label of the map).
+    /// </summary>
     public static Component Find(string typeName)
     {
-        Type type = FindType(typeName);
+        string[] parts = typeName.Split('#');
+        int nth = parts.Length > 1 ? int.Parse(parts[1]) : 0;
+        Type type = FindType(parts[0]);
         Component found = null;
         foreach (GameObject go in EngineHost.SceneObjects)
         {
             if (go == null || !go.activeInHierarchy)
                 continue;
             Component c = go.GetComponent(type);
-            if (c != null)
-                found = c;
+            if (c == null)
+                continue;
+            found = c;
+            if (--nth == 0)
+                break;
         }
-        if (found == null)
+        if (found == null || nth > 0)
             throw new InvalidOperationException("no active " + typeName);
         return found;
     }

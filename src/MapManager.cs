@@ -231,14 +231,13 @@ public class MapManager : MonoBehaviour
                 }
 
                 // With matching on, the loop rerolls until the monster is in the player's level
-                // list. _breakCount is counted but never bounds the loop, so a table with no
-                // matching monster never exits.
+                // list, at most 100 times; then the last roll is kept.
                 if (_spawnIndexList.Contains(monsterData.Index) && UserData.Instance.MatchMonster)
                 {
                     break;
                 }
 
-                if (!UserData.Instance.MatchMonster)
+                if (!UserData.Instance.MatchMonster || _breakCount >= 100)
                 {
                     break;
                 }

@@ -1,0 +1,172 @@
+// Tests of the battles (J26 preparation, J27 world map, J28 battle loop and result, J29 defense):
+// a new player goes from the lobby to the world map, through the preparation windows into a
+// defense battle, fights it by taps and comes back with the gains.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests : GameTest
+{
+    /// <summary>
+    /// A new player in the lobby (the lasting managers from scene Logo), whose world map holds a
+    /// defense of stage 1 (label 5), a cleared defense (label 6) and a raid (label 7).
+    /// </summary>
+    static void ToLobby()
+    {
+        DataManager.Init();
+        UserData.Init();
+        UserData user = UserData.Instance;
+        user.NickName = "Hero";
+        user.DungeonRefreshNextTime = DateTime.Now.AddHours(1).ToString("yyyyMMddHHmmss");
+        user.DungeonData.Add(new USER_DUNGEON_DATA { PositionIndex = 4, DungeonIndex = 1, DungeonType = DUNGEON_TYPE.DEFENSE });
+        user.DungeonData.Add(new USER_DUNGEON_DATA { PositionIndex = 5, DungeonIndex = 2, DungeonType = DUNGEON_TYPE.DEFENSE, Clear = true });
+        user.DungeonData.Add(new USER_DUNGEON_DATA { PositionIndex = 6, DungeonIndex = 1, DungeonType = DUNGEON_TYPE.RAID });
+        Program.Start();
+        MonoSingleton<LoadingManager>.Instance.LoadScene(SCENE_TYPE.Lobby);
+        EngineHost.Run(2);
+    }
+
+    /// <summary>From the lobby's battle portal (BattleMode window) to the world map.</summary>
+    static string ToMap()
+    {
+        ToLobby();
+        UIManager.Instance.ShowWindow(UIManager.WindowState.BattleMode, false);
+        return Play("tap UI_BattleMode.OnClickMap", "wait 2", "screen");
+    }
+
+    /// <summary>The map's defense of stage 1, three waves, the knight: into scene Defense.</summary>
+    static void ToDefense()
+    {
+        ToMap();
+        Play("tap MapLabelManager#5.OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickBattle", "wait 3");
+    }
+
+    static string Play(params string[] lines)
+    {
+        StringWriter output = new StringWriter();
+        foreach (string line in lines)
+            Program.Execute(line, output);
+        return output.ToString();
+    }
+
+    static T Find<T>() where T : Component
+    {
+        return (T)Program.Find(typeof(T).Name);
+    }
+
+    /// <summary>Calls the next wave and taps attack until it is cleared or the battle ends, taking each level-up's offer.</summary>
+    static void FightWave()
+    {
+        Play("tap DefenseUI.OnClickSkip", "wait 4");
+        DefenseUI ui = Find<DefenseUI>();
+        for (int i = 0; i < 60 && !ui.m_objSkilBtn.activeSelf && !ui.m_resultPanel.gameObject.activeSelf; i++)
+        {
+            if (Find<SkillUpgradePanel>().m_objEnable.activeSelf)
+                Play("tap SkillUpgradeItem.OnClick");
+            Play("tap CharacterUIController.OnClickAttack", "wait 1");
+        }
+    }
+
+    [Fact]
+    public void J26_KnightWithASkillAndAPotionEntersTheBattleForOneStamina()
+    {
+        ToMap();
+        Play("tap MapLabelManager#5.OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickSkillChange");
+        Assert.Contains("label_name: 베기", Play("tap UI_SkillSelect.OnClickEquip", "screen"));
+        Assert.Equal(new[] { 1 }, UserData.Instance.BattleInit.JobSkill[JOB_TYPE.KNIGHT].ConvertAll(s => (int)s));
+
+        Play("tap UIManager.HideWindow", "tap UI_CharacterSelect.OnClickPotion", "tap UI_PotionSelect.OnClickItem 1001", "tap UI_PotionItemDetail.OnClickEquip");
+        Assert.Equal(1001, (int)UserData.Instance.BattleInit.PotionIndex[0]);
+        Assert.Contains("같은 물약을 장착 할 수 없습니다.", Play("tap UI_PotionSelect.OnClickItem 1001", "tap UI_PotionItemDetail.OnClickEquip", "screen"));
+        Assert.Equal(0, (int)UserData.Instance.BattleInit.PotionIndex[1]);
+
+        Play("tap UIManager.HideWindow");
+        Find<UI_CharacterSelect>().OnClickBattle();
+        Assert.Equal(4, (int)UserData.Instance.Stamina);
+        Assert.Equal(1, UserData.Instance.GetAchievementDataCount(46));
+        string screen = Play("wait 3", "screen");
+        Assert.Equal("Defense", EngineHost.ActiveScene);
+        Assert.Contains("label_skillLevel: Lv.1", screen);
+        Assert.Contains("label_count: 30", screen);
+    }
+
+    [Fact]
+    public void J26_NoStaminaKeepsThePlayerOnTheMap()
+    {
+        ToMap();
+        UserData.Instance.Stamina = 0;
+        string screen = Play("tap MapLabelManager#5.OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickBattle", "wait 2", "screen");
+        Assert.Contains("스테미너가 부족합니다.", screen);
+        Assert.Equal("Map", EngineHost.ActiveScene);
+    }
+
+    [Fact]
+    public void J27_DungeonLabelPicksTheStageAndAClearedOneIsRefused()
+    {
+        string screen = ToMap();
+        Assert.Contains("호숫가 낚시터", screen);
+        Assert.Contains("[디펜스] / 슬라임", screen);
+        Assert.Contains("[레이드] / 골렘", screen);
+
+        Assert.Contains("이미 던전을 클리어 하였습니다.", Play("tap MapLabelManager#6.OnClick", "screen"));
+        Assert.Contains("windows: DefenseMode", Play("tap MapLabelManager#5.OnClick", "screen"));
+        Assert.Equal(1, (int)UserData.Instance.BattleInit.StageIndex);
+        Assert.Equal(DUNGEON_TYPE.DEFENSE, UserData.Instance.BattleInit.DungeonType);
+
+        Play("tap MapManager.OnClickClose", "wait 2");
+        Assert.Equal("Lobby", EngineHost.ActiveScene);
+    }
+
+    [Fact]
+    public void J27_ANewRollEndsWhenNoDungeonMatchesTheLevel()
+    {
+        ToLobby();
+        UserData.Instance.DungeonData.Clear();
+        UserData.Instance.GetUserLevelData().MatchMonster.Clear();
+        Play("tap LoadingManager.LoadScene Map", "wait 2");
+        Assert.Equal(3, UserData.Instance.DungeonData.Count);
+    }
+
+    [Fact]
+    public void J28_ThreeWavesWonByAttackTapsGrantGoldExpAndItems()
+    {
+        ToDefense();
+        Dictionary<int, int> before = new Dictionary<int, int>();
+        foreach (UserItemData item in UserData.Instance.UserItemList)
+            before[item.Index] = item.Count;
+        for (int wave = 0; wave < 3; wave++)
+            FightWave();
+
+        BattleManager battle = Find<BattleManager>();
+        Assert.True(battle.m_dropGold > 0);
+        Assert.Equal(95 + 50, battle.m_exp);
+        string screen = Play("screen");
+        Assert.Contains("label_gold: " + battle.m_dropGold, screen);
+        Assert.Equal(battle.m_dropGold, (int)UserData.Instance.Gold);
+        Assert.Equal(2, (int)UserData.Instance.Level);
+        foreach (var drop in battle.DROP_ITEM_LIST)
+            Assert.Equal((before.TryGetValue(drop.Key, out int count) ? count : 0) + drop.Value, UserData.Instance.GetItemCount(drop.Key));
+        Assert.True(UserData.Instance.DungeonData[0].Clear);
+
+        Assert.Contains("label_gold: " + battle.m_dropGold, Play("tap Defense_ResultPanel.OnClickExit", "wait 3", "screen"));
+        Assert.Equal("Lobby", EngineHost.ActiveScene);
+    }
+
+    [Fact]
+    public void J29_SkipWaitsForTheWaveTheDeadZoneCostsALifeTheBossComesAndTheHeroFalls()
+    {
+        ToDefense();
+        Play("tap DefenseUI.OnClickSkip", "tap DefenseUI.OnClickSkip");
+        Assert.Equal(1, Find<DefenseManager>().Wave);
+
+        Assert.Contains("악마가 출현하였습니다 !", Play("set ControllerManager.JoyStick 1,0,0", "wait 3", "set ControllerManager.JoyStick 0,0,0", "wait 5", "screen"));
+        Assert.Contains(Find<BattleManager>().MONSTER_LIST.Values, m => m.IS_BOSS);
+        Assert.Contains("남은 목숨 : 8/10", Play("wait 10", "screen"));
+
+        Play("set ControllerManager.JoyStick -1,0,0", "wait 3", "set ControllerManager.JoyStick 0,0,0", "tap DefenseUI.OnClickSkip", "wait 60");
+        Assert.True(Find<Defense_ResultPanel>().gameObject.activeSelf);
+        Assert.False(UserData.Instance.DungeonData[0].Clear);
+    }
+}
