@@ -42,8 +42,6 @@ public static partial class Prefabs
 
         EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI + "DAMAGE", () => Scenes.Label(null, "DAMAGE").gameObject.AddComponent<DamageFont>().gameObject);
         EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI + "CASTING", () => Scenes.Add<UIProgressBar>(null, "CASTING").gameObject.AddComponent<CastingUI>().gameObject);
-        EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI + "BUBBLE_CHAT", BubbleChat);
-        EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI + "GetItem", GetItem);
     }
 
     #region Preparation windows
@@ -175,25 +173,6 @@ public static partial class Prefabs
         main.loop = loop;
         main.duration = 1f;
         return particle;
-    }
-
-    static GameObject BubbleChat()
-    {
-        BubbleChatUI bubble = Scenes.Add<BubbleChatUI>(null, "BUBBLE_CHAT");
-        bubble.m_label = Scenes.Label(bubble.gameObject, "label_chat");
-        return bubble.gameObject;
-    }
-
-    /// <summary>The "item got" pop-up: icon, text, and the tweens that float and fade it.</summary>
-    static GameObject GetItem()
-    {
-        GetItemCtrl item = Scenes.Add<GetItemCtrl>(null, "GetItem");
-        item.gameObject.AddComponent<UISprite>();
-        item.m_textureIcon = Scenes.Add<UITexture>(item.gameObject, "texture_icon");
-        item.m_labelComment = Scenes.Label(item.gameObject, "label_comment");
-        item.m_tweenAlpha = Scenes.Tween<TweenAlpha>(item.gameObject);
-        item.m_tweenPosition = Scenes.Tween<TweenPosition>(item.gameObject);
-        return item.gameObject;
     }
 
     #endregion
