@@ -70,6 +70,7 @@ public class FirepitUI : MonoSingleton<FirepitUI>
         // The fire is lit and broadcast before SetCash charges the 5 gems.
         MonoSingleton<FirepitManager>.Instance.Enable();
         UserData.Instance.SetCash(CASH_TYPE.CASH, 5);
+        MonoSingleton<TopUIPanel>.Instance.UpdateData();
 
         UIManager.Instance.HideWindow();
     }

@@ -99,9 +99,9 @@ public class LobbyTests : GameTest
         Assert.Contains("label_notice: 보석이 부족합니다.", Play("tap FirepitUI.OnClickPlay", "tap UI_Message.OnClickBtnA", "screen"));
         Assert.Equal(FirepitManager.FIREPIT_TYPE.IDLE, FirepitManager.Instance.FIRE_PIT_TYPE);
 
-        UserData.Instance.Cash = 7;
-        string screen = Play("tap UI_Message.OnClickBtnA", "screen");
-        Assert.Equal(2, (int)UserData.Instance.Cash);
+        string screen = Play("tap UI_Message.OnClickBtnB", "tap UI_MainMenu.OnClickAds", "tap FirepitUI.OnClickPlay", "tap UI_Message.OnClickBtnA", "screen");
+        Assert.Equal(15, (int)UserData.Instance.Cash);
+        Assert.Contains("label_gem: 15", screen);
         Assert.Contains("label_timer: Hero의 모닥불 /  / 스테미너 충전까지 / 02:5", screen);
         Play("wait 180");
         Assert.Equal(4, (int)UserData.Instance.Stamina);
