@@ -1,7 +1,5 @@
 // Tests of the lobby town (J4-J11): the hero walks by the joystick into the Player's portals,
 // NPCs, gathering spot and firepit, and the menus are tapped as a player would.
-using System;
-using System.Globalization;
 using SA.Common.Pattern;
 using UnityEngine;
 using Xunit;
@@ -83,7 +81,9 @@ public class LobbyTests : GameTest
         Assert.Contains("채집 가능 시간까지 / 09:5", screen);
 
         // MISTAKE: during the cooldown nothing is given.
+        int count = got.Count;
         Assert.Contains("label_notice: 획득 할 수 없습니다.", Play("tap UI_GetItem.OnClickItem", "screen"));
+        Assert.Equal(count, (int)got.Count);
         Assert.Equal(11, UserData.Instance.UserItemList.Count);
     }
 
