@@ -1,7 +1,5 @@
 // Tests of the lobby town (J4-J11): the hero walks by the joystick into the Player's portals,
 // NPCs, gathering spot and firepit, and the menus are tapped as a player would.
-using System;
-using System.Globalization;
 using SA.Common.Pattern;
 using UnityEngine;
 using Xunit;
@@ -83,7 +81,9 @@ public class LobbyTests : GameTest
         Assert.Contains("채집 가능 시간까지 / 09:5", screen);
 
         // MISTAKE: during the cooldown nothing is given.
+        int count = got.Count;
         Assert.Contains("label_notice: 획득 할 수 없습니다.", Play("tap UI_GetItem.OnClickItem", "screen"));
+        Assert.Equal(count, (int)got.Count);
         Assert.Equal(11, UserData.Instance.UserItemList.Count);
     }
 
@@ -99,9 +99,9 @@ public class LobbyTests : GameTest
         Assert.Contains("label_notice: 보석이 부족합니다.", Play("tap FirepitUI.OnClickPlay", "tap UI_Message.OnClickBtnA", "screen"));
         Assert.Equal(FirepitManager.FIREPIT_TYPE.IDLE, FirepitManager.Instance.FIRE_PIT_TYPE);
 
-        UserData.Instance.Cash = 7;
-        string screen = Play("tap UI_Message.OnClickBtnA", "screen");
-        Assert.Equal(2, (int)UserData.Instance.Cash);
+        string screen = Play("tap UI_Message.OnClickBtnB", "tap UI_MainMenu.OnClickAds", "tap FirepitUI.OnClickPlay", "tap UI_Message.OnClickBtnA", "screen");
+        Assert.Equal(15, (int)UserData.Instance.Cash);
+        Assert.Contains("label_gem: 15", screen);
         Assert.Contains("label_timer: Hero의 모닥불 /  / 스테미너 충전까지 / 02:5", screen);
         Play("wait 180");
         Assert.Equal(4, (int)UserData.Instance.Stamina);
