@@ -24,7 +24,7 @@ public static partial class Scenes
 
     /// <summary>
     /// Carriage escort: the cart (HorseManager, HorseCtrl, NavMeshAgent, a body the monsters find
-    /// by tag Building_Player) starts at CarriageManager's fixed start (20, 0, 13) and drives to the
+    /// by tag Building_Player and hit on layer Building_Hero) starts at CarriageManager's fixed start (20, 0, 13) and drives to the
     /// waypoints in order; a wave comes from its spawn point ahead of each waypoint but the last,
     /// one spawn point per wave of CarriageSpawnTable's row. CarriageUI adds the cart's HP and the
     /// distance bar.
@@ -48,9 +48,10 @@ public static partial class Scenes
 
         GameObject horse = Node(null, "Carriage");
         horse.tag = "Building_Player";
+        horse.layer = LayerMask.NameToLayer("Building_Hero");
         horse.transform.position = new Vector3(20, 0, 13);
         horse.AddComponent<NavMeshAgent>().speed = 3f;
-        horse.AddComponent<BoxCollider>().size = new Vector3(2, 2, 4);
+        horse.AddComponent<CapsuleCollider>();
         horse.AddComponent<HorseCtrl>();
         horse.AddComponent<HorseManager>();
 

@@ -39,7 +39,7 @@ public class ItemChestManager : MonoBehaviour
 
                 if (total > chance)
                 {
-                    UserData.Instance.SetItemCount((int)data.ChestData[i].Index, (int)data.ChestData[i].Count);
+                    UserData.Instance.SetItemCount((int)data.ChestData[i].Index, (int)data.ChestData[i].Count, true);
                     MonoSingleton<RandomDungeonUI>.Instance.ShowGetItem((int)data.ChestData[i].Index,(int)data.ChestData[i].Count);
                     MonoSingleton<SoundManager>.Instance.OnPlaySFX("BoxOpen");
                     break;

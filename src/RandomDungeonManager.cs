@@ -40,9 +40,10 @@ public class RandomDungeonManager : MonoSingleton<RandomDungeonManager>
 
     public void ReDungeon()
     {
-        // The grade rises before the rebuild, so chests and monsters placed in the new level use
-        // the new grade.
+        // The grade rises and the chest count restarts before the rebuild, so chests and monsters
+        // placed in the new level use the new grade and count only themselves.
         m_dungeonGrade++;
+        m_boxCount = 0;
         MonoSingleton<BattleManager>.Instance.SetMonsterInit();
         StartCoroutine(RebuildDungeon());
     }

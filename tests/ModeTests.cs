@@ -2,6 +2,7 @@
 // picks the mode's dungeon on the world map, goes through CharacterSelect into its scene, fights
 // it by taps and the joystick, and reads the result.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -35,12 +36,46 @@ public class ModeTests : GameTest
         return (T)Program.Find(typeof(T).Name);
     }
 
-    /// <summary>Walks the hero by the move joystick to a place of the field.</summary>
-    static void WalkTo(Vector3 place)
+    /// <summary>Walks the hero by the move joystick to within stop of a place, taking the level-up offers on the way.</summary>
+    static void WalkTo(Vector3 place, float stop = 0.5f)
     {
-        Vector3 way = place - Find<HeroCtrl>().transform.position;
-        way.y = 0;
-        Play("set ControllerManager.JoyStick " + Vec(way.normalized), "wait " + (way.magnitude / 5f).ToString(System.Globalization.CultureInfo.InvariantCulture), "set ControllerManager.JoyStick 0,0,0");
+        for (int i = 0; i < 100; i++)
+        {
+            Vector3 way = place - Find<HeroCtrl>().transform.position;
+            way.y = 0;
+            Dismiss(place);
+            if (way.magnitude <= stop || Time.timeScale < 1)
+                break;
+            Play("set ControllerManager.JoyStick " + Vec(way.normalized), "wait " + Math.Min(1f, (way.magnitude - stop) / 5f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+        Play("set ControllerManager.JoyStick 0,0,0");
+    }
+
+    /// <summary>Turns to the monster and hits it (skill 1 when ready, the attack, a potion when hurt) until it falls or the battle ends.</summary>
+    static void Fight(CharacterCtrl monster)
+    {
+        HeroCtrl hero = Find<HeroCtrl>();
+        for (int i = 0; i < 100 && monster.IsAlive && hero.GET_CURRENT_HP > 0; i++)
+        {
+            WalkTo(monster.transform.position, 2.5f);
+            if (hero.GET_CURRENT_HP < 50)
+                Play("tap CharacterUIController.OnClickLeftPotion");
+            Vector3 way = monster.transform.position - hero.transform.position;
+            Play("set ControllerManager.JoyStick " + Vec(new Vector3(way.x, 0, way.z).normalized * 0.1f), "set ControllerManager.JoyStick 0,0,0",
+                "tap CharacterUIController.OnClickSkill1", "tap CharacterUIController.OnClickAttack", "wait 0.5");
+        }
+    }
+
+    /// <summary>
+    /// Takes the first offer of a battle level-up, and closes the random dungeon's next-level
+    /// panel when the exit was crossed on the way to another place.
+    /// </summary>
+    static void Dismiss(Vector3 place)
+    {
+        if (Find<SkillUpgradePanel>().m_objEnable.activeSelf)
+            Play("tap SkillUpgradeItem.OnClick");
+        if (GameObject.Find("NextDungeonPanel") != null && GameObject.Find("DungeonEnd").transform.position != place)
+            Play("tap NextDungeonUI.OnClickClose");
     }
 
     static string Vec(Vector3 v)
@@ -48,62 +83,107 @@ public class ModeTests : GameTest
         return FormattableString.Invariant($"{v.x},{v.y},{v.z}");
     }
 
-    /// <summary>Turns the hero to a place by a touch of the move joystick.</summary>
-    static void Face(Vector3 place)
+    /// <summary>The first alive monster within reach of the hero, or null.</summary>
+    static CharacterCtrl Near(float reach)
     {
-        Vector3 way = place - Find<HeroCtrl>().transform.position;
-        way.y = 0;
-        Play("set ControllerManager.JoyStick " + Vec(way.normalized * 0.1f), "set ControllerManager.JoyStick 0,0,0");
+        foreach (CharacterCtrl monster in Find<BattleManager>().MONSTER_LIST.Values)
+            if (monster.IsAlive && Vector3.Distance(monster.transform.position, Find<HeroCtrl>().transform.position) < reach)
+                return monster;
+        return null;
     }
 
     [Fact]
-    public void J30_TheBossKilledWinsTheRaidsExp()
+    public void J30_TheBossKilledWinsTheRaidWithItsExp()
     {
         Enter(4);
         Assert.Equal("Raid", EngineHost.ActiveScene);
         CharacterCtrl boss = Find<BossMonsterController>().GetComponent<CharacterCtrl>();
-        HeroCtrl hero = Find<HeroCtrl>();
-        WalkTo(boss.transform.position);
-        for (int i = 0; i < 200 && boss.IsAlive && hero.GET_CURRENT_HP > 0; i++)
-        {
-            if (Find<SkillUpgradePanel>().m_objEnable.activeSelf)
-                Play("tap SkillUpgradeItem.OnClick");
-            if (hero.GET_CURRENT_HP < 50) Play("tap CharacterUIController.OnClickLeftPotion");
-            Face(boss.transform.position);
-            Play("tap CharacterUIController.OnClickSkill1", "tap CharacterUIController.OnClickAttack", "wait 0.5");
-            Console.WriteLine(i + " hero " + hero.GET_CURRENT_HP + " boss " + boss.GET_CURRENT_HP + " " + Vector3.Distance(hero.transform.position, boss.transform.position) + " monsters " + Find<BattleManager>().GetMonsterAliveCount());
-        }
-        Console.WriteLine(Play("wait 3", "screen"));
-        Console.WriteLine(UserData.Instance.Level + " " + UserData.Instance.Exp + " " + UserData.Instance.Gold + " " + Find<BattleManager>().m_exp + " " + UserData.Instance.DungeonData[0].Clear);
+        Assert.True(boss.IS_BOSS);
+        Assert.Equal(6, boss.MONSTER_INDEX);
+
+        WalkTo(boss.transform.position, 3);
+        Fight(boss);
+        string screen = Play("wait 3", "screen");
+        Assert.True(Find<Defense_ResultPanel>().gameObject.activeSelf);
+        BattleManager battle = Find<BattleManager>();
+        Assert.True(battle.m_exp >= 200 + 100);
+        Assert.Contains("label_exp: LV.2 (0/150) + " + battle.m_exp, screen);
+        Assert.True(UserData.Instance.DungeonData[0].Clear);
     }
 
     [Fact]
-    public void J31_Carriage()
+    public void J30_TheHeroFallenLosesTheRaidWithoutItsExp()
+    {
+        Enter(4);
+        WalkTo(Find<BossMonsterController>().transform.position, 3);
+        Play("wait 60");
+        Assert.True(Find<Defense_ResultPanel>().gameObject.activeSelf);
+        Assert.True(Find<BattleManager>().m_exp < 200);
+        Assert.False(UserData.Instance.DungeonData[0].Clear);
+    }
+
+    [Fact]
+    public void J31_TheCartDrivenToItsLastWaypointWinsTheEscort()
     {
         Enter(5);
         Assert.Equal("Carriage", EngineHost.ActiveScene);
         HorseManager cart = Find<HorseManager>();
-        HeroCtrl hero = Find<HeroCtrl>();
-        for (int i = 0; i < 300 && !Find<CarriageUI>().m_resultPanel.gameObject.activeSelf; i++)
+        for (int i = 0; i < 100 && !Find<CarriageUI>().m_resultPanel.gameObject.activeSelf; i++)
         {
-            if (Find<SkillUpgradePanel>().m_objEnable.activeSelf)
-                Play("tap SkillUpgradeItem.OnClick");
-            CharacterCtrl target = null;
-            foreach (CharacterCtrl m in Find<BattleManager>().MONSTER_LIST.Values)
-                if (m.IsAlive && (target == null || Vector3.Distance(m.transform.position, hero.transform.position) < Vector3.Distance(target.transform.position, hero.transform.position)))
-                    target = m;
-            if (target != null && Vector3.Distance(target.transform.position, hero.transform.position) < 6)
-            {
-                Face(target.transform.position);
-                Play("tap CharacterUIController.OnClickSkill1", "tap CharacterUIController.OnClickAttack", "wait 0.5");
-            }
-            else if (Vector3.Distance(cart.transform.position, hero.transform.position) > 4)
-                WalkTo(cart.transform.position + (hero.transform.position - cart.transform.position).normalized * 2);
+            CharacterCtrl monster = Near(8);
+            if (monster != null)
+                Fight(monster);
             else
-                Play("wait 0.5");
-            if (hero.GET_CURRENT_HP < 50) Play("tap CharacterUIController.OnClickLeftPotion");
-            Console.WriteLine(i + " hero " + hero.GET_CURRENT_HP + " " + hero.transform.position + " cart " + cart.HORSE_CTRL.GET_CURRENT_HP + " " + cart.transform.position + " next " + cart.NEXT_INDEX + " monsters " + Find<BattleManager>().GetMonsterAliveCount());
+                WalkTo(cart.transform.position, 3);
+            Play("wait 0.5");
         }
-        Console.WriteLine(Play("wait 3", "screen"));
+        Assert.Equal(4, cart.NEXT_INDEX);
+        Assert.True(Vector3.Distance(new Vector3(-20, 0, 73), cart.transform.position) <= 1);
+        Assert.Equal(50 + 2 * 10 + 2 * 15 + 2 * 8, Find<BattleManager>().m_exp);
+        Assert.True(UserData.Instance.DungeonData[1].Clear);
+    }
+
+    [Fact]
+    public void J31_TheCartLeftAloneIsDestroyedAndTheEscortLost()
+    {
+        Enter(5);
+        Play("wait 30");
+        Assert.True(Find<HorseManager>().HORSE_CTRL.GET_CURRENT_HP <= 0);
+        Assert.Equal(1, Find<HorseManager>().NEXT_INDEX);
+        Assert.True(Find<Defense_ResultPanel>().gameObject.activeSelf);
+        Assert.False(UserData.Instance.DungeonData[1].Clear);
+    }
+
+    [Fact]
+    public void J32_ALevelClearedItsChestsKeptTheNextLevelAtGrade2ThenTheExitWins()
+    {
+        UnityEngine.Random.InitState(32);
+        Enter(6);
+        Assert.Equal("RandomDungeon", EngineHost.ActiveScene);
+        int[] loot = { 1001, 2003, 3001 };
+        int[] before = Array.ConvertAll(loot, UserData.Instance.GetItemCount);
+        foreach (CharacterCtrl monster in new List<CharacterCtrl>(Find<BattleManager>().MONSTER_LIST.Values))
+            Fight(monster);
+        ItemChestManager[] chests = UnityEngine.Object.FindObjectsOfType<ItemChestManager>();
+        foreach (ItemChestManager chest in chests)
+            WalkTo(chest.transform.position);
+        Assert.Contains("남은 몬스터 0 / 남은 상자 0", Play("wait 2", "screen"));
+        Assert.All(chests, chest => Assert.True(chest.GetComponent<Animator>().GetBool("Open")));
+        int[] gain = Array.ConvertAll(loot, index => UserData.Instance.GetItemCount(index) - before[Array.IndexOf(loot, index)]);
+        Assert.All(gain, count => Assert.True(count >= 0));
+        Assert.True(gain[0] + gain[1] + gain[2] > 0);
+
+        Vector3 exit = GameObject.Find("DungeonEnd").transform.position;
+        WalkTo(exit);
+        Assert.Contains("label_next", Play("screen"));
+        Play("tap NextDungeonUI.OnClickNextDungeon", "wait 1");
+        Assert.Equal(2, Find<RandomDungeonManager>().DungeonGrade);
+        Assert.NotEqual(exit, GameObject.Find("DungeonEnd").transform.position);
+
+        WalkTo(GameObject.Find("DungeonEnd").transform.position);
+        Play("tap NextDungeonUI.OnClickExit", "wait 1");
+        Assert.True(Find<Defense_ResultPanel>().gameObject.activeSelf);
+        Assert.True(Find<BattleManager>().m_exp >= 50);
+        Assert.True(UserData.Instance.DungeonData[2].Clear);
     }
 }

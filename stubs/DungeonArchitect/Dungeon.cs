@@ -64,12 +64,12 @@ namespace DungeonArchitect
                 }
             }
 
-            // Chests: one or two, in rooms other than the start.
+            // Chests: one or two, in rooms other than the start, clear of the exit's trigger.
             int chests = 1 + random.Next(2);
             for (int c = 0; c < chests; c++)
             {
                 int room = 1 + random.Next(cells.Count - 1);
-                GameObject chest = Place("ItemChest", Centre(cells[room]) + Offset(random, 2f, 5f));
+                GameObject chest = Place("ItemChest", Centre(cells[room]) + Offset(random, 4f, 6f));
                 chest.AddComponent<Animator>();
                 BoxCollider box = chest.AddComponent<BoxCollider>();
                 box.isTrigger = true;
