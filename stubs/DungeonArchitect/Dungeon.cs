@@ -87,6 +87,9 @@ namespace DungeonArchitect
             endBox.isTrigger = true;
             endBox.size = new Vector3(3f, 3f, 3f);
             AddGameScript(end, "RandomDungeonEnd");
+
+            // What the player would see of the level, as the console shows no scene.
+            Debug.Log("Dungeon " + Config.Seed + ": " + string.Join(", ", built.ConvertAll(go => go.name + " " + go.transform.position)));
         }
 
         public void DestroyDungeon()
