@@ -89,14 +89,14 @@ public class Defense_ResultPanel : MonoBehaviour
         m_labelGold.text = string.Format("{0:N0}", MonoSingleton<BattleManager>.Instance.m_dropGold);
 
         // Gold and items go to the user data here, so each call to SetItem grants them again.
-        UserData.Instance.SetCash(CASH_TYPE.GOLD, MonoSingleton<BattleManager>.Instance.m_dropGold);
+        UserData.Instance.SetCash(CASH_TYPE.GOLD, MonoSingleton<BattleManager>.Instance.m_dropGold, true);
 
         // 아이템
         UIScrollView scrollview = m_grid.GetComponentInParent<UIScrollView>();
         foreach (var item in MonoSingleton<BattleManager>.Instance.DROP_ITEM_LIST)
         {
             // 유저 데이터에 설정
-            UserData.Instance.SetItemCount(item.Key, item.Value);
+            UserData.Instance.SetItemCount(item.Key, item.Value, true);
 
             // 아이템 생성
             GameObject obj = NGUITools.AddChild(m_grid.gameObject, m_item);
