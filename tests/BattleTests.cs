@@ -156,6 +156,22 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void J28_ASkillCostsManaTooLittleIsRefusedAndPauseExitEndsTheBattle()
+    {
+        ToMap();
+        Play("tap MapLabelManager#5.OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickSkillChange", "tap UI_SkillSelect.OnClickEquip",
+            "tap UIManager.HideWindow", "tap UI_CharacterSelect.OnClickBattle", "wait 3");
+        Assert.Contains("label_energy: 80/100", Play("tap CharacterUIController.OnClickSkill1", "screen"));
+        Assert.Contains("마나가 부족합니다.", Play("set HeroCtrl.HERO_CURRENT_ENERGY 5", "wait 6", "tap CharacterUIController.OnClickSkill1", "screen"));
+
+        Play("tap DefenseUI.OnClickPause");
+        Assert.Equal(0.001f, Time.timeScale);
+        Assert.Contains("label_title: 게임 종료", Play("tap PausePanel.OnClickExit", "screen"));
+        Play("tap Defense_ResultPanel.OnClickExit", "wait 3");
+        Assert.Equal("Lobby", EngineHost.ActiveScene);
+    }
+
+    [Fact]
     public void J29_SkipWaitsForTheWaveTheDeadZoneCostsALifeTheBossComesAndTheHeroFalls()
     {
         ToDefense();
