@@ -1,5 +1,5 @@
-// Prefabs of the fishing scene: the prompt at the spot (FishingEnterUI), the fishing store window
-// (FishingStoreUI) and the caught-item pop-up (GetItem). Rod and bait models stay blank placeholders.
+// Prefabs of the fishing scene: the prompt at the spot (FishingEnterUI) and the fishing store window
+// (FishingStoreUI). The caught-item pop-up is the lobby's GetItem; rod and bait models stay blank.
 using UnityEngine;
 
 public static partial class Prefabs
@@ -8,7 +8,6 @@ public static partial class Prefabs
     {
         EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI_WINDOW + "FishingEnterUI", FishingEnter);
         EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI_WINDOW + "FishingStoreUI", FishingStore);
-        EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI + "GetItem", GetItem);
     }
 
     /// <summary>The prompt over the spot: fishing level, exp gauge and the start button.</summary>
@@ -37,17 +36,5 @@ public static partial class Prefabs
         store.m_labelCash = Scenes.Label(store.gameObject, "label_cash");
         store.m_trParent = Scenes.Node(store.gameObject, "ItemParent").transform;
         return store.gameObject;
-    }
-
-    /// <summary>The "{item} N개 획득!" pop-up (GetItemCtrl): icon, text, fade and rise.</summary>
-    static GameObject GetItem()
-    {
-        GetItemCtrl item = Scenes.Add<GetItemCtrl>(null, "GetItem");
-        item.gameObject.AddComponent<UISprite>();
-        item.m_textureIcon = Scenes.Add<UITexture>(item.gameObject, "texture_icon");
-        item.m_labelComment = Scenes.Label(item.gameObject, "label_comment");
-        item.m_tweenAlpha = Scenes.Tween<TweenAlpha>(item.gameObject);
-        item.m_tweenPosition = Scenes.Tween<TweenPosition>(item.gameObject);
-        return item.gameObject;
     }
 }

@@ -1,18 +1,15 @@
 // Tests of fishing (J33): scene Fishing played by taps, the casting bar watched frame by frame as a
 // player watches it, and the fishing store.
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class FishingTests : GameTest
 {
-    /// <summary>The game started (DataManager.Init in scene Logo), the profile given gold and bait, then scene Fishing as the map's FISHING label loads it.</summary>
+    /// <summary>The game started, the profile given gold, bait and a worn rod, then scene Fishing as the map's FISHING label loads it.</summary>
     static UserData ToFishing(int gold, int bait, int rod)
     {
-        DataManager.Init();
-        UserData.Init();
-        Program.Start();
+        Launch();
         UserData user = UserData.Instance;
         user.Gold = gold;
         if (bait > 0)
@@ -30,14 +27,6 @@ public class FishingTests : GameTest
         if (user.GetItemCount(rod) == 0)
             user.SetItemCount(rod, 1, true);
         user.UserCharacterData[user.SelectSkinIndex].Weapon_ID = rod;
-    }
-
-    static string Play(params string[] lines)
-    {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines)
-            Program.Execute(line, output);
-        return output.ToString();
     }
 
     /// <summary>
