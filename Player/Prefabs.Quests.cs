@@ -12,7 +12,7 @@ public static partial class Prefabs
     }
 
     /// <summary>A tab button: its sprite, lit by the window through the UIButton's normal sprite.</summary>
-    static UISprite TabButton(GameObject parent, string name)
+    static UISprite QuestTab(GameObject parent, string name)
     {
         UISprite sprite = Scenes.Add<UISprite>(parent, name);
         sprite.gameObject.AddComponent<UIButton>();
@@ -33,7 +33,7 @@ public static partial class Prefabs
     {
         UI_Quest quest = Window<UI_Quest>(UIManager.WindowState.Quest);
         GameObject go = quest.gameObject;
-        quest.m_spriteBtn = new[] { TabButton(go, "btn_daily"), TabButton(go, "btn_normal") };
+        quest.m_spriteBtn = new[] { QuestTab(go, "btn_daily"), QuestTab(go, "btn_normal") };
         quest.m_scrollView = ScrollView(go);
         quest.m_objItem = QuestItem(go);
         quest.m_labelType = Scenes.Label(go, "label_type");
@@ -83,7 +83,7 @@ public static partial class Prefabs
     {
         UI_AchievementPanel panel = Window<UI_AchievementPanel>(UIManager.WindowState.Achievement);
         GameObject go = panel.gameObject;
-        panel.m_spriteBtn = new[] { TabButton(go, "btn_battle"), TabButton(go, "btn_cash"), TabButton(go, "btn_normal") };
+        panel.m_spriteBtn = new[] { QuestTab(go, "btn_battle"), QuestTab(go, "btn_cash"), QuestTab(go, "btn_normal") };
         panel.m_scrollView = ScrollView(go);
 
         UI_AchievementItem item = Scenes.Add<UI_AchievementItem>(go, "AchievementItem", false);
