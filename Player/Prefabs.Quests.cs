@@ -11,14 +11,6 @@ public static partial class Prefabs
         EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI_WINDOW + "AchievementUI", AchievementWindow);
     }
 
-    /// <summary>A tab button: its sprite, lit by the window through the UIButton's normal sprite.</summary>
-    static UISprite QuestTab(GameObject parent, string name)
-    {
-        UISprite sprite = Scenes.Add<UISprite>(parent, name);
-        sprite.gameObject.AddComponent<UIButton>();
-        return sprite;
-    }
-
     /// <summary>A reward grid inside its own scroll view (the scripts reset the view around the grid).</summary>
     static UIGrid RewardGrid(GameObject parent)
     {
@@ -33,7 +25,7 @@ public static partial class Prefabs
     {
         UI_Quest quest = Window<UI_Quest>(UIManager.WindowState.Quest);
         GameObject go = quest.gameObject;
-        quest.m_spriteBtn = new[] { QuestTab(go, "btn_daily"), QuestTab(go, "btn_normal") };
+        quest.m_spriteBtn = new[] { TabButton(go, "btn_daily"), TabButton(go, "btn_normal") };
         quest.m_scrollView = ScrollView(go);
         quest.m_objItem = QuestItem(go);
         quest.m_labelType = Scenes.Label(go, "label_type");
@@ -83,7 +75,7 @@ public static partial class Prefabs
     {
         UI_AchievementPanel panel = Window<UI_AchievementPanel>(UIManager.WindowState.Achievement);
         GameObject go = panel.gameObject;
-        panel.m_spriteBtn = new[] { QuestTab(go, "btn_battle"), QuestTab(go, "btn_cash"), QuestTab(go, "btn_normal") };
+        panel.m_spriteBtn = new[] { TabButton(go, "btn_battle"), TabButton(go, "btn_cash"), TabButton(go, "btn_normal") };
         panel.m_scrollView = ScrollView(go);
 
         UI_AchievementItem item = Scenes.Add<UI_AchievementItem>(go, "AchievementItem", false);
