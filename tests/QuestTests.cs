@@ -19,8 +19,7 @@ public class QuestTests : GameTest
     public void J23_FinishedDailyQuestPaysOnceAndNormalQuestTakesItsItems()
     {
         UserData user = ToLobby();
-        user.SetStamina(3);     // as a battle costs it; the manager's timer then runs from now
-        ((StaminaManager)Program.Find("StaminaManager")).SetStaminaTime();
+        user.SetStamina(3);     // as battles cost it
         Play("tap UI_MainMenu.OnClickQuest", "tap UI_Quest.OnClickItem 3", "tap UI_Quest.OnClickFinish");
         Assert.True(((UI_Quest)Program.Find("UI_Quest")).m_spriteFinishBtn.isGray);
         Assert.Equal(2, (int)user.Stamina);
