@@ -1,6 +1,6 @@
 // The shop windows: the store (StoreUI), the sell store (SellStoreUI), the skill-page shop
-// (SellSkillUI), the cash shop (CashShopUI, its UI_CashShopItem rows), the gacha box (GachaUI, its
-// UI_GachaItem cards) and the item pop-up they show (UI/Controller/GetItem).
+// (SellSkillUI), the cash shop (CashShopUI, its UI_CashShopItem rows) and the gacha box (GachaUI,
+// its UI_GachaItem cards).
 using UnityEngine;
 
 public static partial class Prefabs
@@ -12,7 +12,6 @@ public static partial class Prefabs
         EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI_WINDOW + "SellSkillUI", SellSkillWindow);
         EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI_WINDOW + "CashShopUI", CashShopWindow);
         EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI_WINDOW + "GachaUI", GachaWindow);
-        EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI + "GetItem", GetItemPopup);
     }
 
     /// <summary>A tab button: its sprite and the button whose normal sprite the window swaps.</summary>
@@ -121,17 +120,5 @@ public static partial class Prefabs
             card.m_objStarList[i] = Scenes.Node(card.m_objEnable, "star_" + i, false);
         gacha.m_objItem = card.gameObject;
         return go;
-    }
-
-    /// <summary>"{item} N개 획득!": slides and fades, then hides itself (LobbyManager.ShowGetItem).</summary>
-    static GameObject GetItemPopup()
-    {
-        GetItemCtrl popup = Scenes.Add<GetItemCtrl>(null, "GetItem");
-        popup.gameObject.AddComponent<UISprite>();
-        popup.m_textureIcon = Scenes.Add<UITexture>(popup.gameObject, "texture_icon");
-        popup.m_labelComment = Scenes.Label(popup.gameObject, "label_getItem");
-        popup.m_tweenAlpha = Scenes.Tween<TweenAlpha>(popup.gameObject);
-        popup.m_tweenPosition = Scenes.Tween<TweenPosition>(popup.gameObject);
-        return popup.gameObject;
     }
 }

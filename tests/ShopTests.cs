@@ -27,17 +27,27 @@ public class ShopTests : GameTest
         return user;
     }
 
-    static string Play(params string[] lines)
+    /// <summary>Holds the move joystick toward (x,0,z) for some seconds, then lets go.</summary>
+    static void Walk(string direction, float seconds)
     {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines)
-            Program.Execute(line, output);
-        return output.ToString();
+        Play("set ControllerManager.JoyStick " + direction, "wait " + seconds, "set ControllerManager.JoyStick 0,0,0");
     }
 
-    static T Open<T>(UIManager.WindowState state) where T : Component
+    /// <summary>Through the store portal, up to the random store's NPC, and its enter button.</summary>
+    static void EnterStore()
     {
-        return UIManager.Instance.ShowWindow(state, false).GetComponent<T>();
+        Walk("0,0,1", 1.8f);
+        Play("tap UI_Portal.OnClickGo", "wait 1");
+        Walk("1,0,0", 1.6f);
+        Play("tap UI_StoreEnter.OnClickStoreEnter");
+    }
+
+    /// <summary>The tap on the store's row of the first stock entry that matches (row N is UI_EquipItem[N + 1], after the detail slot).</summary>
+    static SHOP_ITEM_DATA TapStock(System.Predicate<SHOP_ITEM_DATA> match)
+    {
+        SHOP_ITEM_DATA entry = UserData.Instance.ShopItemList.Find(match);
+        Play("tap UI_EquipItem[" + (UserData.Instance.ShopItemList.IndexOf(entry) + 1) + "].OnClick");
+        return entry;
     }
 
     static int Count(int item) { return UserData.Instance.GetItemCount(item); }
@@ -46,14 +56,13 @@ public class ShopTests : GameTest
     public void J12_StoreSellsRolledStockForItsShownPrice()
     {
         UserData user = ToLobby(1000, 0);
-        Random.InitState(12);
-        Open<UI_Store>(UIManager.WindowState.Store).SetData(1); // as UI_StoreEnter.OnClickStoreEnter does
+        EnterStore();
         Assert.Equal(12, user.ShopItemList.Count);
-        SHOP_ITEM_DATA bundle = user.ShopItemList.Find(s => s.Index == 1001 || s.Index == 2001 || s.Index == 117);
+        SHOP_ITEM_DATA bundle = TapStock(s => DataManager.ItemDB.ITEM_DATA[s.Index].CashType == CASH_TYPE.GOLD && s.Count > 1);
         int item = bundle.Index, count = bundle.Count, before = Count(item);
         int price = DataManager.ItemDB.ITEM_DATA[item].BuyCash * count;
 
-        Assert.Contains("label_price: " + price.ToString("N0"), Play("tap UI_Store.OnClickItem " + item, "screen"));
+        Assert.Contains("label_price: " + price.ToString("N0"), Play("screen"));
         Assert.Contains("label_notice: " + DataManager.ItemDB.ITEM_DATA[item].Name + " 아이템을 구입했습니다.", Play("tap UI_Store.OnClickBuy", "screen"));
         Assert.Equal(1000 - price, (int)user.Gold);
         Assert.Equal(before + count, Count(item));
@@ -68,9 +77,9 @@ public class ShopTests : GameTest
     public void J12_TooLittleGoldOrAFullBagBuysNothing()
     {
         UserData user = ToLobby(0, 0);
-        Open<UI_Store>(UIManager.WindowState.Store).SetData(1);
-        int item = user.ShopItemList.Find(s => DataManager.ItemDB.ITEM_DATA[s.Index].CashType == CASH_TYPE.GOLD).Index;
-        Assert.Contains("label_notice: 골드가 부족합니다.", Play("tap UI_Store.OnClickItem " + item, "tap UI_Store.OnClickBuy", "screen"));
+        EnterStore();
+        TapStock(s => DataManager.ItemDB.ITEM_DATA[s.Index].CashType == CASH_TYPE.GOLD);
+        Assert.Contains("label_notice: 골드가 부족합니다.", Play("tap UI_Store.OnClickBuy", "screen"));
         user.Gold = 10000;
         user.MaxItemCount = user.UserItemList.Count;
         Assert.Contains("label_notice: 인벤토리 슬롯이 부족합니다.", Play("tap UI_Store.OnClickBuy", "screen"));
@@ -82,8 +91,8 @@ public class ShopTests : GameTest
     public void J13_SellStoreSellsACountOfAnItemForGold()
     {
         UserData user = ToLobby(0, 0);
-        Open<UI_SellStore>(UIManager.WindowState.SellStore).SetData(UI_SellStore.USER_WINDOW_TYPE.EQUIP); // as NPCManager.OnClickSellStore does
-        string screen = Play("tap UI_SellStore.OnClickPotion", "set UI_SellStore.m_inputSellCount 3", "tap UI_SellStore.OnUpdateSellCount 3", "screen");
+        Walk("0.7,0,0.7", 1.6f);
+        string screen = Play("tap UI_Enter.OnClickEnter", "tap UI_SellStore.OnClickPotion", "set UI_SellStore.m_inputSellCount 3", "tap UI_SellStore.OnUpdateSellCount 3", "screen");
         Assert.Contains("label_itemName: 체력 물약", screen);
         Assert.Contains("label_sellPrice: 15", screen);
         Play("tap UI_SellStore.OnClickSell", "tap UI_Message.OnClickBtnA");
@@ -101,7 +110,7 @@ public class ShopTests : GameTest
     {
         UserData user = ToLobby(0, 0);
         user.SetItemCount(3001, 3, true);
-        Open<UI_SellSkill>(UIManager.WindowState.SellSkill).SetData(UI_SellSkill.BUTTON_TYPE.SELL); // as UI_SkillInfo.OnClickSellSkill does
+        UIManager.Instance.ShowWindow(UIManager.WindowState.SellSkill).GetComponent<UI_SellSkill>().SetData(UI_SellSkill.BUTTON_TYPE.SELL); // as UI_SkillInfo.OnClickSellSkill does
         Assert.Contains("label_sellPrice: 3", Play("screen"));
         Play("tap UI_SellSkill.OnClickSell", "tap UI_Message.OnClickBtnA");
         Assert.Equal(3, (int)user.SkillCash);
@@ -110,7 +119,7 @@ public class ShopTests : GameTest
         Assert.Contains("label_notice: 스킬포인트가 부족합니다.", Play("tap UI_SellSkill.OnClickBuyBtn", "tap UI_SellSkill.OnClickBuy", "screen"));
         user.SkillCash = 10;
         string screen = Play("tap UI_SellSkill.OnClickBuy", "tap UI_Message.OnClickBtnA", "screen");
-        Assert.Contains("label_getItem: 베기 스킬북 1개 획득!", screen);
+        Assert.Contains("label_comment: 베기 스킬북 1개 획득!", screen);
         Assert.Contains("label_skillCash: 0", screen);
         Assert.Equal(1, Count(3001));
     }
