@@ -14,14 +14,6 @@ public static partial class Prefabs
         EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI_WINDOW + "GachaUI", GachaWindow);
     }
 
-    /// <summary>A tab button: its sprite and the button whose normal sprite the window swaps.</summary>
-    static UISprite TabButton(GameObject parent, string name)
-    {
-        UISprite sprite = Scenes.Add<UISprite>(parent, name);
-        sprite.gameObject.AddComponent<UIButton>();
-        return sprite;
-    }
-
     /// <summary>The timed store: rolled stock as a list, the chosen item's details, price and 3D preview.</summary>
     static GameObject StoreWindow()
     {

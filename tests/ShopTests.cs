@@ -119,7 +119,7 @@ public class ShopTests : GameTest
         Assert.Contains("label_notice: 스킬포인트가 부족합니다.", Play("tap UI_SellSkill.OnClickBuyBtn", "tap UI_SellSkill.OnClickBuy", "screen"));
         user.SkillCash = 10;
         string screen = Play("tap UI_SellSkill.OnClickBuy", "tap UI_Message.OnClickBtnA", "screen");
-        Assert.Contains("label_comment: 베기 스킬북 1개 획득!", screen);
+        Assert.Contains("label_getItem: 베기 스킬북 1개 획득!", screen);
         Assert.Contains("label_skillCash: 0", screen);
         Assert.Equal(1, Count(3001));
     }
