@@ -110,8 +110,7 @@ public class ShopTests : GameTest
     {
         UserData user = ToLobby(0, 0);
         user.SetItemCount(3001, 3, true);
-        UIManager.Instance.ShowWindow(UIManager.WindowState.SellSkill).GetComponent<UI_SellSkill>().SetData(UI_SellSkill.BUTTON_TYPE.SELL); // as UI_SkillInfo.OnClickSellSkill does
-        Assert.Contains("label_sellPrice: 3", Play("screen"));
+        Assert.Contains("label_sellPrice: 3", Play("tap UI_MainMenu.OnClickCharacterInfo", "tap UI_CharacterInfoPanel.OnClickSkillInfo", "tap UI_SkillInfo.OnClickSellSkill", "screen"));
         Play("tap UI_SellSkill.OnClickSell", "tap UI_Message.OnClickBtnA");
         Assert.Equal(3, (int)user.SkillCash);
         Assert.Equal(0, Count(3001));
