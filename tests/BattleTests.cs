@@ -3,36 +3,32 @@
 // defense battle, fights it by taps and comes back with the gains.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class BattleTests : GameTest
 {
     /// <summary>
-    /// A new player in the lobby (the lasting managers from scene Logo), whose world map holds a
-    /// defense of stage 1 (label 5), a cleared defense (label 6) and a raid (label 7).
+    /// A new player in the lobby, whose world map holds a defense of stage 1 (label 4), a cleared
+    /// defense (label 5) and a raid (label 6).
     /// </summary>
     static void ToLobby()
     {
-        DataManager.Init();
-        UserData.Init();
+        Launch();
         UserData user = UserData.Instance;
         user.NickName = "Hero";
         user.DungeonRefreshNextTime = DateTime.Now.AddHours(1).ToString("yyyyMMddHHmmss");
         user.DungeonData.Add(new USER_DUNGEON_DATA { PositionIndex = 4, DungeonIndex = 1, DungeonType = DUNGEON_TYPE.DEFENSE });
         user.DungeonData.Add(new USER_DUNGEON_DATA { PositionIndex = 5, DungeonIndex = 2, DungeonType = DUNGEON_TYPE.DEFENSE, Clear = true });
         user.DungeonData.Add(new USER_DUNGEON_DATA { PositionIndex = 6, DungeonIndex = 1, DungeonType = DUNGEON_TYPE.RAID });
-        Program.Start();
-        MonoSingleton<LoadingManager>.Instance.LoadScene(SCENE_TYPE.Lobby);
-        EngineHost.Run(2);
+        Play("tap LoadingManager.LoadScene Lobby", "wait 3");
     }
 
-    /// <summary>From the lobby's battle portal (BattleMode window) to the world map.</summary>
+    /// <summary>From the lobby, walking into the battle portal (BattleMode window), to the world map.</summary>
     static string ToMap()
     {
         ToLobby();
-        UIManager.Instance.ShowWindow(UIManager.WindowState.BattleMode, false);
+        Assert.Contains("windows: BattleMode", Play("set ControllerManager.JoyStick 0,0,-1", "wait 1.7", "set ControllerManager.JoyStick 0,0,0", "screen"));
         return Play("tap UI_BattleMode.OnClickMap", "wait 2", "screen");
     }
 
@@ -40,15 +36,7 @@ public class BattleTests : GameTest
     static void ToDefense()
     {
         ToMap();
-        Play("tap MapLabelManager#5.OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickBattle", "wait 3");
-    }
-
-    static string Play(params string[] lines)
-    {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines)
-            Program.Execute(line, output);
-        return output.ToString();
+        Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickBattle", "wait 3");
     }
 
     static T Find<T>() where T : Component
@@ -73,7 +61,7 @@ public class BattleTests : GameTest
     public void J26_KnightWithASkillAndAPotionEntersTheBattleForOneStamina()
     {
         ToMap();
-        Play("tap MapLabelManager#5.OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickSkillChange");
+        Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickSkillChange");
         Assert.Contains("label_name: 베기", Play("tap UI_SkillSelect.OnClickEquip", "screen"));
         Assert.Equal(new[] { 1 }, UserData.Instance.BattleInit.JobSkill[JOB_TYPE.KNIGHT].ConvertAll(s => (int)s));
 
@@ -96,10 +84,9 @@ public class BattleTests : GameTest
     public void J26_NoStaminaKeepsThePlayerOnTheMap()
     {
         ToMap();
-        Play("tap MapLabelManager#5.OnClick", "tap UI_DefenseMode.OnClickWave3");
         UserData.Instance.Stamina = 0;
-        Find<UI_CharacterSelect>().OnClickBattle();
-        Assert.Contains("스테미너가 부족합니다.", Play("wait 2", "screen"));
+        string screen = Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickBattle", "wait 2", "screen");
+        Assert.Contains("스테미너가 부족합니다.", screen);
         Assert.Equal("Map", EngineHost.ActiveScene);
     }
 
@@ -111,8 +98,8 @@ public class BattleTests : GameTest
         Assert.Contains("[디펜스] / 슬라임", screen);
         Assert.Contains("[레이드] / 골렘", screen);
 
-        Assert.Contains("이미 던전을 클리어 하였습니다.", Play("tap MapLabelManager#6.OnClick", "screen"));
-        Assert.Contains("windows: DefenseMode", Play("tap MapLabelManager#5.OnClick", "screen"));
+        Assert.Contains("이미 던전을 클리어 하였습니다.", Play("tap MapLabelManager[5].OnClick", "screen"));
+        Assert.Contains("windows: DefenseMode", Play("tap MapLabelManager[4].OnClick", "screen"));
         Assert.Equal(1, (int)UserData.Instance.BattleInit.StageIndex);
         Assert.Equal(DUNGEON_TYPE.DEFENSE, UserData.Instance.BattleInit.DungeonType);
 
@@ -127,6 +114,7 @@ public class BattleTests : GameTest
         UserData.Instance.DungeonData.Clear();
         UserData.Instance.GetUserLevelData().MatchMonster.Clear();
         Play("tap LoadingManager.LoadScene Map", "wait 2");
+        DataManager.UserLevelDB.Load();
         Assert.Equal(3, UserData.Instance.DungeonData.Count);
     }
 
@@ -159,7 +147,7 @@ public class BattleTests : GameTest
     public void J28_ASkillCostsManaTooLittleIsRefusedAndPauseExitEndsTheBattle()
     {
         ToMap();
-        Play("tap MapLabelManager#5.OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickSkillChange", "tap UI_SkillSelect.OnClickEquip",
+        Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickSkillChange", "tap UI_SkillSelect.OnClickEquip",
             "tap UIManager.HideWindow", "tap UI_CharacterSelect.OnClickBattle", "wait 3");
         Assert.Contains("label_energy: 80/100", Play("tap CharacterUIController.OnClickSkill1", "screen"));
         Assert.Contains("마나가 부족합니다.", Play("set HeroCtrl.HERO_CURRENT_ENERGY 5", "wait 6", "tap CharacterUIController.OnClickSkill1", "screen"));
