@@ -84,9 +84,10 @@ public class BattleTests : GameTest
     public void J26_NoStaminaKeepsThePlayerOnTheMap()
     {
         ToMap();
+        Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3");
         UserData.Instance.Stamina = 0;
-        string screen = Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickBattle", "wait 2", "screen");
-        Assert.Contains("스테미너가 부족합니다.", screen);
+        Find<UI_CharacterSelect>().OnClickBattle();
+        Assert.Contains("스테미너가 부족합니다.", Play("wait 2", "screen"));
         Assert.Equal("Map", EngineHost.ActiveScene);
     }
 
