@@ -13,10 +13,7 @@ public static partial class Scenes
     {
         GameObject ui = UIRootWithNotice();
 
-        CameraManager cameraManager = Add<CameraManager>(null, "CameraManager");
-        GameObject mainCamera = Node(cameraManager.gameObject, "Main Camera");
-        mainCamera.tag = "MainCamera";
-        mainCamera.AddComponent<Camera>();
+        FollowCamera();
 
         Add<LobbyManager>(null, "LobbyManager");
 
@@ -31,13 +28,7 @@ public static partial class Scenes
         for (int i = 0; i < rod.m_LinePointList.Length; i++)
             rod.m_LinePointList[i] = Node(rod.gameObject, "LinePoint" + i);
 
-        TopUIPanel top = Add<TopUIPanel>(ui, "TopUIPanel");
-        top.m_labelGold = Label(top.gameObject, "label_gold");
-        top.m_labelGem = Label(top.gameObject, "label_gem");
-        top.m_labelStamina = Label(top.gameObject, "label_stamina");
-        top.m_labelLevel = Label(top.gameObject, "label_level");
-        top.m_labelName = Label(top.gameObject, "label_name");
-        top.m_spriteExpGage = Add<UISprite>(top.gameObject, "sprite_expGage");
+        TopBar(ui);
 
         FishingUI fishing = Add<FishingUI>(ui, "FishingUI");
         fishing.m_buttomBorder = Node(fishing.gameObject, "ButtomBorder");

@@ -83,6 +83,27 @@ public static partial class Scenes
         return root;
     }
 
+    /// <summary>The camera that follows the hero: CameraManager with its "Main Camera".</summary>
+    public static void FollowCamera()
+    {
+        CameraManager cameraManager = Add<CameraManager>(null, "CameraManager");
+        GameObject mainCamera = Node(cameraManager.gameObject, "Main Camera");
+        mainCamera.tag = "MainCamera";
+        mainCamera.AddComponent<Camera>();
+    }
+
+    /// <summary>The top bar: gold, gems, stamina, level and name (TopUIPanel).</summary>
+    public static void TopBar(GameObject ui)
+    {
+        TopUIPanel top = Add<TopUIPanel>(ui, "TopUIPanel");
+        top.m_labelGold = Label(top.gameObject, "label_gold");
+        top.m_labelGem = Label(top.gameObject, "label_gem");
+        top.m_labelStamina = Label(top.gameObject, "label_stamina");
+        top.m_labelLevel = Label(top.gameObject, "label_level");
+        top.m_labelName = Label(top.gameObject, "label_name");
+        top.m_spriteExpGage = Add<UISprite>(top.gameObject, "sprite_expGage");
+    }
+
     #endregion
 
     #region Scenes
@@ -147,10 +168,7 @@ public static partial class Scenes
     {
         GameObject ui = UIRootWithNotice();
 
-        CameraManager cameraManager = Add<CameraManager>(null, "CameraManager");
-        GameObject mainCamera = Node(cameraManager.gameObject, "Main Camera");
-        mainCamera.tag = "MainCamera";
-        mainCamera.AddComponent<Camera>();
+        FollowCamera();
 
         LobbyManager lobby = Add<LobbyManager>(null, "LobbyManager");
         lobby.m_placeEntryDataList = new List<LobbyManager.PlaceEntryData>
@@ -159,13 +177,7 @@ public static partial class Scenes
             new LobbyManager.PlaceEntryData { m_placeType = LobbyManager.PLACE_TYPE.LOBBY_STORE, m_position = new Vector3(0, 0, 5), m_rotation = Vector3.zero },
         };
 
-        TopUIPanel top = Add<TopUIPanel>(ui, "TopUIPanel");
-        top.m_labelGold = Label(top.gameObject, "label_gold");
-        top.m_labelGem = Label(top.gameObject, "label_gem");
-        top.m_labelStamina = Label(top.gameObject, "label_stamina");
-        top.m_labelLevel = Label(top.gameObject, "label_level");
-        top.m_labelName = Label(top.gameObject, "label_name");
-        top.m_spriteExpGage = Add<UISprite>(top.gameObject, "sprite_expGage");
+        TopBar(ui);
 
         UI_MainMenu menu = Add<UI_MainMenu>(ui, "MainMenu");
         menu.m_objMotionPanel = Node(menu.gameObject, "MotionPanel");
