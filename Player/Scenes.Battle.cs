@@ -78,10 +78,7 @@ public static partial class Scenes
         Add<ResourceManager>(null, "ResourceManager");
         Add<UIController>(ui, "UIController");
 
-        CameraManager cameraManager = Add<CameraManager>(null, "CameraManager");
-        GameObject mainCamera = Node(cameraManager.gameObject, "Main Camera");
-        mainCamera.tag = "MainCamera";
-        mainCamera.AddComponent<Camera>();
+        FollowCamera();
 
         MinimapManager minimap = Add<MinimapManager>(ui, "Minimap");
         minimap.m_objItem = Add<UISprite>(minimap.gameObject, "sprite_point", false).gameObject;
