@@ -1,5 +1,5 @@
-// Prefabs of the fishing scene: the prompt at the spot (FishingEnterUI), the fishing store window
-// (FishingStoreUI) and the caught-item pop-up (GetItem). Rod and bait models stay blank placeholders.
+// Prefabs of the fishing scene: the prompt at the spot (FishingEnterUI) and the fishing store window
+// (FishingStoreUI). The caught-item pop-up is the lobby's GetItem; rod and bait models stay blank.
 using UnityEngine;
 
 public static partial class Prefabs

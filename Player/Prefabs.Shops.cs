@@ -1,6 +1,6 @@
 // The shop windows: the store (StoreUI), the sell store (SellStoreUI), the skill-page shop
-// (SellSkillUI), the cash shop (CashShopUI, its UI_CashShopItem rows), the gacha box (GachaUI, its
-// UI_GachaItem cards) and the item pop-up they show (UI/Controller/GetItem).
+// (SellSkillUI), the cash shop (CashShopUI, its UI_CashShopItem rows) and the gacha box (GachaUI,
+// its UI_GachaItem cards).
 using UnityEngine;
 
 public static partial class Prefabs

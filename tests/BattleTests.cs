@@ -3,36 +3,32 @@
 // defense battle, fights it by taps and comes back with the gains.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class BattleTests : GameTest
 {
     /// <summary>
-    /// A new player in the lobby (the lasting managers from scene Logo), whose world map holds a
-    /// defense of stage 1 (label 5), a cleared defense (label 6) and a raid (label 7).
+    /// A new player in the lobby, whose world map holds a defense of stage 1 (label 4), a cleared
+    /// defense (label 5) and a raid (label 6).
     /// </summary>
     static void ToLobby()
     {
-        DataManager.Init();
-        UserData.Init();
+        Launch();
         UserData user = UserData.Instance;
         user.NickName = "Hero";
         user.DungeonRefreshNextTime = DateTime.Now.AddHours(1).ToString("yyyyMMddHHmmss");
         user.DungeonData.Add(new USER_DUNGEON_DATA { PositionIndex = 4, DungeonIndex = 1, DungeonType = DUNGEON_TYPE.DEFENSE });
         user.DungeonData.Add(new USER_DUNGEON_DATA { PositionIndex = 5, DungeonIndex = 2, DungeonType = DUNGEON_TYPE.DEFENSE, Clear = true });
         user.DungeonData.Add(new USER_DUNGEON_DATA { PositionIndex = 6, DungeonIndex = 1, DungeonType = DUNGEON_TYPE.RAID });
-        Program.Start();
-        MonoSingleton<LoadingManager>.Instance.LoadScene(SCENE_TYPE.Lobby);
-        EngineHost.Run(2);
+        Play("tap LoadingManager.LoadScene Lobby", "wait 3");
     }
 
-    /// <summary>From the lobby's battle portal (BattleMode window) to the world map.</summary>
+    /// <summary>From the lobby, walking into the battle portal (BattleMode window), to the world map.</summary>
     static string ToMap()
     {
         ToLobby();
-        UIManager.Instance.ShowWindow(UIManager.WindowState.BattleMode, false);
+        Assert.Contains("windows: BattleMode", Play("set ControllerManager.JoyStick 0,0,-1", "wait 1.7", "set ControllerManager.JoyStick 0,0,0", "screen"));
         return Play("tap UI_BattleMode.OnClickMap", "wait 2", "screen");
     }
 
@@ -41,14 +37,6 @@ public class BattleTests : GameTest
     {
         ToMap();
         Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickBattle", "wait 3");
-    }
-
-    static string Play(params string[] lines)
-    {
-        StringWriter output = new StringWriter();
-        foreach (string line in lines)
-            Program.Execute(line, output);
-        return output.ToString();
     }
 
     static T Find<T>() where T : Component
@@ -96,9 +84,10 @@ public class BattleTests : GameTest
     public void J26_NoStaminaKeepsThePlayerOnTheMap()
     {
         ToMap();
+        Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3");
         UserData.Instance.Stamina = 0;
-        string screen = Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickBattle", "wait 2", "screen");
-        Assert.Contains("스테미너가 부족합니다.", screen);
+        Find<UI_CharacterSelect>().OnClickBattle();
+        Assert.Contains("스테미너가 부족합니다.", Play("wait 2", "screen"));
         Assert.Equal("Map", EngineHost.ActiveScene);
     }
 
@@ -126,6 +115,7 @@ public class BattleTests : GameTest
         UserData.Instance.DungeonData.Clear();
         UserData.Instance.GetUserLevelData().MatchMonster.Clear();
         Play("tap LoadingManager.LoadScene Map", "wait 2");
+        DataManager.UserLevelDB.Load();
         Assert.Equal(3, UserData.Instance.DungeonData.Count);
     }
 
@@ -151,6 +141,22 @@ public class BattleTests : GameTest
         Assert.True(UserData.Instance.DungeonData[0].Clear);
 
         Assert.Contains("label_gold: " + battle.m_dropGold, Play("tap Defense_ResultPanel.OnClickExit", "wait 3", "screen"));
+        Assert.Equal("Lobby", EngineHost.ActiveScene);
+    }
+
+    [Fact]
+    public void J28_ASkillCostsManaTooLittleIsRefusedAndPauseExitEndsTheBattle()
+    {
+        ToMap();
+        Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickSkillChange", "tap UI_SkillSelect.OnClickEquip",
+            "tap UIManager.HideWindow", "tap UI_CharacterSelect.OnClickBattle", "wait 3");
+        Assert.Contains("label_energy: 80/100", Play("tap CharacterUIController.OnClickSkill1", "screen"));
+        Assert.Contains("마나가 부족합니다.", Play("set HeroCtrl.HERO_CURRENT_ENERGY 5", "wait 6", "tap CharacterUIController.OnClickSkill1", "screen"));
+
+        Play("tap DefenseUI.OnClickPause");
+        Assert.Equal(0.001f, Time.timeScale);
+        Assert.Contains("label_title: 게임 종료", Play("tap PausePanel.OnClickExit", "screen"));
+        Play("tap Defense_ResultPanel.OnClickExit", "wait 3");
         Assert.Equal("Lobby", EngineHost.ActiveScene);
     }
 
