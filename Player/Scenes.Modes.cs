@@ -15,7 +15,7 @@ public static partial class Scenes
     {
         BattleScene battle = Battle(Vector3.zero);
         Add<RaidManager>(null, "RaidManager");
-        Trigger<RaidChatManager>("RaidChat", new Vector3(-9, 0, 11)).GetComponent<BoxCollider>().size = new Vector3(30, 4, 2);
+        Trigger<RaidChatManager>("RaidChat", new Vector3(-4, 0, 5)).GetComponent<BoxCollider>().size = new Vector3(30, 4, 2);
 
         RaidUI raid = Add<RaidUI>(battle.UI, "RaidUI");
         BattleHud(raid, battle);
@@ -24,10 +24,10 @@ public static partial class Scenes
 
     /// <summary>
     /// Carriage escort: the cart (HorseManager, HorseCtrl, NavMeshAgent, a body the monsters find
-    /// by tag Building_Player and hit on layer Building_Hero) starts at CarriageManager's fixed start (20, 0, 13) and drives to the
-    /// waypoints in order; a wave comes from its spawn point ahead of each waypoint but the last,
-    /// one spawn point per wave of CarriageSpawnTable's row. CarriageUI adds the cart's HP and the
-    /// distance bar.
+    /// by tag Building_Player and hit on layer Building_Hero) starts at CarriageManager's fixed
+    /// start (20, 0, 13) and drives to the waypoints in order; a wave comes from its spawn point
+    /// ahead of each waypoint but the last, one spawn point per wave of CarriageSpawnTable's row.
+    /// CarriageUI adds the cart's HP and the distance bar.
     /// </summary>
     public static void Carriage()
     {
@@ -43,7 +43,7 @@ public static partial class Scenes
         for (int i = 0; i < waves; i++)
         {
             carriage.m_monsterPosList.Add(Node(carriage.gameObject, "MonsterPos_" + i).transform);
-            carriage.m_monsterPosList[i].position = waypoints[Mathf.Min(i, waypoints.Length - 1)] + new Vector3(0, 0, 12);
+            carriage.m_monsterPosList[i].position = waypoints[i] + new Vector3(0, 0, 12);
         }
 
         GameObject horse = Node(null, "Carriage");

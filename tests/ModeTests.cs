@@ -101,6 +101,7 @@ public class ModeTests : GameTest
         Assert.True(boss.IS_BOSS);
         Assert.Equal(6, boss.MONSTER_INDEX);
 
+        Assert.Contains("골렘을 처치하십시오.", Play("set ControllerManager.JoyStick -0.64,0,0.77", "wait 1.5", "screen"));
         WalkTo(boss.transform.position, 3);
         Fight(boss);
         string screen = Play("wait 3", "screen");
