@@ -38,12 +38,6 @@ public static partial class Prefabs
         return monster;
     }
 
-    /// <summary>A grid inside a scroll view (the scroll view is found from the grid).</summary>
-    static UIGrid GridInScrollView(GameObject parent)
-    {
-        return Scenes.Add<UIGrid>(ScrollView(parent).gameObject, "Grid");
-    }
-
     /// <summary>DepthManager: keeps the window's inner panels above it.</summary>
     static void Depth(GameObject window)
     {

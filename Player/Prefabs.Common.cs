@@ -25,6 +25,12 @@ public static partial class Prefabs
         return Scenes.Add<UIScrollView>(parent, name);
     }
 
+    /// <summary>A grid inside its own scroll view (the scripts reset the view around the grid).</summary>
+    public static UIGrid GridInScrollView(GameObject parent)
+    {
+        return Scenes.Add<UIGrid>(ScrollView(parent).gameObject, "Grid");
+    }
+
     /// <summary>A tab button: its sprite and the button whose normal sprite the window swaps.</summary>
     public static UISprite TabButton(GameObject parent, string name)
     {

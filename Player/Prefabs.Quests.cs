@@ -11,12 +11,6 @@ public static partial class Prefabs
         EngineHost.RegisterPrefab(ResourcePath.PATH_RESOURCE_UI_WINDOW + "AchievementUI", AchievementWindow);
     }
 
-    /// <summary>A reward grid inside its own scroll view (the scripts reset the view around the grid).</summary>
-    static UIGrid RewardGrid(GameObject parent)
-    {
-        return Scenes.Add<UIGrid>(ScrollView(parent, "RewardScrollView").gameObject, "grid_reward");
-    }
-
     /// <summary>
     /// The quest window: daily / normal tabs, the list of quests and the chosen quest's detail
     /// (type, requester, goal, progress, rewards, the finish button and its clear mark).
@@ -32,7 +26,7 @@ public static partial class Prefabs
         quest.m_labelReqeust = Scenes.Label(go, "label_request");
         quest.m_labelName = Scenes.Label(go, "label_goal");
         quest.m_labelCount = Scenes.Label(go, "label_progress");
-        quest.m_grid = RewardGrid(go);
+        quest.m_grid = GridInScrollView(go);
         quest.m_objGetItem = EquipItem(go, "reward_item", false).gameObject;
         quest.m_objClear = Scenes.Node(go, "clear", false);
         quest.m_spriteFinishBtn = Scenes.Add<UISprite>(go, "btn_finish");
@@ -63,7 +57,7 @@ public static partial class Prefabs
         GameObject go = npcQuest.gameObject;
         npcQuest.m_labelNpcName = Scenes.Label(go, "label_npcName");
         npcQuest.m_labelComment = Scenes.Label(go, "label_comment");
-        npcQuest.m_grid = RewardGrid(go);
+        npcQuest.m_grid = GridInScrollView(go);
         npcQuest.m_objItem = EquipItem(go, "reward_item", false).gameObject;
         npcQuest.m_objEnable = Scenes.Node(go, "btn_accept", false);
         npcQuest.m_objQuest = Scenes.Node(go, "btn_handIn", false);
