@@ -32,11 +32,11 @@ public class BattleTests : GameTest
         return Play("tap UI_BattleMode.OnClickMap", "wait 2", "screen");
     }
 
-    /// <summary>The map's defense of stage 1, three waves, the knight: into scene Defense.</summary>
-    static void ToDefense()
+    /// <summary>The map's defense of stage 1, three waves (or the given count), the knight: into scene Defense.</summary>
+    static void ToDefense(int waves = 3)
     {
         ToMap();
-        Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickBattle", "wait 3");
+        Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave" + waves, "tap UI_CharacterSelect.OnClickBattle", "wait 3");
     }
 
     static T Find<T>() where T : Component
@@ -161,9 +161,9 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void J29_SkipWaitsForTheWaveTheDeadZoneCostsALifeTheBossComesAndTheHeroFalls()
+    public void J29_SkipWaitsForTheWaveTheDeadZoneCostsLivesTheFourthOfSixWavesComesAndTheHeroFalls()
     {
-        ToDefense();
+        ToDefense(6);
         Play("tap DefenseUI.OnClickSkip", "tap DefenseUI.OnClickSkip");
         Assert.Equal(1, Find<DefenseManager>().Wave);
 
@@ -171,7 +171,11 @@ public class BattleTests : GameTest
         Assert.Contains(Find<BattleManager>().MONSTER_LIST.Values, m => m.IS_BOSS);
         Assert.Contains("남은 목숨 : 8/10", Play("wait 10", "screen"));
 
-        Play("set ControllerManager.JoyStick -1,0,0", "wait 3", "set ControllerManager.JoyStick 0,0,0", "tap DefenseUI.OnClickSkip", "wait 60");
+        Assert.Contains("남은 목숨 : 2/10", Play("tap DefenseUI.OnClickSkip", "wait 20", "tap DefenseUI.OnClickSkip", "wait 20", "screen"));
+        Assert.Contains("WAVE 4/6", Play("set ControllerManager.JoyStick -1,0,0", "wait 3", "set ControllerManager.JoyStick 0,0,0", "tap DefenseUI.OnClickSkip", "wait 4", "screen"));
+        Assert.True(Find<BattleManager>().GetMonsterAlive());
+        Play("wait 60");
+        Assert.True(Find<HeroCtrl>().GET_CURRENT_HP <= 0);
         Assert.True(Find<Defense_ResultPanel>().gameObject.activeSelf);
         Assert.False(UserData.Instance.DungeonData[0].Clear);
     }

@@ -1,6 +1,6 @@
 // Tests of the battle modes (J30 raid, J31 carriage escort, J32 random dungeon): a new player
-// picks the mode's dungeon on the world map, goes through CharacterSelect into its scene, fights
-// it by taps and the joystick, and reads the result.
+// picks the mode's dungeon on the world map (or the raid in the BattleMode window), goes through
+// CharacterSelect into its scene, fights it by taps and the joystick, and reads the result.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,6 +12,7 @@ public class ModeTests : GameTest
     /// A new player (the lasting managers from scene Logo) on the world map, whose dungeons are a
     /// raid of stage 1 (label 4), a carriage escort of stage 1 (label 5) and a random dungeon of
     /// stage 1 (label 6); the label is tapped and CharacterSelect sends the knight into the mode.
+    /// Label 0: from the lobby's battle portal, the BattleMode window's raid button instead.
     /// </summary>
     static void Enter(int label)
     {
@@ -24,9 +25,11 @@ public class ModeTests : GameTest
         user.DungeonData.Add(new USER_DUNGEON_DATA { PositionIndex = 5, DungeonIndex = 1, DungeonType = DUNGEON_TYPE.CARRIAGE });
         user.DungeonData.Add(new USER_DUNGEON_DATA { PositionIndex = 6, DungeonIndex = 1, DungeonType = DUNGEON_TYPE.RANDOM_DUNGEON });
         Program.Start();
-        MonoSingleton<LoadingManager>.Instance.LoadScene(SCENE_TYPE.Map);
+        MonoSingleton<LoadingManager>.Instance.LoadScene(label > 0 ? SCENE_TYPE.Map : SCENE_TYPE.Lobby);
         EngineHost.Run(2);
-        Play("tap MapLabelManager[" + label + "].OnClick", "tap UI_CharacterSelect.OnClickSkillChange", "tap UI_SkillSelect.OnClickEquip", "tap UIManager.HideWindow",
+        if (label == 0)
+            Play("set ControllerManager.JoyStick 0,0,-1", "wait 1.7", "set ControllerManager.JoyStick 0,0,0");
+        Play(label > 0 ? "tap MapLabelManager[" + label + "].OnClick" : "tap UI_BattleMode.OnClickRaidMode", "tap UI_CharacterSelect.OnClickSkillChange", "tap UI_SkillSelect.OnClickEquip", "tap UIManager.HideWindow",
             "tap UI_CharacterSelect.OnClickPotion", "tap UI_PotionSelect.OnClickItem 1001", "tap UI_PotionItemDetail.OnClickEquip", "tap UIManager.HideWindow",
             "tap UI_CharacterSelect.OnClickBattle", "wait 3");
     }
@@ -113,9 +116,10 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void J30_TheHeroFallenLosesTheRaidWithoutItsExp()
+    public void J30_TheHeroFallenLosesTheBattleModeRaidWithoutItsExp()
     {
-        Enter(4);
+        Enter(0);
+        Assert.Equal(6, Find<BossMonsterController>().GetComponent<CharacterCtrl>().MONSTER_INDEX);
         WalkTo(Find<BossMonsterController>().transform.position, 3);
         Play("wait 60");
         Assert.True(Find<Defense_ResultPanel>().gameObject.activeSelf);
