@@ -103,10 +103,9 @@ public class StaminaManager : MonoSingleton<StaminaManager>
         if (UserData.Instance.Stamina >= m_userLevelData.Stamina)
             return;
 
-        // Spending from the cap stores the next point's time (UserData.SetStamina), so a time that
-        // ran out while full is read back from there before it counts.
-        if (UnbiasedTime.Instance.Now() > m_staminaTime)
-            System.DateTime.TryParseExact(UserData.Instance.NextStaminaTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture, DateTimeStyles.None, out m_staminaTime);
+        // Every spend stores the next point's time (UserData.SetStamina), so it is read back from
+        // there before it counts.
+        System.DateTime.TryParseExact(UserData.Instance.NextStaminaTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture, DateTimeStyles.None, out m_staminaTime);
         if (UnbiasedTime.Instance.Now() > m_staminaTime)
         {
             UserData.Instance.Stamina += 1;

@@ -23,10 +23,10 @@ public class TopUIPanel : MonoSingleton<TopUIPanel>
 
     void Update()
     {
-        // At or above the level's stamina cap there is no countdown, so the label set by
-        // UpdateData stays as is.
+        // At or above the level's stamina cap there is no countdown: the label shows the stamina alone.
         if(UserData.Instance.Stamina >= m_userLevelData.Stamina)
         {
+            m_labelStamina.text = string.Format("{0}/{1}", UserData.Instance.Stamina, m_userLevelData.Stamina);
             return;
         }
 

@@ -172,6 +172,7 @@ public class UI_ComposePanel : UIWindow {
 			MonoSingleton<NoticeManager>.Instance.ShowMessage(
 				string.Format("{0} 아이템제작 성공!", DataManager.ItemDB.ITEM_DATA[ (int)data.ComposeID].Name),"UI");
 		} else {
+			OnClickIcon(m_index);
 			MonoSingleton<NoticeManager>.Instance.ShowMessage(
 				string.Format("{0} 아이템제작을 실패하였습니다.", DataManager.ItemDB.ITEM_DATA[ (int)data.ComposeID].Name),"UI");
 		}

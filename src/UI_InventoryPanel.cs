@@ -198,6 +198,7 @@ public class UI_InventoryPanel : UIWindow
         // Rebuilds the list, since the count may have dropped to zero or new items may have
         // appeared.
         UpdateItemList();
+        m_labelItemCount.text = string.Format("{0}/{1}", UserData.Instance.UserItemList.Count, UserData.Instance.MaxItemCount);
     }
 
     public void OnClickAddSlot()

@@ -152,9 +152,9 @@ public class UI_MainMenu : MonoSingleton<UI_MainMenu> {
     // 모션 긍정
     public void OnClickMotion_Yes()
     {
-        // Each one-shot gesture first clears a looping pose bool so the trigger can play. Only the
-        // first set bool in this order is cleared, which assumes at most one pose is active at a
-        // time.
+        // Each one-shot gesture first clears a looping pose bool so the trigger can play, and lets
+        // the hero walk again. Only the first set bool in this order is cleared, which assumes at
+        // most one pose is active at a time.
         if (LobbyManager.Instance.m_heroController.Animator.GetBool("Clapping"))
         {
             LobbyManager.Instance.m_heroController.Animator.SetBool("Clapping", false);
@@ -182,6 +182,7 @@ public class UI_MainMenu : MonoSingleton<UI_MainMenu> {
             // gesture in mid-air.
             iTween.MoveTo(LobbyManager.Instance.m_heroController.Animator.gameObject, iTween.Hash("y", 0f, "time", 0.3f, "islocal", true));
         }
+        Animation(false);
         LobbyManager.Instance.m_heroController.Animator.SetTrigger("Yes Head");
     }
 
@@ -213,6 +214,7 @@ public class UI_MainMenu : MonoSingleton<UI_MainMenu> {
             LobbyManager.Instance.m_heroController.Animator.SetBool("Fly Idle", false);
             iTween.MoveTo(LobbyManager.Instance.m_heroController.Animator.gameObject, iTween.Hash("y", 0f, "time", 0.3f, "islocal", true));
         }
+        Animation(false);
         LobbyManager.Instance.m_heroController.Animator.SetTrigger("No Head");
     }
 
@@ -244,6 +246,7 @@ public class UI_MainMenu : MonoSingleton<UI_MainMenu> {
             LobbyManager.Instance.m_heroController.Animator.SetBool("Fly Idle", false);
             iTween.MoveTo(LobbyManager.Instance.m_heroController.Animator.gameObject, iTween.Hash("y", 0f, "time", 0.3f, "islocal", true));
         }
+        Animation(false);
         LobbyManager.Instance.m_heroController.Animator.SetTrigger("Right Punch Attack");
 
     }
@@ -276,6 +279,7 @@ public class UI_MainMenu : MonoSingleton<UI_MainMenu> {
             LobbyManager.Instance.m_heroController.Animator.SetBool("Fly Idle", false);
             iTween.MoveTo(LobbyManager.Instance.m_heroController.Animator.gameObject, iTween.Hash("y", 0f, "time", 0.3f, "islocal", true));
         }
+        Animation(false);
         LobbyManager.Instance.m_heroController.Animator.SetTrigger("Victory");
     }
 
@@ -499,6 +503,8 @@ public class UI_MainMenu : MonoSingleton<UI_MainMenu> {
         {
             LobbyManager.Instance.m_heroController.Animator.SetBool("Talking", false);
         }
+
+        Animation(false);
 
         // Flying lifts the hero's local y to 1.5 over 0.3 seconds, and landing brings it back to
         // 0, in step with the Fly Idle bool.

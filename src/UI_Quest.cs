@@ -322,11 +322,13 @@ public class UI_Quest : UIWindow
 				}
 			}
 
-			// When every daily quest has been claimed, one progress is added to the FINISH
+			// When every other daily quest has been claimed, one progress is added to the FINISH
 			// mission.
 			bool finishCheck = true;
 			for (int i = 0; i < m_questList.Count; i++)
 			{
+				if (m_questList[i].MissionType == MISSION_TYPE.FINISH)
+					continue;
 				USER_DAILY_QUEST userDailyQuest = UserData.Instance.DailyQuest.Find((USER_DAILY_QUEST I) => { return (int)I.Index == (int)m_questList[i].Index; });
 				if (userDailyQuest == null)
 				{

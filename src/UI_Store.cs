@@ -286,6 +286,7 @@ public class UI_Store : UIWindow
     public void OnClickRefresh()
     {
         SetItem(m_sellIndex);
+        OnClickItem((int)UserData.Instance.ShopItemList[0].Index);
 
         m_cuiListView.Reset();
     }

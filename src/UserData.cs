@@ -766,6 +766,8 @@ public class UserData : ScriptableObject
 		Exp = 0;
 		StatusPoint = 5;
 		MaxItemCount = 50;
+		Day = UnbiasedTime.Instance.Now().Day;
+		Month = UnbiasedTime.Instance.Now().Month;
 		MatchMonster = true;
 
 		IsGoogleLoad = false;

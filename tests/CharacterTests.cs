@@ -33,6 +33,10 @@ public class CharacterTests : GameTest
         string screen = Play("tap UI_ComposePanel.OnClickIcon 10001", "tap UI_ComposePanel.OnClickCompose", "screen");
         Assert.Contains("철광석 아이템 재료가 부족합니다.", screen);
         Assert.Equal(10, Count(1003));
+
+        m_user.SetItemCount(2003, 3, true);
+        UnityEngine.Random.InitState(2);  // a roll of 77: the 50% craft fails
+        Assert.Contains("label_material1: 0/3", Play("tap UI_ComposePanel.OnClickCompose", "screen"));
     }
 
     [Fact]
@@ -61,7 +65,7 @@ public class CharacterTests : GameTest
         Assert.Contains("label_monsterName: 슬라임", Play("tap UI_ItemDetail.OnClickMonsterIcon 1", "screen"));
         Play("tap CloseButton.OnClick", "tap CloseButton.OnClick");
 
-        Play("tap UI_InventoryPanel.OnClickUseItem", "tap UI_InventoryPanel.OnClickUse");
+        Assert.Contains("label_itemCount: 10/50", Play("tap UI_InventoryPanel.OnClickUseItem", "tap UI_InventoryPanel.OnClickUse", "screen"));
         Assert.Equal(new[] { 35, 15, 0 }, new[] { Count(1001), Count(1002), Count(4001) });
 
         Assert.Contains("보석이 부족합니다.", Play("tap UI_InventoryPanel.OnClickAddSlot", "tap UI_Message.OnClickBtnA", "screen"));

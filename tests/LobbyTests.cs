@@ -121,6 +121,8 @@ public class LobbyTests : GameTest
         Assert.Equal(Vector3.zero, HeroPosition);
         Play("tap UI_MainMenu.OnClickMotion_Yes");
         Assert.False(animator.GetBool("Sitting"));
+        Walk("1,0,0", 1);
+        Assert.NotEqual(Vector3.zero, HeroPosition);
 
         // MISTAKE: no back item, no flying.
         Assert.Contains("label_notice: 날개가 있어야 날 수 있습니다.", Play("tap UI_MainMenu.OnClickMotion_Fly", "screen"));
@@ -173,5 +175,13 @@ public class LobbyTests : GameTest
         ToLobby();
         UserData.Instance.SetStamina(1, false);  // what a battle's start costs (UI_CharacterSelect)
         Assert.Matches("label_stamina: 4/5 / (19:5[0-9]|20:00)", Play("wait 1", "screen"));
+
+        // Ten minutes on, the bar counts to the stored time, and a second spend restarts it.
+        UserData.Instance.NextStaminaTime = UnbiasedTime.Instance.Now().AddSeconds(600).ToString("yyyyMMddHHmmss");
+        Assert.Matches("label_stamina: 4/5 / (09:5[0-9]|10:00)", Play("wait 1", "screen"));
+        UserData.Instance.SetStamina(1, false);
+        Assert.Matches("label_stamina: 3/5 / (19:5[0-9]|20:00)", Play("wait 1", "screen"));
+        UserData.Instance.SetStamina(2, true);  // as the firepit gives its points
+        Assert.Contains("label_stamina: 5/5" + System.Environment.NewLine, Play("wait 1", "screen"));
     }
 }

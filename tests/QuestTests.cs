@@ -40,6 +40,16 @@ public class QuestTests : GameTest
         Assert.Equal(4, (int)user.Stamina);
         Assert.Equal(0, user.GetItemCount(2002));
         Assert.Empty(user.NormalQuest);
+
+        // The other four dailies claimed (quest index = mission type), the all-dailies quest pays.
+        Play("tap UI_Quest.OnClickDailyQuest");
+        foreach (int q in new[] { 1, 2, 4, 5 })
+        {
+            user.SetDailyQuest((MISSION_TYPE)q, 3);
+            Play("tap UI_Quest.OnClickItem " + q, "tap UI_Quest.OnClickFinish");
+        }
+        Play("tap UI_Quest.OnClickItem 6", "tap UI_Quest.OnClickFinish");
+        Assert.Equal(1, user.GetItemCount(4001));
     }
 
     [Fact]

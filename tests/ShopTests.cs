@@ -71,6 +71,7 @@ public class ShopTests : GameTest
 
         Play("tap UI_Store.OnClickRefresh");
         Assert.Equal(12, user.ShopItemList.Count);
+        Assert.Contains("label_name: " + DataManager.ItemDB.ITEM_DATA[user.ShopItemList[0].Index].Name, Play("screen"));
     }
 
     [Fact]

@@ -87,6 +87,7 @@ public class StartTests : GameTest, IClassFixture<WebServerFixture>
         Assert.Equal(10, user.UserItemList.Count);
         Assert.Equal(new[] { 1, 86, 21 }, user.Skill.ConvertAll(s => (int)s));
         Assert.Equal(5, (int)user.StatusPoint);
+        Assert.Equal(UnbiasedTime.Instance.Now().Day, (int)user.Day);
         string screen = Play("screen");
         Assert.Contains("label_stamina: 5/5", screen);
         Assert.Contains("label_level: LV.1 (0%)", screen);
