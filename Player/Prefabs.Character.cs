@@ -24,12 +24,6 @@ public static partial class Prefabs
         return System.Array.ConvertAll(names, n => TabButton(parent, n).gameObject);
     }
 
-    /// <summary>The close button: pops the top window.</summary>
-    static void AddCloseButton(GameObject window)
-    {
-        Scenes.Add<CloseButton>(window, "btn_close");
-    }
-
     /// <summary>A monster icon (ItemDetail's drop sources, MonsterDetail's portrait).</summary>
     static UI_MonsterTexture MonsterTexture(GameObject parent, string name)
     {

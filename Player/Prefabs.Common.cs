@@ -1,5 +1,5 @@
-// Prefab parts that windows of every area share: a window's frame, the item slot (UI_EquipItem)
-// and the two-button message window (MessageUI).
+// Prefab parts that windows of every area share: a window's frame, its close button, the item slot
+// (UI_EquipItem) and the two-button message window (MessageUI).
 using UnityEngine;
 
 public static partial class Prefabs
@@ -17,6 +17,12 @@ public static partial class Prefabs
         T window = go.AddComponent<T>();
         window.m_WindowState = state;
         return window;
+    }
+
+    /// <summary>The close button (CloseButton): pops the top window.</summary>
+    public static GameObject AddCloseButton(GameObject window)
+    {
+        return Scenes.Add<CloseButton>(window, "btn_close").gameObject;
     }
 
     /// <summary>A list's scroll view under a window: rows are made under it.</summary>

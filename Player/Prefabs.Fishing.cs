@@ -35,6 +35,7 @@ public static partial class Prefabs
         store.m_labelGold = Scenes.Label(store.gameObject, "label_gold");
         store.m_labelCash = Scenes.Label(store.gameObject, "label_cash");
         store.m_trParent = Scenes.Node(store.gameObject, "ItemParent").transform;
+        AddCloseButton(store.gameObject);
         return store.gameObject;
     }
 }

@@ -20,6 +20,7 @@ public static partial class Prefabs
         option.m_spriteBgm = Switch(option.gameObject, "btn_bgm", out option.m_objBgmOn, out option.m_objBgmOff);
         option.m_spriteSfx = Switch(option.gameObject, "btn_sfx", out option.m_objSfxOn, out option.m_objSfxOff);
         option.m_labelPlayerID = Scenes.Label(option.gameObject, "label_playerID");
+        AddCloseButton(option.gameObject);
         return option.gameObject;
     }
 

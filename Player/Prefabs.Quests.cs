@@ -30,6 +30,7 @@ public static partial class Prefabs
         quest.m_objGetItem = EquipItem(go, "reward_item", false).gameObject;
         quest.m_objClear = Scenes.Node(go, "clear", false);
         quest.m_spriteFinishBtn = Scenes.Add<UISprite>(go, "btn_finish");
+        AddCloseButton(go);
         return go;
     }
 
@@ -61,6 +62,7 @@ public static partial class Prefabs
         npcQuest.m_objItem = EquipItem(go, "reward_item", false).gameObject;
         npcQuest.m_objEnable = Scenes.Node(go, "btn_accept", false);
         npcQuest.m_objQuest = Scenes.Node(go, "btn_handIn", false);
+        AddCloseButton(go);
         return go;
     }
 
@@ -79,6 +81,7 @@ public static partial class Prefabs
         item.m_grid = Scenes.Add<UIGrid>(item.gameObject, "grid_reward");
         item.m_objItem = EquipItem(item.gameObject, "reward_item", false).gameObject;
         panel.m_objItem = item.gameObject;
+        AddCloseButton(go);
         return go;
     }
 }

@@ -31,6 +31,7 @@ public static partial class Prefabs
         store.m_labelCash = Scenes.Label(go, "label_cash");
         store.m_labelTime = Scenes.Label(go, "label_time");
         store.m_trParent = Scenes.Node(go, "ItemParent").transform;
+        AddCloseButton(go);
         return go;
     }
 
@@ -50,6 +51,7 @@ public static partial class Prefabs
         store.m_labelItemComment = Scenes.Label(go, "label_itemComment");
         store.m_labelSellPrice = Scenes.Label(go, "label_sellPrice");
         store.m_inputSellCount = Scenes.Input(go, "input_sellCount");
+        AddCloseButton(go);
         return go;
     }
 
@@ -70,6 +72,7 @@ public static partial class Prefabs
         shop.m_inputSellCount = Scenes.Input(shop.m_objSellPanel, "input_sellCount");
         shop.m_objBuyPanel = Scenes.Node(go, "BuyPanel", false);
         shop.m_labelBuyPrice = Scenes.Label(shop.m_objBuyPanel, "label_buyPrice");
+        AddCloseButton(go);
         return go;
     }
 
@@ -89,6 +92,7 @@ public static partial class Prefabs
         item.m_spritePriceIcon = Scenes.Add<UISprite>(item.gameObject, "sprite_priceIcon");
         item.m_objBonus = Scenes.Node(item.gameObject, "bonus", false);
         shop.m_objItem = item.gameObject;
+        AddCloseButton(go);
         return go;
     }
 
@@ -99,7 +103,7 @@ public static partial class Prefabs
         GameObject go = gacha.gameObject;
         gacha.m_animator = Scenes.Add<Animator>(go, "Box");
         gacha.m_trItemParent = Scenes.Node(go, "ItemParent").transform;
-        gacha.m_objCloseBtn = Scenes.Node(go, "btn_close");
+        gacha.m_objCloseBtn = AddCloseButton(go);
 
         UI_GachaItem card = Scenes.Add<UI_GachaItem>(go, "Item", false);
         card.m_fxHidden = Scenes.Add<UI2DSprite>(card.gameObject, "fx_hidden", false).gameObject;
