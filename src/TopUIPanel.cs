@@ -23,10 +23,11 @@ public class TopUIPanel : MonoSingleton<TopUIPanel>
 
     void Update()
     {
-        // At or above the level's stamina cap there is no countdown, so the label set by
-        // UpdateData stays as is.
+        // At or above the level's stamina cap there is no countdown: the label shows the count
+        // alone, as UpdateData does (also when the last point came back after the last countdown).
         if(UserData.Instance.Stamina >= m_userLevelData.Stamina)
         {
+            m_labelStamina.text = string.Format("{0}/{1}", UserData.Instance.Stamina, m_userLevelData.Stamina);
             return;
         }
 

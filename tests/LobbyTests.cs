@@ -85,6 +85,7 @@ public class LobbyTests : GameTest
         Assert.Contains("label_notice: 획득 할 수 없습니다.", Play("tap UI_GetItem.OnClickItem", "screen"));
         Assert.Equal(count, (int)got.Count);
         Assert.Equal(11, UserData.Instance.UserItemList.Count);
+        Assert.Contains("label_comment: 나무 열매를 얻을 수 있습니다.", Play("wait 600", "screen"));
     }
 
     [Fact]
@@ -173,5 +174,6 @@ public class LobbyTests : GameTest
         ToLobby();
         UserData.Instance.SetStamina(1, false);  // what a battle's start costs (UI_CharacterSelect)
         Assert.Matches("label_stamina: 4/5 / (19:5[0-9]|20:00)", Play("wait 1", "screen"));
+        Assert.Contains("label_stamina: 5/5", Play("wait 1200", "screen"));
     }
 }

@@ -82,6 +82,8 @@ public class OptionTests : GameTest, IClassFixture<WebServerFixture>
 
         Play("tap UI_MainMenu.OnClickAds");
         Assert.Equal(20, Cash);
+        Play("wait 120", "tap UI_MainMenu.OnClickAds");
+        Assert.Equal(40, Cash);
     }
 
     [Fact]
