@@ -403,6 +403,7 @@ public class MonsterAI : CharacterCtrl
         m_navMeshAgent.enabled = false;
         base.Refresh(_MonsterData, _pos, _movePos, _isWave, _grade);
         m_isAlive = true;
+        m_deadZone = false;
         m_movePos = _movePos;
         m_atk = (int)_MonsterData.Atk;
         m_atkDelayMax = (float)_MonsterData.AtkDelay;

@@ -234,7 +234,12 @@ public class SkillCtrl : MonoBehaviour
                 {
                     if (MonoSingleton<BattleManager>.Instance.MONSTER_LIST.ContainsKey(other.transform))
                     {
-                        MonoSingleton<BattleManager>.Instance.MONSTER_LIST[other.transform].SetDamage(MonoSingleton<BattleManager>.Instance.GetAtkCalc(m_atk, m_skillData.DamagePercent), m_transform);
+                        CharacterCtrl ctrl = MonoSingleton<BattleManager>.Instance.MONSTER_LIST[other.transform];
+                        if (ctrl.IsAlive == false)
+                        {
+                            return;
+                        }
+                        ctrl.SetDamage(MonoSingleton<BattleManager>.Instance.GetAtkCalc(m_atk, m_skillData.DamagePercent), m_transform);
 
                         SkillEffect(other.transform);
                         m_hitCount--;
