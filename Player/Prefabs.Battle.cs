@@ -136,6 +136,7 @@ public static partial class Prefabs
         monster.layer = LayerMask.NameToLayer("Enemy");
         monster.AddComponent<NavMeshAgent>();
         monster.AddComponent<CapsuleCollider>();
+        monster.AddComponent<Rigidbody>();
         monster.AddComponent<MonsterAI>();
         GameObject search = Scenes.Node(monster, "Search");
         search.layer = LayerMask.NameToLayer("SearchCollider");

@@ -47,6 +47,7 @@ public static partial class Prefabs
         GameObject hero = new GameObject("Character");
         hero.AddComponent<NavMeshAgent>();
         hero.AddComponent<CapsuleCollider>();
+        hero.AddComponent<Rigidbody>();
         hero.AddComponent<PhotonView>();
         HeroController controller = hero.AddComponent<HeroController>();
         controller.m_frontCamera = Scenes.Add<Camera>(hero, "Camera").gameObject;

@@ -38,6 +38,9 @@ public static class Program
     {
         Scenes.Register();
         Prefabs.Register();
+        // The project's physics settings: a monster's search sphere collides with the layer of the hero and the cart alone.
+        for (int layer = 0; layer < 32; layer++)
+            Physics.IgnoreLayerCollision(LayerMask.NameToLayer("SearchCollider"), layer, layer != LayerMask.NameToLayer("Building_Hero"));
         EngineHost.LoadScene("Logo");
         EngineHost.RunFrames(FramesPerCommand);
     }

@@ -138,6 +138,7 @@ public static partial class Scenes
         hero.transform.position = heroPosition;
         hero.AddComponent<NavMeshAgent>();
         hero.AddComponent<CapsuleCollider>();
+        hero.AddComponent<Rigidbody>();
         Node(hero, "Arrow", false);
         battle.Hero = hero.AddComponent<HeroController>();
         return battle;

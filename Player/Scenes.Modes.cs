@@ -52,6 +52,7 @@ public static partial class Scenes
         horse.transform.position = new Vector3(20, 0, 13);
         horse.AddComponent<NavMeshAgent>().speed = 3f;
         horse.AddComponent<CapsuleCollider>();
+        horse.AddComponent<Rigidbody>();
         horse.AddComponent<HorseCtrl>();
         horse.AddComponent<HorseManager>();
 

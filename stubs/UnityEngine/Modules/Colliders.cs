@@ -1,12 +1,19 @@
-// Stand-in for Unity's UnityEngine.Collider, BoxCollider, SphereCollider, CapsuleCollider, Collider2D and BoxCollider2D (engine not available here): shapes reduced to world-space axis-aligned bounds.
+// Stand-in for Unity's UnityEngine.Rigidbody, Collider, BoxCollider, SphereCollider, CapsuleCollider, Collider2D and BoxCollider2D (engine not available here): shapes reduced to world-space axis-aligned bounds; a Rigidbody only marks a moving body for the trigger rules.
 using System;
 
 namespace UnityEngine
 {
+    // A body the physics moves; colliders on its object or below it belong to it.
+    public class Rigidbody : Component
+    {
+    }
+
     public abstract class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
+
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
         // World-space box around the collider: the local box moved, scaled and turned by the transform.
         public Bounds bounds => WorldBounds(transform, LocalCenter, LocalExtents);

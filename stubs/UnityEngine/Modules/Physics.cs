@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Physics, RaycastHit and QueryTriggerInteraction (engine not available here): rays and box sweeps against collider bounds.
+// Stand-in for Unity's UnityEngine.Physics, RaycastHit and QueryTriggerInteraction (engine not available here): rays and box sweeps against collider bounds, and the layer collision matrix of the trigger messages.
 using System;
 using System.Collections.Generic;
 
@@ -22,6 +22,19 @@ namespace UnityEngine
         public const int AllLayers = ~0;
 
         public static bool queriesHitTriggers = true;
+
+        // Per layer, the layers it does not collide with; all collide until the host says otherwise.
+        private static readonly int[] s_ignored = new int[32];
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { s_ignored[layer1] |= 1 << layer2; s_ignored[layer2] |= 1 << layer1; }
+            else { s_ignored[layer1] &= ~(1 << layer2); s_ignored[layer2] &= ~(1 << layer1); }
+        }
+
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => (s_ignored[layer1] & (1 << layer2)) != 0;
+
+        internal static void ResetLayerCollisions() => Array.Clear(s_ignored);
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers,
             QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>

@@ -1,4 +1,4 @@
-// Part of the UnityEngine stand-in (engine not available here): the per-frame physics step (EngineHost.PhysicsStep, after Update) sending trigger messages for collider bounds that start, keep or stop overlapping.
+// Part of the UnityEngine stand-in (engine not available here): the per-frame physics step (EngineHost.PhysicsStep, after Update) sending trigger messages for collider bounds that start, keep or stop overlapping; in 3D, as in Unity, only where one of the pair has a Rigidbody and their layers collide.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -24,7 +24,7 @@ namespace UnityEngine
         internal static void Hook()
         {
             EngineHost.PhysicsStep += Step;
-            EngineHost.OnReset += () => { s_touching3D.Clear(); s_touching2D.Clear(); Input.Clear(); };
+            EngineHost.OnReset += () => { s_touching3D.Clear(); s_touching2D.Clear(); Input.Clear(); Physics.ResetLayerCollisions(); };
         }
 
         private static HashSet<Pair<Collider>> s_touching3D = new HashSet<Pair<Collider>>();
@@ -49,10 +49,12 @@ namespace UnityEngine
         {
             var live = LiveColliders();
             var box = live.ConvertAll(c => c.bounds);
+            var body = live.ConvertAll(c => c.attachedRigidbody != null);
             var now = new HashSet<Pair<Collider>>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
-                    if ((live[i].isTrigger || live[j].isTrigger) && box[i].Intersects(box[j]) && !SameBody(live[i].transform, live[j].transform))
+                    if ((live[i].isTrigger || live[j].isTrigger) && (body[i] || body[j]) && !Physics.GetIgnoreLayerCollision(live[i].gameObject.layer, live[j].gameObject.layer)
+                        && box[i].Intersects(box[j]) && !SameBody(live[i].transform, live[j].transform))
                         now.Add(new Pair<Collider>(live[i], live[j]));
             s_touching3D = Dispatch(s_touching3D, now, "OnTriggerEnter", "OnTriggerStay", "OnTriggerExit");
 
