@@ -171,7 +171,10 @@ public class BattleTests : GameTest
         Assert.Contains(Find<BattleManager>().MONSTER_LIST.Values, m => m.IS_BOSS);
         Assert.Contains("남은 목숨 : 8/10", Play("wait 10", "screen"));
 
-        Play("set ControllerManager.JoyStick -1,0,0", "wait 3", "set ControllerManager.JoyStick 0,0,0", "tap DefenseUI.OnClickSkip", "wait 60");
+        Play("set ControllerManager.JoyStick -1,0,0", "wait 3", "set ControllerManager.JoyStick 0,0,0", "tap DefenseUI.OnClickSkip", "wait 4");
+        // The next wave reuses the monsters that reached the dead zone: they pay exp again when killed.
+        Assert.DoesNotContain(Find<BattleManager>().MONSTER_LIST.Values, m => m.IsAlive && m.DEAD_ZONE);
+        Play("wait 56");
         Assert.True(Find<Defense_ResultPanel>().gameObject.activeSelf);
         Assert.False(UserData.Instance.DungeonData[0].Clear);
     }

@@ -68,12 +68,15 @@ public class ModeTests : GameTest
 
     /// <summary>
     /// Takes the first offer of a battle level-up, and closes the random dungeon's next-level
-    /// panel when the exit was crossed on the way to another place.
+    /// panel when the exit was crossed on the way to another place; the panel opens only with
+    /// the hero at the exit, not for a monster near it.
     /// </summary>
     static void Dismiss(Vector3 place)
     {
         if (Find<SkillUpgradePanel>().m_objEnable.activeSelf)
             Play("tap SkillUpgradeItem.OnClick");
+        if (GameObject.Find("NextDungeonPanel") != null)
+            Assert.True(Vector3.Distance(GameObject.Find("DungeonEnd").transform.position, Find<HeroCtrl>().transform.position) < 3);
         if (GameObject.Find("NextDungeonPanel") != null && GameObject.Find("DungeonEnd").transform.position != place)
             Play("tap NextDungeonUI.OnClickClose");
     }
