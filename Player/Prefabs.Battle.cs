@@ -127,8 +127,8 @@ public static partial class Prefabs
 
     /// <summary>
     /// A monster: MonsterAI walks it by its NavMeshAgent and loads its model (with the Animator)
-    /// under it. Its body collider (layer Enemy) takes the hero's casts and bullets; the "Search"
-    /// trigger around it finds the hero (tag Player).
+    /// under it. Its body collider (layer Enemy, with the Rigidbody of a moving body) takes the
+    /// hero's casts and bullets; the "Search" trigger around it finds the hero (tag Player).
     /// </summary>
     static GameObject Monster()
     {

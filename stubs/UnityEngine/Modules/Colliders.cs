@@ -16,7 +16,7 @@ namespace UnityEngine
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
         // World-space box around the collider: the local box moved, scaled and turned by the transform.
-        public Bounds bounds => WorldBounds(transform, LocalCenter, LocalExtents);
+        public virtual Bounds bounds => WorldBounds(transform, LocalCenter, LocalExtents);
 
         protected abstract Vector3 LocalCenter { get; }
         protected abstract Vector3 LocalExtents { get; }
@@ -53,6 +53,17 @@ namespace UnityEngine
         public float radius = 0.5f;
         protected override Vector3 LocalCenter => center;
         protected override Vector3 LocalExtents => new Vector3(radius, radius, radius);
+
+        // A sphere's box does not grow as it turns: the radius times the largest axis of the scale, as in Unity.
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                float r = 2f * radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+                return new Bounds(transform.position + transform.rotation * Vector3.Scale(center, s), new Vector3(r, r, r));
+            }
+        }
     }
 
     // Upright (Y axis) capsule.
