@@ -127,8 +127,8 @@ public static partial class Prefabs
 
     /// <summary>
     /// A monster: MonsterAI walks it by its NavMeshAgent and loads its model (with the Animator)
-    /// under it. Its body collider (layer Enemy) takes the hero's casts and bullets; the "Search"
-    /// trigger around it finds the hero (tag Player).
+    /// under it. Its body collider (layer Enemy, with the Rigidbody of a moving body) takes the
+    /// hero's casts and bullets; the "Search" trigger around it finds the hero (tag Player).
     /// </summary>
     static GameObject Monster()
     {
@@ -136,6 +136,7 @@ public static partial class Prefabs
         monster.layer = LayerMask.NameToLayer("Enemy");
         monster.AddComponent<NavMeshAgent>();
         monster.AddComponent<CapsuleCollider>();
+        monster.AddComponent<Rigidbody>();
         monster.AddComponent<MonsterAI>();
         GameObject search = Scenes.Node(monster, "Search");
         search.layer = LayerMask.NameToLayer("SearchCollider");

@@ -174,6 +174,8 @@ public class BattleTests : GameTest
         Assert.Contains("남은 목숨 : 2/10", Play("tap DefenseUI.OnClickSkip", "wait 20", "tap DefenseUI.OnClickSkip", "wait 20", "screen"));
         Assert.Contains("WAVE 4/6", Play("set ControllerManager.JoyStick -1,0,0", "wait 3", "set ControllerManager.JoyStick 0,0,0", "tap DefenseUI.OnClickSkip", "wait 4", "screen"));
         Assert.True(Find<BattleManager>().GetMonsterAlive());
+        // The next wave reuses the monsters that reached the dead zone: they pay exp again when killed.
+        Assert.DoesNotContain(Find<BattleManager>().MONSTER_LIST.Values, m => m.IsAlive && m.DEAD_ZONE);
         Play("wait 60");
         Assert.True(Find<HeroCtrl>().GET_CURRENT_HP <= 0);
         Assert.True(Find<Defense_ResultPanel>().gameObject.activeSelf);

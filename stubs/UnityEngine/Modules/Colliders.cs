@@ -1,15 +1,22 @@
-// Stand-in for Unity's UnityEngine.Collider, BoxCollider, SphereCollider, CapsuleCollider, Collider2D and BoxCollider2D (engine not available here): shapes reduced to world-space axis-aligned bounds.
+// Stand-in for Unity's UnityEngine.Rigidbody, Collider, BoxCollider, SphereCollider, CapsuleCollider, Collider2D and BoxCollider2D (engine not available here): shapes reduced to world-space axis-aligned bounds; a Rigidbody only marks a moving body for the trigger rules.
 using System;
 
 namespace UnityEngine
 {
+    // A body the physics moves; colliders on its object or below it belong to it.
+    public class Rigidbody : Component
+    {
+    }
+
     public abstract class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
 
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+
         // World-space box around the collider: the local box moved, scaled and turned by the transform.
-        public Bounds bounds => WorldBounds(transform, LocalCenter, LocalExtents);
+        public virtual Bounds bounds => WorldBounds(transform, LocalCenter, LocalExtents);
 
         protected abstract Vector3 LocalCenter { get; }
         protected abstract Vector3 LocalExtents { get; }
@@ -46,6 +53,17 @@ namespace UnityEngine
         public float radius = 0.5f;
         protected override Vector3 LocalCenter => center;
         protected override Vector3 LocalExtents => new Vector3(radius, radius, radius);
+
+        // A sphere's box does not grow as it turns: the radius times the largest axis of the scale, as in Unity.
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                float r = 2f * radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+                return new Bounds(transform.position + transform.rotation * Vector3.Scale(center, s), new Vector3(r, r, r));
+            }
+        }
     }
 
     // Upright (Y axis) capsule.
