@@ -62,7 +62,7 @@ public class FirepitManager : MonoSingleton<FirepitManager>
         else
         {
             HeroController controller = other.GetComponent<HeroController>();
-            if (controller.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId && m_objUI.activeSelf == false)
+            if (controller != null && controller.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId && m_objUI.activeSelf == false)
                 m_objUI.SetActive(true);
         }
     }
@@ -77,7 +77,7 @@ public class FirepitManager : MonoSingleton<FirepitManager>
         else
         {
             HeroController controller = other.GetComponent<HeroController>();
-            if (controller.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId && m_objUI.activeSelf == true)
+            if (controller != null && controller.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId && m_objUI.activeSelf == true)
                 m_objUI.SetActive(false);
         }
     }

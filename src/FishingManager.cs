@@ -26,9 +26,9 @@ public class FishingManager : MonoBehaviour
         }
         else
         {
-            // Assumes the collider carries a HeroController; any other collider would throw here.
+            // A collider without a HeroController is ignored.
             HeroController hero = other.GetComponent<HeroController>();
-            if (hero.PhotonView.ownerId == LobbyManager.Instance.m_heroController.PhotonView.ownerId)
+            if (hero != null && hero.PhotonView.ownerId == LobbyManager.Instance.m_heroController.PhotonView.ownerId)
             {
                 if (m_object != null)
                 {
@@ -59,7 +59,7 @@ public class FishingManager : MonoBehaviour
         else
         {
             HeroController hero = other.GetComponent<HeroController>();
-            if (hero.PhotonView.ownerId == LobbyManager.Instance.m_heroController.PhotonView.ownerId)
+            if (hero != null && hero.PhotonView.ownerId == LobbyManager.Instance.m_heroController.PhotonView.ownerId)
             {
                 if (m_object != null)
                 {

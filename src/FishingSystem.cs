@@ -185,13 +185,13 @@ public class FishingSystem : MonoSingleton<FishingSystem>
                         int rendom = UnityEngine.Random.Range(1, 101);
                         int curPercent = 0;
 
-                        // Percents add up: with 30, 50, 20 a roll of 1-29 gives item 0, 30-79 item
-                        // 1 and 80-99 item 2; a roll of 100 gives nothing.
+                        // Percents add up: with 30, 50, 20 a roll of 1-30 gives item 0, 31-80 item
+                        // 1 and 81-100 item 2.
                         for (int i = 0; i < fishData.GetItemIndex.Count; ++i)
                         {
                             curPercent += (int)fishData.Percent[i];
 
-                            if (curPercent > rendom)
+                            if (curPercent >= rendom)
                             {
                                 var item = DataManager.ItemDB.ITEM_DATA[(int)fishData.GetItemIndex[i]];
 

@@ -22,7 +22,7 @@ public class GetItemManager : MonoBehaviour
         {
             HeroController _hero = other.GetComponent<HeroController>();
 
-            if (_hero.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId)
+            if (_hero != null && _hero.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId)
             {
                 if (m_object != null)
                     Destroy(m_object);
@@ -47,7 +47,7 @@ public class GetItemManager : MonoBehaviour
         {
             HeroController _hero = other.GetComponent<HeroController>();
 
-            if (_hero.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId)
+            if (_hero != null && _hero.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId)
             {
                 if (m_object != null)
                     Destroy(m_object);

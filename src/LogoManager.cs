@@ -88,7 +88,7 @@ public class LogoManager : MonoBehaviour
     /// </summary>
     private IEnumerator VersionCheck()
     {
-        WWW www = new WWW("	http://storage.example/FantasyWAR/Config/Version.txt");
+        WWW www = new WWW("http://storage.example/FantasyWAR/Config/Version.txt");
 
         if (!www.isDone)
             yield return www;

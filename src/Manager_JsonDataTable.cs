@@ -199,13 +199,14 @@ public class ItemDB
                         data.ItemIndex.Add(System.Int32.Parse(items[y]));
                 }
 
-                // With "Count1", one count of 1 is added per split piece, including empty ones;
-                // "4,7," gives indexes [4,7] but counts [1,1,1].
+                // With "Count1", one count of 1 is added per index, so empty pieces are skipped
+                // here too; "4,7," gives indexes [4,7] and counts [1,1].
                 if(lobbyUseItemTable.param[i].GetItemCount.Contains("Count1") == true)
                 {
                     for (int q = 0; q < items.Length; q++)
                     {
-                        data.ItemCount.Add(1);
+                        if (items[q] != string.Empty)
+                            data.ItemCount.Add(1);
                     } 
                 }
                 else

@@ -63,7 +63,7 @@ public class MapLabelManager : MonoBehaviour
         m_userDungeonData = UserData.Instance.DungeonData.Find((USER_DUNGEON_DATA I) => { return I.DungeonType == m_dungeonType && I.PositionIndex == _positionIndex; });
 
         //클리어 체크
-        if (m_objClear.activeSelf != m_userDungeonData.Clear)
+        if (m_userDungeonData != null && m_objClear.activeSelf != m_userDungeonData.Clear)
         {
             m_objClear.SetActive(m_userDungeonData.Clear);
         }

@@ -99,8 +99,9 @@ public class MapManager : MonoBehaviour
             }
 
             m_nextDateTime = UnbiasedTime.Instance.Now().AddSeconds(GlobalValue.DUNGEON_REFRESH_TIME - _second);
-            // The first time is reset to now, so the next modulo is measured from this refresh.
-            UserData.Instance.DungeonRefreshFirstTime = (ObscuredString)UnbiasedTime.Instance.Now().ToString("yyyyMMddHHmmss");
+            // The first time moves to the start of the current cycle, so the next modulo is measured
+            // on the same cycle.
+            UserData.Instance.DungeonRefreshFirstTime = (ObscuredString)UnbiasedTime.Instance.Now().AddSeconds(-_second).ToString("yyyyMMddHHmmss");
             UserData.Instance.DungeonRefreshNextTime = (ObscuredString)m_nextDateTime.ToString("yyyyMMddHHmmss");
         }
 

@@ -101,6 +101,12 @@ public class NPCManager : MonoBehaviour
             }
             case NPC_TYPE.SellStore:
             {
+                m_obj = GameObject.Find("EnterUI");
+                if (m_obj != null)
+                {
+                    Destroy(m_obj);
+                }
+
                 m_obj = (GameObject)Instantiate(Resources.Load(ResourcePath.PATH_RESOURCE_UI_WINDOW + "EnterUI"));
                 m_obj.transform.parent = MonoSingleton<LobbyManager>.Instance.UIRoot.gameObject.transform;
                 m_obj.transform.localPosition = Vector3.zero;

@@ -13,7 +13,7 @@ public class NPC_Collider : MonoBehaviour
 
     /// <summary>
     /// Offline, any collider triggers the NPC. Online, only the local player's own hero counts,
-    /// matched by owner id. A collider with no HeroController would throw here.
+    /// matched by owner id; a collider with no HeroController is ignored.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
@@ -24,7 +24,7 @@ public class NPC_Collider : MonoBehaviour
         else
         {
             HeroController _heroController = other.GetComponent<HeroController>();
-            if (_heroController.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId)
+            if (_heroController != null && _heroController.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId)
             {
                 m_npcManager.OnEnter();
             }
@@ -40,7 +40,7 @@ public class NPC_Collider : MonoBehaviour
         else
         {
             HeroController _heroController = other.GetComponent<HeroController>();
-            if (_heroController.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId)
+            if (_heroController != null && _heroController.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId)
             {
                 m_npcManager.OnExit();
             }

@@ -509,7 +509,7 @@ public class PARSE_USER_DATA
         UserData.Instance.IsGoogledSave = PARSE_DATA.IsGoogleSave;
 
         //날짜가 바뀐경우에
-        if (UserData.Instance.Day != UnbiasedTime.Instance.Now().Day)
+        if (UserData.Instance.Day != UnbiasedTime.Instance.Now().Day || UserData.Instance.Month != UnbiasedTime.Instance.Now().Month)
         {
             UserData.Instance.Day = UnbiasedTime.Instance.Now().Day;
             // A new list replaces the old one rather than clearing it, so any code still holding
@@ -521,8 +521,8 @@ public class PARSE_USER_DATA
             UserData.Instance.IsGoogleLoad = false;
             UserData.Instance.IsGoogledSave = false;
         }
-        // The month is refreshed separately from the day and nothing is reset when it changes;
-        // only the stored value is updated.
+        // A new month on the same day of the month is a new day above; here only the stored
+        // month is updated.
         if (UserData.Instance.Month != UnbiasedTime.Instance.Now().Month)
         {
             UserData.Instance.Month = UnbiasedTime.Instance.Now().Month;

@@ -37,9 +37,9 @@ public class PortalManager : MonoBehaviour
         }
         else
         {
-            // The collider must carry a HeroController, because it is dereferenced at once.
+            // A collider without a HeroController (a monster, a projectile) is ignored.
             HeroController heroController = aCol.GetComponent<HeroController>();
-            if(heroController.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId)
+            if(heroController != null && heroController.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId)
             {
                 UIWindow window = null;
                 switch (m_ShowWindowState)
@@ -72,7 +72,7 @@ public class PortalManager : MonoBehaviour
         else
         {
             HeroController heroController = aCol.GetComponent<HeroController>();
-            if (heroController.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId)
+            if (heroController != null && heroController.PhotonView.ownerId == MonoSingleton<LobbyManager>.Instance.m_heroController.PhotonView.ownerId)
             {
                 UIManager.Instance.HideWindow();
             }

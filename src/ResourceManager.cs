@@ -92,6 +92,8 @@ public class ResourceManager : MonoSingleton<ResourceManager>
 			m_dicEffect.Add(_effectType, new List<ParticleSystem>());
         }
 
+        // Entries destroyed with a parent they were attached to leave the pool.
+        m_dicEffect[_effectType].RemoveAll(_effect => _effect == null);
         int count = m_dicEffect[_effectType].Count;
 
         for (int i = 0; i < count; ++i)
@@ -182,6 +184,7 @@ public class ResourceManager : MonoSingleton<ResourceManager>
             m_dicEffect.Add(_effectType, new List<ParticleSystem>());
         }
 
+        m_dicEffect[_effectType].RemoveAll(_effect => _effect == null);
         int count = m_dicEffect[_effectType].Count;
 
         for (int i = 0; i < count; ++i)

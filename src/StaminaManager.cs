@@ -40,12 +40,14 @@ public class StaminaManager : MonoSingleton<StaminaManager>
                 if(UnbiasedTime.Instance.Now() > stamTime)
                 {
                     System.TimeSpan ts = UnbiasedTime.Instance.Now() - stamTime;
-                    // Offline catch-up. The elapsed time divided by the interval gives the points
-                    // earned, clamped to the cap. For example, with a 300 s interval and 1000 s
-                    // elapsed, 3 points are added.
+                    // Offline catch-up. The point due at the stored time plus one for each whole
+                    // interval since, clamped to the cap; the next point keeps the part interval
+                    // already waited. For example, with a 300 s interval and 1000 s elapsed, 4
+                    // points are added and the next comes in 200 s.
                     if (ts.TotalSeconds > GlobalValue.STAMINA_NEXT_TIME)
                     {
-                        stamina = (int)(ts.TotalSeconds / GlobalValue.STAMINA_NEXT_TIME);
+                        stamina = (int)(ts.TotalSeconds / GlobalValue.STAMINA_NEXT_TIME) + 1;
+                        UserData.Instance.NextStaminaTime = stamTime.AddSeconds(stamina * GlobalValue.STAMINA_NEXT_TIME).ToString("yyyyMMddHHmmss");
                         if (stamina + UserData.Instance.Stamina > m_userLevelData.Stamina)
                             stamina = m_userLevelData.Stamina - UserData.Instance.Stamina;
 
@@ -56,7 +58,7 @@ public class StaminaManager : MonoSingleton<StaminaManager>
             }
             catch
             {
-
+                SetStaminaTime();
             }
         }
     }

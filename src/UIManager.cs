@@ -100,7 +100,8 @@ public class UIManager : MonoBehaviour
                 m_FrontWindowDepth += 100;
                 window.DoInit();
                 window.DoShow( m_FrontWindowDepth );
-                // The reused window is appended again, so it can appear in the list twice.
+                // The reused window moves to the top of the list, so it is never listed twice.
+                m_UIWindowList.Remove(window);
                 m_UIWindowList.Add(window);
 
                 return window;

@@ -222,9 +222,8 @@ public class UserData : ScriptableObject
 			user_daily_quest = new USER_DAILY_QUEST();
 			user_daily_quest.Index = questData.Index;
 			user_daily_quest.Type = questData.MissionType;
-			// A new entry takes _count without the cap applied below, so the first report can
-			// exceed the quest target.
-			user_daily_quest.Count += _count;
+			// A new entry is capped at the quest target as well.
+			user_daily_quest.Count = Mathf.Min(_count, (int)questData.Count);
 
 			DailyQuest.Add(user_daily_quest);
 		}
@@ -778,6 +777,8 @@ public class UserData : ScriptableObject
 		// The caller's callback is added here but never removed in this class, so the caller must
 		// unsubscribe it or it fires on every later save result.
 		GooglePlaySavedGamesManager.ActionGameSaveResult += _callBack;
+		// Removed first, so a save or load that met no conflict leaves one subscription, not two.
+		GooglePlaySavedGamesManager.ActionConflict -= ActionConflict;
 		GooglePlaySavedGamesManager.ActionConflict += ActionConflict;
 
 		MonoSingleton<LoadingManager>.Instance.ShowLoading(true);
@@ -803,6 +804,7 @@ public class UserData : ScriptableObject
 	public void GoogleSave()
 	{
 		GooglePlaySavedGamesManager.ActionGameSaveResult += ActionGameSaveResult;
+		GooglePlaySavedGamesManager.ActionConflict -= ActionConflict;
 		GooglePlaySavedGamesManager.ActionConflict += ActionConflict;
 
 		MonoSingleton<LoadingManager>.Instance.ShowLoading(true);
@@ -822,6 +824,7 @@ public class UserData : ScriptableObject
 	{
 		MonoSingleton<LoadingManager>.Instance.ShowLoading(true);
 		GooglePlaySavedGamesManager.ActionGameSaveLoaded += ActionGameSaveLoaded;
+		GooglePlaySavedGamesManager.ActionConflict -= ActionConflict;
 		GooglePlaySavedGamesManager.ActionConflict += ActionConflict;
 
 		Singleton<GooglePlaySavedGamesManager>.Instance.LoadSpanshotByName("SAVEGAME");

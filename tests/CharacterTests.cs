@@ -138,4 +138,15 @@ public class CharacterTests : GameTest
         Assert.Contains("방어구를 먼저 착용하여야 합니다.", screen);
         Assert.DoesNotContain("SkinEquip", screen);
     }
+
+    [Fact]
+    public void J22_CharacterInfoOpenedAgainOverThePickerClosesWithOneTap()
+    {
+        // The armour picker hides the character window; the menu's button shows it again.
+        string screen = Play("tap UI_MainMenu.OnClickCharacterInfo", "tap UI_CharacterInfoPanel.OnClickSkinChange", "tap UI_SkinInfo.OnClickArmor", "tap UI_MainMenu.OnClickCharacterInfo", "screen");
+        Assert.Contains("windows: CharacterInfo, SkinEquip", screen);
+
+        Assert.Contains("windows: SkinEquip" + System.Environment.NewLine, Play("tap CloseButton.OnClick", "screen"));
+        Assert.Contains("windows: " + System.Environment.NewLine, Play("tap CloseButton.OnClick", "screen"));
+    }
 }

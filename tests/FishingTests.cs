@@ -33,7 +33,7 @@ public class FishingTests : GameTest
     /// Starts a cast, watches the bar until the thumb is over the zone (or, for a miss, well away
     /// from it), then taps the casting button. Returns the screen after the tap.
     /// </summary>
-    static string Cast(bool inside)
+    static string Cast(bool inside, int seed = 0)
     {
         Play("tap UI_EnterFishing.OnClickStart");
         FishingUI ui = (FishingUI)Program.Find("FishingUI");
@@ -44,6 +44,8 @@ public class FishingTests : GameTest
             if (ui.m_CastingSlider.gameObject.activeSelf && (inside ? dx < 20 : dx > 100))
                 break;
         }
+        if (seed != 0)
+            UnityEngine.Random.InitState(seed);  // the catch's roll of 1-100 comes next
         return Play("tap FishingUI.OnClickCasting CastingUI", "screen");
     }
 
@@ -83,6 +85,17 @@ public class FishingTests : GameTest
         Assert.Contains("label_notice: 줄이 끊어졌습니다.", screen);
         Assert.Equal(8, user.GetItemCount(117));
         Assert.Equal(1, Fish(user));
+    }
+
+    [Fact]
+    public void J33_TheTopRollOfEachShareCatchesItsFish()
+    {
+        // The beginner's rod: 6001, 6002, 6003 at 60, 30, 10 percent.
+        UserData user = ToFishing(0, 2, 70000);
+        Cast(true, 61);  // a roll of 60
+        Assert.Equal(new[] { 1, 0, 0 }, new[] { user.GetItemCount(6001), user.GetItemCount(6002), user.GetItemCount(6003) });
+        Cast(true, 12);  // a roll of 100
+        Assert.Equal(new[] { 1, 0, 1 }, new[] { user.GetItemCount(6001), user.GetItemCount(6002), user.GetItemCount(6003) });
     }
 
     [Fact]

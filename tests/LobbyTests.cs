@@ -161,13 +161,26 @@ public class LobbyTests : GameTest
     [Fact]
     public void J11_StaminaComesBackForTimeAwayAndCountsDown()
     {
+        // Points were due 2500 s ago and at each 1200 s since: three, and the next 1100 s after the last.
         Launch();
-        UserData.Instance.Stamina = 2;
+        UserData.Instance.Stamina = 1;
         UserData.Instance.NextStaminaTime = UnbiasedTime.Instance.Now().AddSeconds(-2500).ToString("yyyyMMddHHmmss");
         Play("quit");
         ToLobby();
         Assert.Equal(4, (int)UserData.Instance.Stamina);
-        Assert.Matches("label_stamina: 4/5 / (19:5[0-9]|20:00)", Play("screen"));
+        Assert.Matches("label_stamina: 4/5 / 18:(0[5-9]|1[0-9]|20)", Play("screen"));
+    }
+
+    [Fact]
+    public void J11_NoStoredTimeBelowTheCapWaitsAFullInterval()
+    {
+        Launch();
+        UserData.Instance.Stamina = 2;
+        UserData.Instance.NextStaminaTime = "";
+        Play("quit");
+        ToLobby();
+        Assert.Equal(2, (int)UserData.Instance.Stamina);
+        Assert.Matches("label_stamina: 2/5 / (19:5[0-9]|20:00)", Play("screen"));
     }
 
     [Fact]
