@@ -54,7 +54,7 @@ public class AdsManager : MonoBehaviour
                     UserData.Instance.SetCash(CASH_TYPE.CASH, 20, true);
                     MonoSingleton<TopUIPanel>.Instance.UpdateData();
 
-                    UserData.Instance.AdsTimer = UnbiasedTime.Instance.Now().AddMinutes(2).ToString("yyyyMMddHHmmss");
+                    UserData.Instance.AdsTimer = UnbiasedTime.Instance.Now().AddMinutes(2).ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                     MonoSingleton<UI_MainMenu>.Instance.SetAdsTimer(true);
                     break;
                 }

@@ -98,6 +98,10 @@ public class CharacterUIController : MonoBehaviour
 
         for (int i = 0; i < 3; ++i)
         {
+            // A potion no longer held empties its slot, as a used-up stack does in SetUsePotion.
+            if (UserData.Instance.UserItemList.Find(delegate (UserItemData _i) { return (int)_i.Index == (int)UserData.Instance.BattleInit.PotionIndex[i]; }) == null)
+                UserData.Instance.BattleInit.PotionIndex[i] = 0;
+
             // Potion index 0 marks an empty slot: cover shown, no icon, no count.
             if ((int)UserData.Instance.BattleInit.PotionIndex[i] == 0)
             {

@@ -161,7 +161,7 @@ public class FirepitManager : MonoSingleton<FirepitManager>
 
         System.DateTime dateTime = UnbiasedTime.Instance.Now();
         dateTime = dateTime.AddSeconds(60 * 30);
-        m_maxTimer = dateTime.ToString("yyyyMMddHHmmss");
+        m_maxTimer = dateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
         string playerName = UserData.Instance.NickName;
         if (PhotonNetwork.inRoom)

@@ -100,8 +100,8 @@ public class MapManager : MonoBehaviour
 
             m_nextDateTime = UnbiasedTime.Instance.Now().AddSeconds(GlobalValue.DUNGEON_REFRESH_TIME - _second);
             // The first time is reset to now, so the next modulo is measured from this refresh.
-            UserData.Instance.DungeonRefreshFirstTime = (ObscuredString)UnbiasedTime.Instance.Now().ToString("yyyyMMddHHmmss");
-            UserData.Instance.DungeonRefreshNextTime = (ObscuredString)m_nextDateTime.ToString("yyyyMMddHHmmss");
+            UserData.Instance.DungeonRefreshFirstTime = (ObscuredString)UnbiasedTime.Instance.Now().ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+            UserData.Instance.DungeonRefreshNextTime = (ObscuredString)m_nextDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
         }
 
         // Rebuilt on every call because DungeonLoad removes entries from it while picking

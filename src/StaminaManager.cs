@@ -84,13 +84,13 @@ public class StaminaManager : MonoSingleton<StaminaManager>
             if(UnbiasedTime.Instance.Now() > m_staminaTime)
             {
                 m_staminaTime = UnbiasedTime.Instance.Now().AddSeconds(GlobalValue.STAMINA_NEXT_TIME);
-                UserData.Instance.NextStaminaTime = m_staminaTime.ToString("yyyyMMddHHmmss");
+                UserData.Instance.NextStaminaTime = m_staminaTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
             }
         }
         catch
         {
             m_staminaTime = UnbiasedTime.Instance.Now().AddSeconds(GlobalValue.STAMINA_NEXT_TIME);
-            UserData.Instance.NextStaminaTime = m_staminaTime.ToString("yyyyMMddHHmmss");
+            UserData.Instance.NextStaminaTime = m_staminaTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
         }
     }
 

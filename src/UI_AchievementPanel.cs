@@ -68,7 +68,7 @@ public class UI_AchievementPanel : UIWindow
 				else 
 				{
 					int nNextIndex = (int)DataManager.AchievementDB.ACHIEVEMENT_DATA [i].NextIndex;
-					while (true) 
+					while (nNextIndex != 0) 
 					{
 						achievement = UserData.Instance.GetAchievementData (nNextIndex);
 						if (achievement == null || (bool)achievement.Finish == false)

@@ -72,6 +72,7 @@ public class UI_CharacterInfoPanel : UIWindow
         // The hero is reloaded and broadcast only when Changed was set while the panel was open.
         if (m_changed)
         {
+            m_changed = false;
             // Without a LobbyManager in the scene nothing is reloaded or sent.
             LobbyManager Manager = FindObjectOfType<LobbyManager>();
             if (Manager != null)

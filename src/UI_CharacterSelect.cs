@@ -136,8 +136,8 @@ public class UI_CharacterSelect : UIWindow
             {
                 UserItemData userItem = UserData.Instance.UserItemList.Find(I => I.Index == UserData.Instance.BattleInit.PotionIndex[i]);
                 
-                // A potion with no item data shows as an empty slot.
-                if(DataManager.ItemDB.ITEM_DATA.ContainsKey(userItem.Index))
+                // A potion no longer held, or with no item data, shows as an empty slot.
+                if(userItem != null && DataManager.ItemDB.ITEM_DATA.ContainsKey(userItem.Index))
                 {
                     ITEM_DATA itemData = DataManager.ItemDB.ITEM_DATA[userItem.Index];
                     m_equipItem[i].SetData(itemData.Index, 0, null);

@@ -43,11 +43,11 @@ public class UI_GetItem : MonoBehaviour
         {
             case STATE_TYPE.WAIT:
                 {
-                    // Minutes and Seconds are components, not totals, so a cooldown of an hour or
-                    // more shows only the remainder, e.g. 1h05m10s shows 05:10.
+                    // Whole minutes are counted, so a cooldown of an hour or more shows them all,
+                    // e.g. 1h05m10s shows 65:10.
                     TimeSpan timeSpan = m_dateTime - UnbiasedTime.Instance.Now();
                     if (timeSpan.TotalSeconds > 0)
-                        m_labelComment.text = string.Format("채집 가능 시간까지\n{0:00}:{1:00}", timeSpan.Minutes, timeSpan.Seconds);
+                        m_labelComment.text = string.Format("채집 가능 시간까지\n{0:00}:{1:00}", (int)timeSpan.TotalMinutes, timeSpan.Seconds);
                     else
                     {
                         switch (m_getItemData.GetItemType)
@@ -125,7 +125,7 @@ public class UI_GetItem : MonoBehaviour
         // The cooldown is stored before the reward is granted, so the saved record already holds
         // the new end time.
         m_dateTime = UnbiasedTime.Instance.Now().AddSeconds(m_getItemData.Time);
-        m_getItemCooltime.CoolTime = m_dateTime.ToString("yyyyMMddHHmmss");
+        m_getItemCooltime.CoolTime = m_dateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
         int getItemIndex = UnityEngine.Random.Range(0, m_getItemData.ItemIndex.Count);
         int itemIndex = m_getItemData.ItemIndex[getItemIndex];

@@ -48,6 +48,8 @@ public class UI_ItemDetail : UIWindow
         {
             NAME_TITLE_DATA data = DataManager.NameTitleDB.NAME_TITLE_DATA[_index];
 
+            // A title has no drop sources, so the previous item's monster icons are cleared.
+            NGUITools.DestroyChildren(m_grid.transform);
             m_equipItem.SetData(_type, _index, 0,null);
             m_labelName.text = $"타이틀 : {data.Name}";
 

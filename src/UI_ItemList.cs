@@ -14,6 +14,7 @@ public class UI_ItemList : MonoBehaviour
         {
             m_spriteIcon.spriteName = string.Empty;
             m_labelCount.text = string.Empty;
+            m_callback = null;
             return;
         }
 

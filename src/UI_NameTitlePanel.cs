@@ -31,11 +31,11 @@ public class UI_NameTitlePanel : UIWindow
 			_go.GetComponent<UI_NameTitleItem>().SetData(DataManager.NameTitleDB.NAME_TITLE_DATA[UserData.Instance.Title[_index]], m_index, OnClickItem);
 		};
 
-		m_cuiListView.Init();
-
-		// The chosen index is set after Init, and UpdateData's Refresh then redraws rows with the
-		// right highlight.
+		// The chosen index is set before Init, so the rows are drawn with the right highlight even
+		// when UpdateData returns early for no selection (-1).
 		m_index = UserData.Instance.SelectTitleIndex;
+
+		m_cuiListView.Init();
 
 		UpdateData();
 	}

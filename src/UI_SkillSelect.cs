@@ -94,17 +94,16 @@ public class UI_SkillSelect : UIWindow
             return;
         }
 
-        // At three equipped skills the add is skipped, yet the button still switches to the
-        // unequip look.
+        // At three equipped skills the add is skipped and the button keeps the equip look.
         if( UserData.Instance.BattleInit.JobSkill[ UserData.Instance.BattleInit.BattleSelectCharacter ].Contains(m_index) == false )
         {
             if( UserData.Instance.BattleInit.JobSkill[ UserData.Instance.BattleInit.BattleSelectCharacter ].Count < 3 )
             {
                 UserData.Instance.BattleInit.JobSkill[ UserData.Instance.BattleInit.BattleSelectCharacter ].Add(m_index);
+                m_spriteBtn.spriteName = "button_orange";
+                m_spriteBtn.GetComponent<UIButton>().normalSprite = "button_orange";
+                m_labelBtnName.text = "해제";
             }
-            m_spriteBtn.spriteName = "button_orange";
-            m_spriteBtn.GetComponent<UIButton>().normalSprite = "button_orange";
-            m_labelBtnName.text = "해제";
         }
         else
         {

@@ -296,6 +296,11 @@ public class UI_SkinSelectPanel : UIWindow
                 else
                 {
                     UserData.Instance.UserCharacterData[UserData.Instance.SelectSkinIndex].Weapon_ID = m_index;
+                    // A left-hand weapon takes the shield's hand, so it clears the shield slot.
+                    if (DataManager.ItemDB.ITEM_DATA[m_index].ItemType == ITEM_TYPE.LEFT_WEAPON_SKIN)
+                    {
+                        UserData.Instance.UserCharacterData[UserData.Instance.SelectSkinIndex].Shield_ID = 0;
+                    }
                 }
                 break;
             case EQUIP_TYPE.SHIELD:

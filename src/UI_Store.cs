@@ -316,8 +316,8 @@ public class UI_Store : UIWindow
         }
 
         m_nextDateTime                  = UnbiasedTime.Instance.Now().AddSeconds(GlobalValue.STORE_REFRESH_TIME - offsetSecond);
-        UserData.Instance.StoreRefreshFirstTime   = UnbiasedTime.Instance.Now().ToString("yyyyMMddHHmmss");
-        UserData.Instance.StoreRefreshNextTime    = m_nextDateTime.ToString("yyyyMMddHHmmss");
+        UserData.Instance.StoreRefreshFirstTime   = UnbiasedTime.Instance.Now().ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+        UserData.Instance.StoreRefreshNextTime    = m_nextDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
         // 아이템 초기화
         if (UserData.Instance.ShopItemList.Count > 0)
         {

@@ -542,7 +542,7 @@ public class UserData : ScriptableObject
 				// before spending, so spending from above the cap does not reset a running timer.
 				// Stored as yyyyMMddHHmmss, for example 20240102030405, so it sorts and parses as
 				// a fixed-width string.
-				Instance.NextStaminaTime = UnbiasedTime.Instance.Now().AddSeconds(GlobalValue.STAMINA_NEXT_TIME).ToString("yyyyMMddHHmmss");
+				Instance.NextStaminaTime = UnbiasedTime.Instance.Now().AddSeconds(GlobalValue.STAMINA_NEXT_TIME).ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
 			}
 			Stamina -= _value;
 		}

@@ -81,6 +81,50 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void J26_AFourthSkillIsNotShownAsEquipped()
+    {
+        ToMap();
+        // Two more knight skills of level 1, learned: three fill the slots, the fourth stays out.
+        foreach (int skill in new[] { 11, 12 })
+        {
+            DataManager.SkillDB.SKILL_DATA[skill].JobType = JOB_TYPE.KNIGHT;
+            DataManager.SkillDB.SKILL_DATA[skill].Level = 1;
+            UserData.Instance.Skill.Add(skill);
+        }
+        UserData.Instance.Skill.Add(6);
+        try
+        {
+            Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickSkillChange");
+            for (int row = 0; row < 3; row++)
+                Play("tap UI_SkillSelectItem[" + row + "].OnClick", "tap UI_SkillSelect.OnClickEquip");
+            Assert.Equal(3, UserData.Instance.BattleInit.JobSkill[JOB_TYPE.KNIGHT].Count);
+            Assert.Contains("label_btnName: 장착", Play("tap UI_SkillSelectItem[3].OnClick", "tap UI_SkillSelect.OnClickEquip", "screen"));
+            Assert.Equal(3, UserData.Instance.BattleInit.JobSkill[JOB_TYPE.KNIGHT].Count);
+        }
+        finally
+        {
+            DataManager.SkillDB.Load();
+        }
+    }
+
+    [Fact]
+    public void J26_AnEquippedPotionSoldOffLeavesAnEmptySlot()
+    {
+        ToMap();
+        Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickPotion", "tap UI_PotionSelect.OnClickItem 1001",
+            "tap UI_PotionItemDetail.OnClickEquip", "tap UIManager.HideWindow", "tap UIManager.HideWindow", "tap UIManager.HideWindow");
+        UserData.Instance.SetItemCount(1001, 30, false);    // as the sell store takes them all (J13)
+
+        string screen = Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "screen");
+        Assert.DoesNotContain("error", screen);
+        Assert.Contains("windows: DefenseMode, CharacterSelect", screen);
+        screen = Play("tap UI_CharacterSelect.OnClickBattle", "wait 3", "tap CharacterUIController.OnClickLeftPotion", "screen");
+        Assert.DoesNotContain("error", screen);
+        Assert.Equal("Defense", EngineHost.ActiveScene);
+        Assert.Equal(0, (int)UserData.Instance.BattleInit.PotionIndex[0]);
+    }
+
+    [Fact]
     public void J26_NoStaminaKeepsThePlayerOnTheMap()
     {
         ToMap();

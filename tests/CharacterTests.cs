@@ -131,6 +131,20 @@ public class CharacterTests : GameTest
     }
 
     [Fact]
+    public void J22_LeftHandWeaponTakesTheShieldsPlace()
+    {
+        m_user.SetItemCount(60000, 1, true);
+        Play("tap UI_MainMenu.OnClickCharacterInfo", "tap UI_CharacterInfoPanel.OnClickSkinChange",
+            "tap UI_SkinInfo.OnClickShield", "tap UI_SkinSelectPanel.OnClickItem 60000", "tap UI_SkinSelectPanel.OnClickEquip");
+        Assert.Equal(60000, (int)m_user.UserCharacterData[0].Shield_ID);
+
+        Play("tap UI_SkinInfo.OnClickWeapon", "tap UI_SkinSelectPanel.OnClickItem 11000", "tap UI_SkinSelectPanel.OnClickEquip", "tap CloseButton.OnClick", "wait 1");
+        Assert.Equal(11000, (int)m_user.UserCharacterData[0].Weapon_ID);
+        Assert.Equal(0, (int)m_user.UserCharacterData[0].Shield_ID);
+        Assert.Equal(1, Utils.GetTransformByName(MonoSingleton<LobbyManager>.Instance.m_heroController.transform.Find("Character_Base"), "Dummy Prop Left").childCount);
+    }
+
+    [Fact]
     public void J22_PartsNeedArmourFirst()
     {
         m_user.UserCharacterData[2].Base_ID = 0;

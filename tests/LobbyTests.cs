@@ -89,6 +89,27 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
+    public void J6_CooldownStoredOnAThaiCalendarDeviceEndsOnTime()
+    {
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+        try
+        {
+            ToLobby();
+            Walk("1,0,-1", 1.7f);
+            Play("tap UI_GetItem.OnClickItem", "quit");
+            ToLobby();
+            Play("wait 610");   // the ten minutes, counted from the first run's clock
+            Assert.Contains("label_comment: 나무 열매를 얻을 수 있습니다.", Walk("1,0,-1", 1.7f));
+            Assert.DoesNotContain("획득 할 수 없습니다.", Play("tap UI_GetItem.OnClickItem", "screen"));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
     public void J7_FirepitCostsFiveGemsAndGivesStamina()
     {
         ToLobby();
@@ -131,6 +152,13 @@ public class LobbyTests : GameTest
         Play("tap UI_MainMenu.OnClickMotion_Fly", "wait 0.5");
         Assert.True(animator.GetBool("Fly Idle"));
         Assert.Equal(1.5f, animator.transform.localPosition.y, 2);
+
+        // Flying up from a pose lets the hero walk too.
+        Play("tap UI_MainMenu.OnClickMotion_Fly", "tap UI_MainMenu.OnClickMotion_Clap", "tap UI_MainMenu.OnClickMotion_Fly");
+        Assert.True(animator.GetBool("Fly Idle"));
+        Vector3 before = HeroPosition;
+        Walk("-1,0,0", 1);
+        Assert.NotEqual(before, HeroPosition);
     }
 
     [Fact]

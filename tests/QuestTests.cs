@@ -3,6 +3,7 @@
 // by the counters the other jobs call.
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class QuestTests : GameTest
@@ -101,5 +102,37 @@ public class QuestTests : GameTest
 
         Play("tap UI_AchievementItem.OnClickFinish");
         Assert.Equal(10, (int)user.Cash);
+    }
+
+    [Fact]
+    public void J25_TitleRewardDetailShowsNoDropMonstersOfTheItemBefore()
+    {
+        ToLobby();
+        Play("tap UI_MainMenu.OnClickInventory", "tap UI_InventoryPanel.OnClickPotion", "tap UI_InventoryPanel.OnClickItemIcon 1001");
+        Assert.Equal(2, Program.Find("UI_ItemDetail").GetComponentsInChildren<UI_MonsterTexture>(false).Length);
+        Play("tap CloseButton.OnClick", "tap CloseButton.OnClick");
+
+        // The battle tab's second row pays gems and title 1: its title icon opens the same window.
+        string screen = Play("tap UI_MainMenu.OnClickAchievement", "tap UI_AchievementPanel.OnClickBattle", "tap UI_EquipItem[2].OnClick", "screen");
+        Assert.Contains("label_name: 타이틀 : ", screen);
+        Assert.Empty(Program.Find("UI_ItemDetail").GetComponentsInChildren<UI_MonsterTexture>(false));
+    }
+
+    [Fact]
+    public void J25_FinishedSingleStepChainLeavesTheList()
+    {
+        UserData user = ToLobby();
+        DataManager.AchievementDB.ACHIEVEMENT_DATA[46].NextIndex = 0;   // the battle-count chain as a single step
+        try
+        {
+            user.SetCountBattleEnter(1);
+            Play("tap UI_MainMenu.OnClickAchievement", "tap UI_AchievementPanel.OnClickBattle", "tap UI_AchievementItem.OnClickFinish");
+            Assert.Equal(10, (int)user.Cash);
+            Assert.Equal(1, EngineHost.SceneObjects.Count(go => go != null && go.activeInHierarchy && go.GetComponent<UI_AchievementItem>() != null));
+        }
+        finally
+        {
+            DataManager.AchievementDB.Load();
+        }
     }
 }
