@@ -101,8 +101,8 @@ public class MapManager : MonoBehaviour
             m_nextDateTime = UnbiasedTime.Instance.Now().AddSeconds(GlobalValue.DUNGEON_REFRESH_TIME - _second);
             // The first time moves to the start of the current cycle, so the next modulo is measured
             // on the same cycle.
-            UserData.Instance.DungeonRefreshFirstTime = (ObscuredString)UnbiasedTime.Instance.Now().AddSeconds(-_second).ToString("yyyyMMddHHmmss");
-            UserData.Instance.DungeonRefreshNextTime = (ObscuredString)m_nextDateTime.ToString("yyyyMMddHHmmss");
+            UserData.Instance.DungeonRefreshFirstTime = (ObscuredString)UnbiasedTime.Instance.Now().AddSeconds(-_second).ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+            UserData.Instance.DungeonRefreshNextTime = (ObscuredString)m_nextDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
         }
 
         // Rebuilt on every call because DungeonLoad removes entries from it while picking

@@ -47,7 +47,7 @@ public class StaminaManager : MonoSingleton<StaminaManager>
                     if (ts.TotalSeconds > GlobalValue.STAMINA_NEXT_TIME)
                     {
                         stamina = (int)(ts.TotalSeconds / GlobalValue.STAMINA_NEXT_TIME) + 1;
-                        UserData.Instance.NextStaminaTime = stamTime.AddSeconds(stamina * GlobalValue.STAMINA_NEXT_TIME).ToString("yyyyMMddHHmmss");
+                        UserData.Instance.NextStaminaTime = stamTime.AddSeconds(stamina * GlobalValue.STAMINA_NEXT_TIME).ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                         if (stamina + UserData.Instance.Stamina > m_userLevelData.Stamina)
                             stamina = m_userLevelData.Stamina - UserData.Instance.Stamina;
 
@@ -86,13 +86,13 @@ public class StaminaManager : MonoSingleton<StaminaManager>
             if(UnbiasedTime.Instance.Now() > m_staminaTime)
             {
                 m_staminaTime = UnbiasedTime.Instance.Now().AddSeconds(GlobalValue.STAMINA_NEXT_TIME);
-                UserData.Instance.NextStaminaTime = m_staminaTime.ToString("yyyyMMddHHmmss");
+                UserData.Instance.NextStaminaTime = m_staminaTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
             }
         }
         catch
         {
             m_staminaTime = UnbiasedTime.Instance.Now().AddSeconds(GlobalValue.STAMINA_NEXT_TIME);
-            UserData.Instance.NextStaminaTime = m_staminaTime.ToString("yyyyMMddHHmmss");
+            UserData.Instance.NextStaminaTime = m_staminaTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
         }
     }
 
