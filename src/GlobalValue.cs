@@ -106,16 +106,16 @@ public class GlobalValue
         {
             case ETC_LEVEL_TYPE.COMPOSE:
                 {
-                    // A level missing from the table falls back to key Count - 1, so keys are
-                    // expected to run from 0 to Count - 1. With 5 entries, any unknown level shows
-                    // entry 4's name. An empty table throws.
+                    // A level missing from the table falls back to key Count, the last entry, as
+                    // levels run from 1. With 5 entries, any unknown level shows entry 5's name.
+                    // An empty table throws.
                     if (DataManager.UserLevelDB.USER_COMPOSE_LEVEL_DATA.ContainsKey((int)UserData.Instance.ComposeLevel))
                     {
                         gradeName = DataManager.UserLevelDB.USER_COMPOSE_LEVEL_DATA[(int)UserData.Instance.ComposeLevel].Name;
                     }
                     else
                     {
-                        gradeName = DataManager.UserLevelDB.USER_COMPOSE_LEVEL_DATA[DataManager.UserLevelDB.USER_COMPOSE_LEVEL_DATA.Count - 1].Name;
+                        gradeName = DataManager.UserLevelDB.USER_COMPOSE_LEVEL_DATA[DataManager.UserLevelDB.USER_COMPOSE_LEVEL_DATA.Count].Name;
                     }
                 }
                 break;
@@ -127,7 +127,7 @@ public class GlobalValue
                     }
                     else
                     {
-                        gradeName = DataManager.UserLevelDB.USER_FISHING_LEVEL_DATA[DataManager.UserLevelDB.USER_FISHING_LEVEL_DATA.Count - 1].Name;
+                        gradeName = DataManager.UserLevelDB.USER_FISHING_LEVEL_DATA[DataManager.UserLevelDB.USER_FISHING_LEVEL_DATA.Count].Name;
                     }
                 }
                 break;

@@ -373,8 +373,8 @@ public class UI_ComposePanel : UIWindow {
 			m_spriteExpGage.width = (int)(174f * ((float)(int)UserData.Instance.ComposeExp / (float)(int)d.MaxExp));
 		} else {
 			// An unknown compose level shows the name of the last entry, at 0% with an empty
-			// gauge. That index comes from the count of the fishing level table.
-			m_labelLevel.text = string.Format("{0} (0%)", DataManager.UserLevelDB.USER_COMPOSE_LEVEL_DATA[DataManager.UserLevelDB.USER_FISHING_LEVEL_DATA.Count - 1].Name);
+			// gauge. Levels run from 1, so the last entry's key is the table's count.
+			m_labelLevel.text = string.Format("{0} (0%)", DataManager.UserLevelDB.USER_COMPOSE_LEVEL_DATA[DataManager.UserLevelDB.USER_COMPOSE_LEVEL_DATA.Count].Name);
 			m_spriteExpGage.width = 0;
 		}
 	}

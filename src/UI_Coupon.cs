@@ -39,7 +39,7 @@ public class UI_Coupon : UIWindow
         _wwwForm.AddField("key", "COUPON_SERVICE_KEY");
         _wwwForm.AddField("coupon", _coupon);
         _wwwForm.AddField("id", Singleton<GooglePlayManager>.Instance.player.playerId);
-        WWW _www = new WWW("http://couponsystems.kr/api/UseCoupon.php", _wwwForm);
+        WWW _www = new WWW("https://couponsystems.kr/api/UseCoupon.php", _wwwForm);
 
         yield return _www;
 
@@ -49,7 +49,22 @@ public class UI_Coupon : UIWindow
 
         settings.TypeNameHandling = TypeNameHandling.None;
 
-        COUPON_DATA _couponData = JsonConvert.DeserializeObject<COUPON_DATA>(_strData, settings);
+        // A failed request, or a body that is empty or not a coupon answer, gives no data.
+        COUPON_DATA _couponData = null;
+        try
+        {
+            if (string.IsNullOrEmpty(_www.error))
+                _couponData = JsonConvert.DeserializeObject<COUPON_DATA>(_strData, settings);
+        }
+        catch (JsonException)
+        {
+        }
+
+        if (_couponData == null)
+        {
+            MonoSingleton<NoticeManager>.Instance.ShowMessage("쿠폰 서버 연결에 실패하였습니다.", "UI");
+            yield break;
+        }
 
         _callBack(_couponData);
     }

@@ -59,7 +59,7 @@ public class UI_Gacha : UIWindow
             {
                 prob += m_gachaData.ItemGroupPercent[i];
                 // If the percents add to less than the roll, that roll grants nothing and adds no
-                // card, yet the reveal still loops m_itemCount times.
+                // card, so the reveal shows one card fewer.
                 if (prob >= random)
                 {
                     GACHA_ITEM_GROUP_DATA item_group = DataManager.GachaDB.GACHA_ITEM_GROUP_DATA[m_gachaData.ItemGroupIndex[i]];
@@ -119,7 +119,7 @@ public class UI_Gacha : UIWindow
 
         _waitSecond = new WaitForSeconds(0.1f);
 
-        for (int i = 0; i < m_itemCount; i++)
+        for (int i = 0; i < m_gachaItemData.Count; i++)
         {
             GameObject _obj = Instantiate(m_objItem) as GameObject;
             _obj.gameObject.SetActive(true);

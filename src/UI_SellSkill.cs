@@ -251,6 +251,9 @@ public class UI_SellSkill : UIWindow
 		// 만약 판매하려는 아이템의 갯수가 현재 보유중인 아이템의 갯수보다 많다면 현재 아이템의 갯수로 값변경 후판매
 		if (itemCount < sellCount)
 			sellCount = itemCount;
+		// A count below 1 sells one page, as an empty or 0 input does.
+		if (sellCount < 1)
+			sellCount = 1;
 
 		UserData.Instance.SetItemCount(m_index, sellCount, false);
 		// Sale pays one skill point per page.
@@ -265,8 +268,8 @@ public class UI_SellSkill : UIWindow
 
 	public void OnUpdateSellCount(string _value)
 	{
-		// An empty input or 0 falls back to 1, so at least one page is always sold.
-		if (_value.Equals(string.Empty) || _value.Equals("0"))
+		// An empty input or a count below 1 falls back to 1, so at least one page is always sold.
+		if (_value.Equals(string.Empty) || int.Parse(_value) < 1)
 		{
 			m_inputSellCount.value = "1";
 			_value = "1";

@@ -259,13 +259,18 @@ public class UI_SellStore : UIWindow
 
 
     /// <summary>
-    /// Called as the sell count input changes; empty or "0" becomes 1, and values above the owned
-    /// count are capped to it.
+    /// Called as the sell count input changes; empty or below 1 becomes 1, and values above the
+    /// owned count are capped to it. With nothing selected there is no count to check.
     /// </summary>
     public void OnUpdateSellCount(string _value)
     {
+        if(m_index == 0)
+        {
+            return;
+        }
+
         // 비어있으면 1로 셋팅함.
-        if (_value.Equals(string.Empty) || _value.Equals("0"))
+        if (_value.Equals(string.Empty) || int.Parse(_value) < 1)
         {
             m_inputSellCount.value = "1";
             _value = "1";
@@ -319,6 +324,11 @@ public class UI_SellStore : UIWindow
         if(_itemCount < sellCount)
         {
             sellCount = _itemCount;
+        }
+        // A count below 1 sells one, as an empty or 0 input does.
+        if(sellCount < 1)
+        {
+            sellCount = 1;
         }
 
         // Items with zero sell cash or any that UserData reports as equipped are refused before

@@ -71,11 +71,11 @@ public class UI_Store : UIWindow
             m_labelTime.text = string.Format("00:{0:00}:{1:00}", _time.Minutes, _time.Seconds );
         }
         
-        // When the timer passes, stock is re-rolled, which also moves m_nextDateTime forward, so
-        // this runs once per expiry.
+        // When the timer passes, stock is re-rolled as a refresh does (first entry selected, list
+        // redrawn), which also moves m_nextDateTime forward, so this runs once per expiry.
         if(UnbiasedTime.Instance.Now() > m_nextDateTime)
         {
-            SetItem(m_sellIndex);
+            OnClickRefresh();
         }
         
         if(m_baseObj == null)
@@ -305,7 +305,7 @@ public class UI_Store : UIWindow
 
             // Keeps restocks on the original grid: with a refresh time of 3600 and 5000 seconds
             // overdue, the offset is 1400, so the next refresh is in 2200 seconds.
-            if(_timeSpan.TotalSeconds > GlobalValue.STORE_REFRESH_TIME)
+            if(_timeSpan.TotalSeconds > 0)
             {
                 offsetSecond = (int)(_timeSpan.TotalSeconds % GlobalValue.STORE_REFRESH_TIME);
             }

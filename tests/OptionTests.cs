@@ -54,6 +54,20 @@ public class OptionTests : GameTest, IClassFixture<WebServerFixture>
         screen = Play("set UI_Coupon.m_inputCoupon NOSUCH", "tap UI_Coupon.OnClickUseCoupon", "screen");
         Assert.Contains("label_notice: 존재하지 않는 쿠폰입니다.", screen);
         Assert.Equal(50, Cash);
+
+        // The service out of reach: the request's failure is told, nothing is given.
+        string web = System.Environment.GetEnvironmentVariable(WWW.BaseVariable);
+        System.Environment.SetEnvironmentVariable(WWW.BaseVariable, "http://127.0.0.1:1");
+        try
+        {
+            screen = Play("set UI_Coupon.m_inputCoupon GEM10", "tap UI_Coupon.OnClickUseCoupon", "screen");
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable(WWW.BaseVariable, web);
+        }
+        Assert.Contains("label_notice: 쿠폰 서버 연결에 실패하였습니다.", screen);
+        Assert.Equal(50, Cash);
     }
 
     [Fact]

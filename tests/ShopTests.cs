@@ -89,6 +89,23 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void J12_TheTimerRestocksTheOpenStoreAndItsSelection()
+    {
+        UserData user = ToLobby(10000, 0);
+        EnterStore();
+        user.StoreRefreshNextTime = UnbiasedTime.Instance.Now().AddSeconds(2).ToString("yyyyMMddHHmmss");
+        Play("tap CloseButton.OnClick", "tap UI_StoreEnter.OnClickStoreEnter");
+        UnityEngine.Random.InitState(3);
+        Play("wait 3");
+        SHOP_ITEM_DATA first = user.ShopItemList[0];
+        ITEM_DATA item = DataManager.ItemDB.ITEM_DATA[first.Index];
+        Assert.Contains("label_name: " + item.Name, Play("screen"));
+        Play("tap UI_Store.OnClickBuy");
+        Assert.Equal(10000 - (int)item.BuyCash * first.Count, (int)user.Gold);
+        Assert.Equal(11, user.ShopItemList.Count);
+    }
+
+    [Fact]
     public void J13_SellStoreSellsACountOfAnItemForGold()
     {
         UserData user = ToLobby(0, 0);
@@ -104,6 +121,10 @@ public class ShopTests : GameTest
         Assert.Contains("label_notice: 판매할 수 없는 아이템입니다.", Play("tap UI_SellStore.OnClickEquip", "tap UI_SellStore.OnClickSell", "tap UI_Message.OnClickBtnA", "screen"));
         Assert.Equal(15, (int)user.Gold);
         Assert.Equal(1, Count(10000));
+        // A negative count typed and confirmed sells one potion, as an empty or zero count does.
+        Play("tap UI_SellStore.OnClickPotion", "set UI_SellStore.m_inputSellCount -3", "tap UI_SellStore.OnClickSell", "tap UI_Message.OnClickBtnA");
+        Assert.Equal(20, (int)user.Gold);
+        Assert.Equal(26, Count(1001));
     }
 
     [Fact]
@@ -112,6 +133,9 @@ public class ShopTests : GameTest
         UserData user = ToLobby(0, 0);
         user.SetItemCount(3001, 3, true);
         Assert.Contains("label_sellPrice: 3", Play("tap UI_MainMenu.OnClickCharacterInfo", "tap UI_CharacterInfoPanel.OnClickSkillInfo", "tap UI_SkillInfo.OnClickSellSkill", "screen"));
+        Play("set UI_SellSkill.m_inputSellCount -2", "tap UI_SellSkill.OnClickSell", "tap UI_Message.OnClickBtnA");
+        Assert.Equal(1, (int)user.SkillCash);
+        Assert.Equal(2, Count(3001));
         Play("tap UI_SellSkill.OnClickSell", "tap UI_Message.OnClickBtnA");
         Assert.Equal(3, (int)user.SkillCash);
         Assert.Equal(0, Count(3001));
@@ -168,5 +192,23 @@ public class ShopTests : GameTest
         Assert.Contains("label_itemName: " + card.m_labelItemName.text, screen);
         Assert.NotEqual("", card.m_labelItemName.text);
         Assert.Equal(before + int.Parse(card.m_labelCount.text), user.UserItemList.Sum(i => (int)i.Count));
+    }
+
+    [Fact]
+    public void J16_AGachaWhosePercentsFallShortStillEndsItsReveal()
+    {
+        ToLobby(1000, 0);
+        GACHA_DATA gold = DataManager.GachaDB.GACHA_DATA[2];
+        gold.ItemGroupPercent[1] = 0;  // 80 and 0: a roll above 80 draws nothing
+        try
+        {
+            UnityEngine.Random.InitState(3);
+            Play("tap UI_MainMenu.OnClickShop", "tap UI_CashShop.OnClickGacha", "tap UI_CashShopItem[3].OnClick", "tap UI_Message.OnClickBtnA", "wait 5");
+            Assert.True(((UI_Gacha)Program.Find("UI_Gacha")).m_objCloseBtn.activeSelf);
+        }
+        finally
+        {
+            gold.ItemGroupPercent[1] = 20;
+        }
     }
 }
