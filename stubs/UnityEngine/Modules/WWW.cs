@@ -53,7 +53,7 @@ namespace UnityEngine
 
         public void Dispose() => m_cancel.Cancel();
 
-        // http://HOST/PATH becomes BASE/HOST/PATH; without a base nothing leaves the machine.
+        // http(s)://HOST/PATH becomes BASE/HOST/PATH; without a base nothing leaves the machine.
         private static string MapToLocal(string url, out string refusal)
         {
             refusal = null;
