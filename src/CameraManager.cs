@@ -34,7 +34,9 @@ public class CameraManager : MonoSingleton<CameraManager>
 
     public void ResetTarget()
     {
-        m_heroTarget = GameObject.Find("Character").GetComponent<Transform>();
+        GameObject _hero = GameObject.Find("Character");
+        if (_hero != null)
+            m_heroTarget = _hero.GetComponent<Transform>();
     }
 
     // Update is called once per frame

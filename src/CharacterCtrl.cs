@@ -86,6 +86,10 @@ public class CharacterCtrl : MonoBehaviour
     protected ParticleSystem m_skillParticle;
     protected ParticleSystem m_poisonParticle;
 
+    // The running slow and poison, kept so a new one can stop the old one.
+    Coroutine m_moveSpeedCoroutine;
+    Coroutine m_poisonCoroutine;
+
     protected float m_stateTime;
 
     protected Vector3 m_magicPos;
@@ -670,8 +674,9 @@ public class CharacterCtrl : MonoBehaviour
     {
         m_navMeshAgent.speed = m_speed;
 
-        StopCoroutine("MoveSpeed");
-        StartCoroutine(MoveSpeed(_percent, _time));
+        if (m_moveSpeedCoroutine != null)
+            StopCoroutine(m_moveSpeedCoroutine);
+        m_moveSpeedCoroutine = StartCoroutine(MoveSpeed(_percent, _time));
     }
 
     /// <summary>
@@ -698,8 +703,9 @@ public class CharacterCtrl : MonoBehaviour
 
     public virtual void SetPoison(int _damage, int _time)
     {
-        StopCoroutine("Poison");
-        StartCoroutine(Poison(_damage, _time));
+        if (m_poisonCoroutine != null)
+            StopCoroutine(m_poisonCoroutine);
+        m_poisonCoroutine = StartCoroutine(Poison(_damage, _time));
     }
     /// <summary>
     /// Ticks once per second for _time ticks. The first tick lands at once, before the first wait.
@@ -712,6 +718,13 @@ public class CharacterCtrl : MonoBehaviour
             yield break;
         }
 
+        // An earlier poison's particle is stopped before the new one is spawned.
+        if (m_poisonParticle != null && m_poisonParticle.isPlaying)
+        {
+            m_poisonParticle.Stop();
+            m_poisonParticle.gameObject.SetActive(false);
+        }
+
         // The effect is attached to this transform, raised 3 units and rotated -90 on X. The
         // returned particle is kept so later death or expiry can stop it.
         m_poisonParticle = MonoSingleton<ResourceManager>.Instance.SetEffect(EFFECT_TYPE.POISON_ING, transform, new Vector3(0, 3, 0), new Vector3(-90, 0, 0));
@@ -720,6 +733,12 @@ public class CharacterCtrl : MonoBehaviour
         // keeps falling. With damage 10 and def 10, the ticks are 8, 6, 4, 2, 1, 1.
         for (int i = 0; i < _time; i++)
         {
+            // A character that has died, from this poison or anything else, takes no more ticks.
+            if (!m_isAlive || m_hp <= 0)
+            {
+                break;
+            }
+
             // Integer division, as in SetDamage. Below def 5 nothing is taken off.
             _damage -= m_def / 5;
 
@@ -765,7 +784,8 @@ public class CharacterCtrl : MonoBehaviour
             yield return new WaitForSeconds(1f);
         }
 
-        // When the poison runs its course, its particle is stopped and hidden.
+        // When the poison runs its course or its character dies, its particle is stopped and
+        // hidden.
         if (m_poisonParticle != null)
         {
             if (m_poisonParticle.isPlaying)

@@ -166,8 +166,7 @@ public class CharacterUIController : MonoBehaviour
 
     private void Update()
     {
-        // Fill is remaining over max, e.g. 3 s left of 12 s gives 0.25; it drops to 0 while
-        // dashing.
+        // Fill is remaining over max, e.g. 3 s left of 12 s gives 0.25; it drops to 0 once ready.
         if (!m_heroCtrl.IsDash && m_heroCtrl.DashCoolTime > 0f)
             m_spriteDashCooltime.fillAmount = m_heroCtrl.DashCoolTime / m_heroCtrl.MaxDashCoolTime;
         else if (m_heroCtrl.IsDash && m_spriteDashCooltime.fillAmount > 0f)
@@ -176,17 +175,17 @@ public class CharacterUIController : MonoBehaviour
 
         if (!m_heroCtrl.IsSkill_1 && m_heroCtrl.SkillCoolTime_1 > 0f)
             m_spriteSkillCooltime[0].fillAmount = m_heroCtrl.SkillCoolTime_1 / m_heroCtrl.MaxSkillCoolTime_1;
-        else if (m_heroCtrl.IsDash && m_spriteSkillCooltime[0].fillAmount > 0f)
+        else if (m_heroCtrl.IsSkill_1 && m_spriteSkillCooltime[0].fillAmount > 0f)
             m_spriteSkillCooltime[0].fillAmount = 0f;
 
         if (!m_heroCtrl.IsSkill_2 && m_heroCtrl.SkillCoolTime_2 > 0f)
             m_spriteSkillCooltime[1].fillAmount = m_heroCtrl.SkillCoolTime_2 / m_heroCtrl.MaxSkillCoolTime_2;
-        else if (m_heroCtrl.IsDash && m_spriteSkillCooltime[1].fillAmount > 0f)
+        else if (m_heroCtrl.IsSkill_2 && m_spriteSkillCooltime[1].fillAmount > 0f)
             m_spriteSkillCooltime[1].fillAmount = 0f;
 
         if (!m_heroCtrl.IsSkill_3 && m_heroCtrl.SkillCoolTime_3 > 0f)
             m_spriteSkillCooltime[2].fillAmount = m_heroCtrl.SkillCoolTime_3 / m_heroCtrl.MaxSkillCoolTime_3;
-        else if (m_heroCtrl.IsDash && m_spriteSkillCooltime[2].fillAmount > 0f)
+        else if (m_heroCtrl.IsSkill_3 && m_spriteSkillCooltime[2].fillAmount > 0f)
             m_spriteSkillCooltime[2].fillAmount = 0f;
 
 

@@ -351,6 +351,8 @@ public class HeroCtrl : CharacterCtrl
     {
         m_buffList.Add(_itemType);
         ParticleSystem _particle = null;
+        // What a percent buff added, so its end takes off the same amount.
+        float _amount = 0f;
         switch(_itemType)
         {
             case USE_ITEM_TYPE.ATK_UP:
@@ -359,7 +361,8 @@ public class HeroCtrl : CharacterCtrl
                 {
                     // Percent buffs scale the current value, so stacked buffs compound. Casting to
                     // int truncates, so small bases can gain 0.
-                    m_atk += (int)(m_atk * (_value / 10000f));
+                    _amount = (int)(m_atk * (_value / 10000f));
+                    m_atk += (int)_amount;
                 }
                 else
                 {
@@ -370,7 +373,8 @@ public class HeroCtrl : CharacterCtrl
                 _particle = MonoSingleton<ResourceManager>.Instance.SetEffect(EFFECT_TYPE.BUFF_UP, base.transform, Vector3.zero, new Vector3(-90f, 0, 0), 0f);
                 if (_percent)
                 {
-                    m_def += (int)(m_def * (_value / 10000f));
+                    _amount = (int)(m_def * (_value / 10000f));
+                    m_def += (int)_amount;
                 }
                 else
                 {
@@ -381,7 +385,9 @@ public class HeroCtrl : CharacterCtrl
                 _particle = MonoSingleton<ResourceManager>.Instance.SetEffect(EFFECT_TYPE.SPEED_UP, base.transform, Vector3.zero, new Vector3(-90f, 0, 0), 0f);
                 if (_percent)
                 {
-                    m_speed += (int)(m_speed * (_value / 10000f));
+                    // Speed is a float, so its share is not truncated: 20% of 5.1 adds 1.02.
+                    _amount = m_speed * (_value / 10000f);
+                    m_speed += _amount;
                 }
                 else
                 {
@@ -404,11 +410,9 @@ public class HeroCtrl : CharacterCtrl
             case USE_ITEM_TYPE.ATK_UP:
                 if (_percent)
                 {
-                    // The percent is taken again from the already buffed value, so the amount
-                    // removed can differ from the amount added. With atk 100 and 500: it goes up
-                    // to 105, then down by 5 to 100. With 1000: it goes up to 110, then down by 11
-                    // to 99.
-                    m_atk -= (int)(m_atk * (_value / 10000f));
+                    // The amount added is taken off, so the stat returns to what it was: with atk
+                    // 100 and 1000 it goes up to 110, then down by 10 to 100.
+                    m_atk -= (int)_amount;
                 }
                 else
                 {
@@ -418,7 +422,7 @@ public class HeroCtrl : CharacterCtrl
             case USE_ITEM_TYPE.DEF_UP:
                 if (_percent)
                 {
-                    m_def -= (int)(m_def * (_value / 10000f));
+                    m_def -= (int)_amount;
                 }
                 else
                 {
@@ -428,7 +432,7 @@ public class HeroCtrl : CharacterCtrl
             case USE_ITEM_TYPE.MOVE_SPEED_UP:
                 if (_percent)
                 {
-                    m_speed -= (int)(m_speed * (_value / 10000f));
+                    m_speed -= _amount;
                 }
                 else
                 {
@@ -606,13 +610,13 @@ public class HeroCtrl : CharacterCtrl
         m_exp += 10;
         if(m_exp >= m_maxExp)
         {
-            m_level++;
-            // At the last table row the level has already been raised, but exp and max are left
-            // alone and no callbacks fire, so further calls keep raising m_level.
-            if(DataManager.ExpDB.EXP_DATA.Count <= m_level)
+            // At the last table row the level stays, exp and max are left alone and no callbacks
+            // fire.
+            if(DataManager.ExpDB.EXP_DATA.Count <= m_level + 1)
             {
                 return;
             }
+            m_level++;
             m_maxExp = (int)DataManager.ExpDB.EXP_DATA[m_level].MaxExp;
             m_exp = 0;
             if(OnLevelUpCallback != null)
@@ -849,11 +853,10 @@ public class HeroCtrl : CharacterCtrl
             if (MonoSingleton<BattleManager>.Instance.MONSTER_LIST.ContainsKey(_hits[i].transform))
             {
                 CharacterCtrl _monster = MonoSingleton<BattleManager>.Instance.MONSTER_LIST[_hits[i].transform];
-                // A dead monster among the hits ends the loop, so later hits in the array take no
-                // damage. Attack() is skipped too.
+                // A dead monster among the hits is passed over; the others still take damage.
                 if (!_monster.IsAlive)
                 {
-                    return;
+                    continue;
                 }
                 _monster.SetDamage(m_atk, base.transform, 0.3f);
             }
@@ -1374,7 +1377,7 @@ public class HeroCtrl : CharacterCtrl
                 }
                 break;
             case SKILL_CLASS.TARGET:
-                MonoSingleton<ResourceManager>.Instance.SetSkill((int)m_selectSkillData.SkillIndex, CHARACTER_TYPE.HERO, _pos + base.transform.forward * 2.0f, base.transform.eulerAngles.y, m_atk, base.transform, m_selectSkillData);
+                MonoSingleton<ResourceManager>.Instance.SetSkill((int)m_selectSkillData.SkillIndex, CHARACTER_TYPE.HERO, _pos, base.transform.eulerAngles.y, m_atk, base.transform, m_selectSkillData);
                 break;
             case SKILL_CLASS.IMMEDIATE:
                 MonoSingleton<ResourceManager>.Instance.SetSkill((int)m_selectSkillData.SkillIndex, CHARACTER_TYPE.HERO, new Vector3(base.transform.position.x,2,base.transform.position.z), base.transform.eulerAngles.y, m_atk, base.transform, m_selectSkillData);

@@ -225,12 +225,14 @@ public class MonsterAI : CharacterCtrl
         float _value = 0.0f;
 
         // Fills the casting bar each frame until the cast time is reached, then hides it and moves
-        // on to SKILL. With a 2 second cast at 60 fps this takes about 120 frames.
+        // on to SKILL. With a 2 second cast at 60 fps this takes about 120 frames. A monster that
+        // leaves CASTING first (death, stun, pull) drops the cast: the bar is hidden and no skill
+        // fires.
         while (true)
         {
             _casting.Casting(_value, m_skillCastingMax);
             _value += Time.deltaTime;
-            if (_value >= m_skillCastingMax)
+            if (_value >= m_skillCastingMax || m_state != BATTLE_STATE.CASTING)
             {
                 _casting.gameObject.SetActive(false);
                 break;
@@ -242,7 +244,8 @@ public class MonsterAI : CharacterCtrl
         }
 
         m_skillParticle.Stop();
-        SetState(BATTLE_STATE.SKILL);
+        if (m_state == BATTLE_STATE.CASTING)
+            SetState(BATTLE_STATE.SKILL);
     }
     // 스킬시전 업데이트
     void OnCastingUpdate()
@@ -304,7 +307,9 @@ public class MonsterAI : CharacterCtrl
                     MonoSingleton<ResourceManager>.Instance.DropItemEffect(transform.position, (int)DataManager.ItemDB.ITEM_DATA[_list[i]].Grade);
                     // Each item's pickup popup is staggered by one second: the third item shows
                     // after 2 seconds.
-                    StartCoroutine(ShowItem(_list[i], 1.0f * i));
+                    // Run by the battle manager, so the popups outlive this monster's deactivation
+                    // after its die animation.
+                    MonoSingleton<BattleManager>.Instance.StartCoroutine(ShowItem(_list[i], 1.0f * i));
                 }
             }
         }
@@ -607,8 +612,8 @@ public class MonsterAI : CharacterCtrl
 
     private void OnDisable()
     {
-        // Stops pending animation, casting, skill and item popup coroutines when a pooled monster
-        // is disabled.
+        // Stops pending animation, casting, skill and poison coroutines when a pooled monster is
+        // disabled.
         StopAllCoroutines();
     }
 
@@ -826,9 +831,9 @@ public class MonsterAI : CharacterCtrl
     // 끌려올때 업데이트
     void OnPullUpdate()
     {
-        // Moves toward m_pullVector3's direction at 10 units a second for up to 0.1 seconds (gauge
+        // Moves toward the point m_pullVector3 at 10 units a second for up to 0.1 seconds (gauge
         // 0.2 drained at 2 per second), then forces stun.
-        Vector3 _normalizeVector3 = Vector3.Normalize(m_pullVector3);
+        Vector3 _normalizeVector3 = Vector3.Normalize(m_pullVector3 - transform.position);
         m_navMeshAgent.Move(_normalizeVector3 * 10.0f * Time.deltaTime);
         m_pullGage -= 2.0f * Time.deltaTime;
 
@@ -855,8 +860,8 @@ public class MonsterAI : CharacterCtrl
 
     void OnPushUpdate()
     {
-        Vector3 _normalizeVector3 = Vector3.Normalize(m_pullVector3);
-        // Same timing as pull but in the opposite direction at 50 units a second, about 5 units in
+        Vector3 _normalizeVector3 = Vector3.Normalize(m_pullVector3 - transform.position);
+        // Same timing as pull but away from the point at 50 units a second, about 5 units in
         // total.
         m_navMeshAgent.Move(-_normalizeVector3 * 50.0f * Time.deltaTime);
         m_pullGage -= 2.0f * Time.deltaTime;

@@ -31,14 +31,13 @@ public class RaidUI : MonoSingleton<RaidUI>
 
     private IEnumerator Start()
     {
-        // Waits one frame so the battle has spawned the hero and monsters before they are looked
-        // up.
-        yield return new WaitForEndOfFrame();
+        // Waits to the next frame so the battle has spawned the hero and monsters before they are
+        // looked up: RaidManager spawns the boss at this frame's end.
+        yield return null;
 
         m_heroCtrl = MonoSingleton<BattleManager>.Instance.HERO_CTRL;
 
-        // Takes the first monster flagged as boss; with no boss in the list m_bossCtrl stays null
-        // and the next callback line throws.
+        // Takes the first monster flagged as boss.
         foreach (var item in MonoSingleton<BattleManager>.Instance.MONSTER_LIST)
         {
             if (item.Value.IS_BOSS)

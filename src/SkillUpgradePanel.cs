@@ -39,15 +39,14 @@ public class SkillUpgradePanel : MonoSingleton<SkillUpgradePanel>
             // table needs at least four entries for three distinct picks.
             int index = UnityEngine.Random.Range(1, DataManager.StatusDB.STATUS_DATA.Count);
 
-            // Redraws on a repeat and steps j back so the check runs again on the new index. The
-            // reset sends j to -1, which becomes 0 after the increment, so the scan restarts from
-            // the start.
+            // Redraws on a repeat and sends j to -1, which becomes 0 after the increment, so the
+            // scan restarts from the start on the new index.
             for (int j = 0; j < statusIndex.Count; j++)
             {
                 if(statusIndex[j] == index)
                 {
                     index = UnityEngine.Random.Range(1, DataManager.StatusDB.STATUS_DATA.Count);
-                    j--;
+                    j = -1;
                 }
             }
 
@@ -81,7 +80,13 @@ public class SkillUpgradePanel : MonoSingleton<SkillUpgradePanel>
 
             }
 
-            // An index redrawn inside the while loop is not checked again for duplicates.
+            // An index redrawn inside the while loop may repeat an earlier pick: this pick is drawn
+            // again.
+            if (statusIndex.Contains(index))
+            {
+                i--;
+                continue;
+            }
             statusIndex.Add(index);
 
             m_skillUpgradeItem[i].SetData(DataManager.StatusDB.STATUS_DATA[index], OnClickStatusUp);
