@@ -161,6 +161,29 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void J28_AttackAndSpeedPotionsEndWhereTheStatsBegan()
+    {
+        ToLobby();
+        UserData.Instance.SetItemCount(1004, 1, true);
+        Play("tap UI_MainMenu.OnClickCharacterInfo", "tap UI_UserInfo.OnClickShortAtk", "tap UI_UserInfo.OnClickShortAtk", "tap UI_UserInfo.OnClickShortAtk",
+            "tap UI_UserInfo.OnClickShortAtk", "tap UI_UserInfo.OnClickMoveSpeed", "tap CloseButton.OnClick", "wait 1",
+            "set ControllerManager.JoyStick 0,0,-1", "wait 1.7", "set ControllerManager.JoyStick 0,0,0", "tap UI_BattleMode.OnClickMap", "wait 2",
+            "tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickPotion",
+            "tap UI_PotionSelect.OnClickItem 1003", "tap UI_PotionItemDetail.OnClickEquip", "tap UI_PotionSelect.OnClickItem 1004", "tap UI_PotionItemDetail.OnClickEquip",
+            "tap UIManager.HideWindow", "tap UI_CharacterSelect.OnClickBattle", "wait 3");
+        HeroCtrl hero = Find<HeroCtrl>();
+        Assert.Equal(14, hero.HERO_ATK);
+        Assert.Equal(5.1f, hero.HERO_MOVE_SPEED, 3);
+
+        Play("tap CharacterUIController.OnClickLeftPotion", "tap CharacterUIController.OnClickMiddlePotion");
+        Assert.Equal(16, hero.HERO_ATK);
+        Assert.Equal(6.12f, hero.HERO_MOVE_SPEED, 3);
+        Play("wait 31");
+        Assert.Equal(14, hero.HERO_ATK);
+        Assert.Equal(5.1f, hero.HERO_MOVE_SPEED, 3);
+    }
+
+    [Fact]
     public void J29_SkipWaitsForTheWaveTheDeadZoneCostsLivesTheFourthOfSixWavesComesAndTheHeroFalls()
     {
         ToDefense(6);

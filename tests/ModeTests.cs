@@ -118,6 +118,47 @@ public class ModeTests : GameTest
         Assert.True(UserData.Instance.DungeonData[0].Clear);
     }
 
+    /// <summary>
+    /// The golem brought low by attack taps and finished as it starts a cast: its cast ends with
+    /// it, and each of its drops (five with this seed, a second apart) still shows its popup
+    /// after the golem is gone.
+    /// </summary>
+    [Fact]
+    public void J30_TheBossKilledInItsCastEndsTheCastAndEveryDropIsShown()
+    {
+        UnityEngine.Random.InitState(4);
+        Enter(4);
+        CharacterCtrl boss = Find<BossMonsterController>().GetComponent<CharacterCtrl>();
+        HeroCtrl hero = Find<HeroCtrl>();
+        Play("set ControllerManager.JoyStick -0.64,0,0.77", "wait 1.5");
+        Dictionary<int, int> before = null;
+        for (int i = 0; i < 300 && boss.IsAlive; i++)
+        {
+            WalkTo(boss.transform.position, 2.5f);
+            if (hero.GET_CURRENT_HP < 50)
+                Play("tap CharacterUIController.OnClickLeftPotion");
+            before = new Dictionary<int, int>(Find<BattleManager>().DROP_ITEM_LIST);
+            Vector3 way = boss.transform.position - hero.transform.position;
+            bool cast = UnityEngine.Object.FindObjectOfType<CastingUI>() != null;
+            if (boss.GET_CURRENT_HP > 8 || cast)
+                Play("set ControllerManager.JoyStick " + Vec(new Vector3(way.x, 0, way.z).normalized * 0.1f), "set ControllerManager.JoyStick 0,0,0", "tap CharacterUIController.OnClickAttack");
+            Play(boss.GET_CURRENT_HP > 8 ? "wait 0.5" : "wait 0.1");
+            Assert.True(boss.IsAlive || cast);
+        }
+        List<string> drops = new List<string>();
+        foreach (var drop in Find<BattleManager>().DROP_ITEM_LIST)
+            if (!before.TryGetValue(drop.Key, out int count) || count < drop.Value)
+                drops.Add(DataManager.ItemDB.ITEM_DATA[drop.Key].Name + " 1개 획득!");
+        Assert.Equal(5, drops.Count);
+
+        Assert.Null(UnityEngine.Object.FindObjectOfType<CastingUI>());
+        string shown = "";
+        for (int i = 0; i < 10; i++)
+            shown += Play("wait 0.5", "screen");
+        Assert.All(drops, drop => Assert.Contains(drop, shown));
+        Assert.True(Find<Defense_ResultPanel>().gameObject.activeSelf);
+    }
+
     [Fact]
     public void J30_TheHeroFallenLosesTheBattleModeRaidWithoutItsExp()
     {
