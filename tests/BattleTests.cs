@@ -160,6 +160,48 @@ public class BattleTests : GameTest
         Assert.Equal("Lobby", EngineHost.ActiveScene);
     }
 
+    /// <summary>
+    /// The dash hits the first of wave 1's two slimes alone, so it falls a swing before the other;
+    /// the next swing passes over it, still lying there, and fells the other.
+    /// </summary>
+    [Fact]
+    public void J28_ASwingPassesOverAFallenSlimeToTheOneBesideIt()
+    {
+        ToDefense();
+        Play("tap DefenseUI.OnClickSkip", "wait 10", "tap CharacterUIController.OnClickDash", "wait 1.5");
+        List<CharacterCtrl> slimes = new List<CharacterCtrl>(Find<BattleManager>().MONSTER_LIST.Values).FindAll(m => m.MONSTER_INDEX == 1);
+        Assert.Equal(new[] { 10, 20 }, slimes.ConvertAll(m => m.GET_CURRENT_HP));
+        Play("tap CharacterUIController.OnClickAttack", "wait 1");
+        Assert.False(slimes[0].IsAlive);
+        Assert.Equal(10, slimes[1].GET_CURRENT_HP);
+        Play("tap CharacterUIController.OnClickAttack");
+        Assert.True(slimes[0].gameObject.activeSelf);
+        Assert.False(slimes[1].IsAlive);
+    }
+
+    /// <summary>Three waves fought by taps; with this seed a level-up's redrawn offer would repeat another.</summary>
+    [Fact]
+    public void J28_EachLevelUpOffersThreeDifferentUpgrades()
+    {
+        UnityEngine.Random.InitState(5);
+        ToDefense();
+        int offers = 0;
+        for (int i = 0; i < 300 && !Find<DefenseUI>().m_resultPanel.gameObject.activeSelf; i++)
+        {
+            if (Find<SkillUpgradePanel>().m_objEnable.activeSelf)
+            {
+                List<string> offer = new List<string>();
+                for (int n = 0; n < 3; n++)
+                    offer.Add(((SkillUpgradeItem)Program.Find("SkillUpgradeItem[" + n + "]")).m_labelComment.text);
+                Assert.Equal(3, new HashSet<string>(offer).Count);
+                offers++;
+                Play("tap SkillUpgradeItem.OnClick");
+            }
+            Play(Find<DefenseUI>().m_objSkilBtn.activeSelf ? "tap DefenseUI.OnClickSkip" : "tap CharacterUIController.OnClickAttack", "wait 1");
+        }
+        Assert.NotEqual(0, offers);
+    }
+
     [Fact]
     public void J28_AttackAndSpeedPotionsEndWhereTheStatsBegan()
     {
