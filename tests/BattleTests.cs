@@ -179,6 +179,29 @@ public class BattleTests : GameTest
         Assert.False(slimes[1].IsAlive);
     }
 
+    /// <summary>
+    /// The archer's poison arrow (a learnt page 26) and a swing as wave 1's slimes arrive: the
+    /// first slime falls at the poison's second tick, and the third tick no longer strikes it.
+    /// </summary>
+    [Fact]
+    public void J28_APoisonEndsWithTheSlimeItFells()
+    {
+        ToMap();
+        UserData.Instance.Skill.Add(26);
+        Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickArcher", "tap UI_CharacterSelect.OnClickSkillChange",
+            "tap UI_SkillSelectItem[1].OnClick", "tap UI_SkillSelect.OnClickEquip", "tap UIManager.HideWindow", "tap UI_CharacterSelect.OnClickBattle", "wait 3",
+            "tap DefenseUI.OnClickSkip", "wait 4");
+        List<CharacterCtrl> slimes = new List<CharacterCtrl>(Find<BattleManager>().MONSTER_LIST.Values).FindAll(m => m.MONSTER_INDEX == 1);
+        for (int i = 0; i < 40 && Vector3.Distance(slimes[0].transform.position, Find<HeroCtrl>().transform.position) >= 4; i++)
+            Play("wait 0.5");
+        Play("tap CharacterUIController.OnClickSkill1", "tap CharacterUIController.OnClickAttack");
+        Assert.Equal(new[] { 5, 20 }, slimes.ConvertAll(m => m.GET_CURRENT_HP));
+        Play("wait 1.1");
+        Assert.False(slimes[0].IsAlive);
+        Play("wait 1");
+        Assert.Equal(0, slimes[0].GET_CURRENT_HP);
+    }
+
     /// <summary>Three waves fought by taps; with this seed a level-up's redrawn offer would repeat another.</summary>
     [Fact]
     public void J28_EachLevelUpOffersThreeDifferentUpgrades()
