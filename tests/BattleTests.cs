@@ -204,6 +204,94 @@ public class BattleTests : GameTest
         Assert.Equal("Lobby", EngineHost.ActiveScene);
     }
 
+    /// <summary>
+    /// The dash hits the first of wave 1's two slimes alone, so it falls a swing before the other;
+    /// the next swing passes over it, still lying there, and fells the other.
+    /// </summary>
+    [Fact]
+    public void J28_ASwingPassesOverAFallenSlimeToTheOneBesideIt()
+    {
+        ToDefense();
+        Play("tap DefenseUI.OnClickSkip", "wait 10", "tap CharacterUIController.OnClickDash", "wait 1.5");
+        List<CharacterCtrl> slimes = new List<CharacterCtrl>(Find<BattleManager>().MONSTER_LIST.Values).FindAll(m => m.MONSTER_INDEX == 1);
+        Assert.Equal(new[] { 10, 20 }, slimes.ConvertAll(m => m.GET_CURRENT_HP));
+        Play("tap CharacterUIController.OnClickAttack", "wait 1");
+        Assert.False(slimes[0].IsAlive);
+        Assert.Equal(10, slimes[1].GET_CURRENT_HP);
+        Play("tap CharacterUIController.OnClickAttack");
+        Assert.True(slimes[0].gameObject.activeSelf);
+        Assert.False(slimes[1].IsAlive);
+    }
+
+    /// <summary>
+    /// The archer's poison arrow (a learnt page 26) and a swing as wave 1's slimes arrive: the
+    /// first slime falls at the poison's second tick, and the third tick no longer strikes it.
+    /// </summary>
+    [Fact]
+    public void J28_APoisonEndsWithTheSlimeItFells()
+    {
+        ToMap();
+        UserData.Instance.Skill.Add(26);
+        Play("tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickArcher", "tap UI_CharacterSelect.OnClickSkillChange",
+            "tap UI_SkillSelectItem[1].OnClick", "tap UI_SkillSelect.OnClickEquip", "tap UIManager.HideWindow", "tap UI_CharacterSelect.OnClickBattle", "wait 3",
+            "tap DefenseUI.OnClickSkip", "wait 4");
+        List<CharacterCtrl> slimes = new List<CharacterCtrl>(Find<BattleManager>().MONSTER_LIST.Values).FindAll(m => m.MONSTER_INDEX == 1);
+        for (int i = 0; i < 40 && Vector3.Distance(slimes[0].transform.position, Find<HeroCtrl>().transform.position) >= 4; i++)
+            Play("wait 0.5");
+        Play("tap CharacterUIController.OnClickSkill1", "tap CharacterUIController.OnClickAttack");
+        Assert.Equal(new[] { 5, 20 }, slimes.ConvertAll(m => m.GET_CURRENT_HP));
+        Play("wait 1.1");
+        Assert.False(slimes[0].IsAlive);
+        Play("wait 1");
+        Assert.Equal(0, slimes[0].GET_CURRENT_HP);
+    }
+
+    /// <summary>Three waves fought by taps; with this seed a level-up's redrawn offer would repeat another.</summary>
+    [Fact]
+    public void J28_EachLevelUpOffersThreeDifferentUpgrades()
+    {
+        UnityEngine.Random.InitState(5);
+        ToDefense();
+        int offers = 0;
+        for (int i = 0; i < 300 && !Find<DefenseUI>().m_resultPanel.gameObject.activeSelf; i++)
+        {
+            if (Find<SkillUpgradePanel>().m_objEnable.activeSelf)
+            {
+                List<string> offer = new List<string>();
+                for (int n = 0; n < 3; n++)
+                    offer.Add(((SkillUpgradeItem)Program.Find("SkillUpgradeItem[" + n + "]")).m_labelComment.text);
+                Assert.Equal(3, new HashSet<string>(offer).Count);
+                offers++;
+                Play("tap SkillUpgradeItem.OnClick");
+            }
+            Play(Find<DefenseUI>().m_objSkilBtn.activeSelf ? "tap DefenseUI.OnClickSkip" : "tap CharacterUIController.OnClickAttack", "wait 1");
+        }
+        Assert.NotEqual(0, offers);
+    }
+
+    [Fact]
+    public void J28_AttackAndSpeedPotionsEndWhereTheStatsBegan()
+    {
+        ToLobby();
+        UserData.Instance.SetItemCount(1004, 1, true);
+        Play("tap UI_MainMenu.OnClickCharacterInfo", "tap UI_UserInfo.OnClickShortAtk", "tap UI_UserInfo.OnClickShortAtk", "tap UI_UserInfo.OnClickShortAtk",
+            "tap UI_UserInfo.OnClickShortAtk", "tap UI_UserInfo.OnClickMoveSpeed", "tap CloseButton.OnClick", "wait 1",
+            "set ControllerManager.JoyStick 0,0,-1", "wait 1.7", "set ControllerManager.JoyStick 0,0,0", "tap UI_BattleMode.OnClickMap", "wait 2",
+            "tap MapLabelManager[4].OnClick", "tap UI_DefenseMode.OnClickWave3", "tap UI_CharacterSelect.OnClickPotion",
+            "tap UI_PotionSelect.OnClickItem 1003", "tap UI_PotionItemDetail.OnClickEquip", "tap UI_PotionSelect.OnClickItem 1004", "tap UI_PotionItemDetail.OnClickEquip",
+            "tap UIManager.HideWindow", "tap UI_CharacterSelect.OnClickBattle", "wait 3");
+        HeroCtrl hero = Find<HeroCtrl>();
+        Assert.Equal(14, hero.HERO_ATK);
+        Assert.Equal(5.1f, hero.HERO_MOVE_SPEED, 3);
+
+        Play("tap CharacterUIController.OnClickLeftPotion", "tap CharacterUIController.OnClickMiddlePotion");
+        Assert.Equal(16, hero.HERO_ATK);
+        Assert.Equal(6.12f, hero.HERO_MOVE_SPEED, 3);
+        Play("wait 31");
+        Assert.Equal(14, hero.HERO_ATK);
+        Assert.Equal(5.1f, hero.HERO_MOVE_SPEED, 3);
+    }
+
     [Fact]
     public void J29_SkipWaitsForTheWaveTheDeadZoneCostsLivesTheFourthOfSixWavesComesAndTheHeroFalls()
     {
