@@ -18,7 +18,7 @@ public class FishingManager : MonoBehaviour
                 Destroy(m_object);
             }
 
-            m_object = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_WINDOW + "FishingEnterUI")) as GameObject;
+            m_object = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_WINDOW + "FishingEnterUI"));
             m_object.transform.parent = FindObjectOfType<UIRoot>().transform;
             m_object.transform.localPosition = Vector3.zero;
             m_object.transform.localScale = Vector3.one;
@@ -35,7 +35,7 @@ public class FishingManager : MonoBehaviour
                     Destroy(m_object);
                 }
 
-                m_object = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_WINDOW + "FishingEnterUI")) as GameObject;
+                m_object = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_WINDOW + "FishingEnterUI"));
                 m_object.transform.parent = FindObjectOfType<UIRoot>().transform;
                 m_object.transform.localPosition = Vector3.zero;
                 m_object.transform.localScale = Vector3.one;

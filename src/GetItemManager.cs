@@ -12,7 +12,7 @@ public class GetItemManager : MonoBehaviour
             if (m_object != null)
                 Destroy(m_object);
 
-            m_object = GameObject.Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_WINDOW + "GetItemUI")) as GameObject;
+            m_object = GameObject.Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_WINDOW + "GetItemUI"));
             m_object.transform.parent = GameObject.FindObjectOfType<UIRoot>().transform;
             m_object.transform.localPosition = Vector3.zero;
             m_object.transform.localScale = Vector3.one;
@@ -27,7 +27,7 @@ public class GetItemManager : MonoBehaviour
                 if (m_object != null)
                     Destroy(m_object);
 
-                m_object = GameObject.Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_WINDOW + "GetItemUI")) as GameObject;
+                m_object = GameObject.Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_WINDOW + "GetItemUI"));
                 m_object.transform.parent = GameObject.FindObjectOfType<UIRoot>().transform;
                 m_object.transform.localPosition = Vector3.zero;
                 m_object.transform.localScale = Vector3.one;

@@ -28,7 +28,7 @@ public class HeroController : MonoBehaviour
                 CharacterLoad();
                 gameObject.AddComponent<MoveController>();
 
-                GameObject _nameTag = NGUITools.AddChild(MonoSingleton<LobbyManager>.Instance.UIRoot.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_ITEM + "CharacterNameTag")) as GameObject;
+                GameObject _nameTag = NGUITools.AddChild(MonoSingleton<LobbyManager>.Instance.UIRoot.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_ITEM + "CharacterNameTag"));
                 m_characterNameTag = _nameTag.GetComponent<CharacterNameTag>();
                 m_characterNameTag.SetData(this.transform);
             }
@@ -50,7 +50,7 @@ public class HeroController : MonoBehaviour
                     CharacterLoad();
                     m_photonView.RPC("RPC_CharacterLoad", PhotonTargets.OthersBuffered, _characterData);
 
-                    GameObject _nameTag = NGUITools.AddChild(MonoSingleton<LobbyManager>.Instance.UIRoot.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_ITEM + "CharacterNameTag")) as GameObject;
+                    GameObject _nameTag = NGUITools.AddChild(MonoSingleton<LobbyManager>.Instance.UIRoot.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_ITEM + "CharacterNameTag"));
                     m_characterNameTag = _nameTag.GetComponent<CharacterNameTag>();
                     m_characterNameTag.SetData(this.transform);
                 }
@@ -66,7 +66,7 @@ public class HeroController : MonoBehaviour
         else if(_type == SCENE_TYPE.Fishing)
         {
             CharacterLoad();
-            GameObject _nameTag = NGUITools.AddChild(MonoSingleton<LobbyManager>.Instance.UIRoot.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_ITEM + "CharacterNameTag")) as GameObject;
+            GameObject _nameTag = NGUITools.AddChild(MonoSingleton<LobbyManager>.Instance.UIRoot.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_ITEM + "CharacterNameTag"));
             m_characterNameTag = _nameTag.GetComponent<CharacterNameTag>();
             m_characterNameTag.SetData(this.transform);
         }
@@ -100,7 +100,7 @@ public class HeroController : MonoBehaviour
 
         // Load Base Charater
         ITEM_DATA _item = DataManager.ItemDB.ITEM_DATA[UserData.Instance.UserCharacterData[UserData.Instance.SelectSkinIndex].Base_ID];
-        m_baseObj = GameObject.Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_BASE + _item.PrefabName), this.transform) as GameObject;
+        m_baseObj = GameObject.Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_BASE + _item.PrefabName), this.transform);
         m_animator = m_baseObj.GetComponent<Animator>();
         m_baseObj.transform.localPosition = Vector3.zero;
         m_baseObj.transform.localEulerAngles = Vector3.zero;
@@ -226,12 +226,12 @@ public class HeroController : MonoBehaviour
         if (m_objNameTag != null)
             Destroy(m_objNameTag);
 
-        m_objNameTag = NGUITools.AddChild(MonoSingleton<LobbyManager>.Instance.UIRoot.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_ITEM + "CharacterNameTag")) as GameObject;
+        m_objNameTag = NGUITools.AddChild(MonoSingleton<LobbyManager>.Instance.UIRoot.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_ITEM + "CharacterNameTag"));
         m_characterNameTag = m_objNameTag.GetComponent<CharacterNameTag>();
         m_characterNameTag.NetworkSetData(_info.photonView.transform, PhotonNetwork.networkingPeer.mActors[_info.photonView.ownerId].NickName);
 
         ITEM_DATA _item = DataManager.ItemDB.ITEM_DATA[_ids[0]];
-        _obj = GameObject.Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_BASE + _item.PrefabName), this.transform) as GameObject;
+        _obj = GameObject.Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_BASE + _item.PrefabName), this.transform);
         _obj.transform.localPosition = Vector3.zero;
         _obj.transform.localEulerAngles = Vector3.zero;
         _obj.transform.localScale = new Vector3(2, 2, 2);

@@ -19,7 +19,7 @@ public class IntroManager : MonoBehaviour
     private void Start()
     {
         // 히어로 생성
-        GameObject obj = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_HERO + "Character")) as GameObject;
+        GameObject obj = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_HERO + "Character"));
         obj.name = "Character";
         m_heroController = obj.GetComponent<HeroController>();
         obj.transform.position = new Vector3(-3.0f, 0.65f, 46.5f);

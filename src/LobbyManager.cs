@@ -70,7 +70,7 @@ public class LobbyManager : MonoSingleton<LobbyManager> {
     /// </summary>
     public void LoadCharacter()
     {
-        GameObject heroCharacter = (GameObject)Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_HERO + "Character"));
+        GameObject heroCharacter = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_HERO + "Character"));
         if (m_heroController != null)
         {
             heroCharacter.transform.position = m_heroController.transform.position;

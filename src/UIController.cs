@@ -31,7 +31,7 @@ public class UIController : MonoSingleton<UIController>
         }
 
 
-        GameObject obj = (GameObject)NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "DAMAGE"));
+        GameObject obj = NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "DAMAGE"));
         DamageFont damageText = obj.GetComponent<DamageFont>();
         damageText.CoolTime(_transform, _coolTime);
         m_bulletList.Add(damageText);
@@ -59,7 +59,7 @@ public class UIController : MonoSingleton<UIController>
         }
 
 
-        GameObject obj = (GameObject)NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "DAMAGE"));
+        GameObject obj = NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "DAMAGE"));
         DamageFont damageText = obj.GetComponent<DamageFont>();
         damageText.Damage(_pos, pos, _damage, _critical, _posion, false, _delay);
         m_bulletList.Add(damageText);
@@ -84,7 +84,7 @@ public class UIController : MonoSingleton<UIController>
             }
         }
 
-        GameObject obj = (GameObject)NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "DAMAGE"));
+        GameObject obj = NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "DAMAGE"));
         DamageFont damageText = obj.GetComponent<DamageFont>();
         damageText.Damage(_pos, pos, _value, false, false, true);
         m_bulletList.Add(damageText);      
@@ -107,7 +107,7 @@ public class UIController : MonoSingleton<UIController>
             }
         }
 
-        GameObject obj = (GameObject)NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "CASTING"));
+        GameObject obj = NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "CASTING"));
         CastingUI castingUI = obj.GetComponent<CastingUI>();
         castingUI.SetTransform(_transform);
         m_castingList.Add(castingUI);
@@ -132,7 +132,7 @@ public class UIController : MonoSingleton<UIController>
             }
         }
 
-        GameObject obj = (GameObject)NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "BUBBLE_CHAT"));
+        GameObject obj = NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "BUBBLE_CHAT"));
         BubbleChatUI bubbleChatUI = obj.GetComponent<BubbleChatUI>();
         bubbleChatUI.SetTransform(_transform);
         bubbleChatUI.SetText(_text);

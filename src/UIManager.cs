@@ -126,7 +126,7 @@ public class UIManager : MonoBehaviour
         if (child == null)
         {
             // Prefabs are loaded as path + state name + "UI", e.g. "InventoryUI".
-            child = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_WINDOW + aWindowState + "UI")) as GameObject;
+            child = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI_WINDOW + aWindowState + "UI"));
             child.name = aWindowState.ToString();
             child.transform.parent = uiroot.transform;
             child.transform.localPosition = Vector3.zero;
