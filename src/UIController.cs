@@ -37,7 +37,7 @@ public class UIController : MonoSingleton<UIController>
         m_bulletList.Add(damageText);
     }
 
-    public void SetDamage(Vector3 _pos, int _damage, bool _critical = false, bool _posion = false, float _delay = 0f)
+    public void SetDamage(Vector3 _pos, int _damage, bool _critical = false, bool _poison = false, float _delay = 0f)
     {   
         // Keeps the world position for the DamageFont, since _pos is overwritten with the
         // UI-camera position below.
@@ -53,7 +53,7 @@ public class UIController : MonoSingleton<UIController>
             if (m_bulletList[i].gameObject.activeSelf == false)
             {
                 m_bulletList[i].gameObject.SetActive(true);
-                m_bulletList[i].Damage(_pos, pos, _damage, _critical, _posion, false, _delay);
+                m_bulletList[i].Damage(_pos, pos, _damage, _critical, _poison, false, _delay);
                 return;
             }
         }
@@ -61,7 +61,7 @@ public class UIController : MonoSingleton<UIController>
 
         GameObject obj = NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "DAMAGE"));
         DamageFont damageText = obj.GetComponent<DamageFont>();
-        damageText.Damage(_pos, pos, _damage, _critical, _posion, false, _delay);
+        damageText.Damage(_pos, pos, _damage, _critical, _poison, false, _delay);
         m_bulletList.Add(damageText);
     }
 
