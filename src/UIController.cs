@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class UIController : MonoSingleton<UIController>
 {
-    List<DamageFont> m_bulletList = new List<DamageFont>();
+    List<DamageFont> m_damageFontList = new List<DamageFont>();
    
     List<CastingUI> m_castingList = new List<CastingUI>();
 
@@ -19,13 +19,13 @@ public class UIController : MonoSingleton<UIController>
     /// </summary>
     public void SetCasting(Transform _transform, float _coolTime)
     {
-        int count = m_bulletList.Count;
+        int count = m_damageFontList.Count;
         for (int i = 0; i < count; i++)
         {
-            if (m_bulletList[i].gameObject.activeSelf == false)
+            if (m_damageFontList[i].gameObject.activeSelf == false)
             {
-                m_bulletList[i].gameObject.SetActive(true);
-                m_bulletList[i].CoolTime(_transform, _coolTime);
+                m_damageFontList[i].gameObject.SetActive(true);
+                m_damageFontList[i].CoolTime(_transform, _coolTime);
                 return;
             }
         }
@@ -34,7 +34,7 @@ public class UIController : MonoSingleton<UIController>
         GameObject obj = NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "DAMAGE"));
         DamageFont damageText = obj.GetComponent<DamageFont>();
         damageText.CoolTime(_transform, _coolTime);
-        m_bulletList.Add(damageText);
+        m_damageFontList.Add(damageText);
     }
 
     public void SetDamage(Vector3 _pos, int _damage, bool _critical = false, bool _poison = false, float _delay = 0f)
@@ -47,13 +47,13 @@ public class UIController : MonoSingleton<UIController>
         // world space at depth zero.
         _pos = UICamera.mainCamera.ScreenToWorldPoint(new Vector3(_pos.x, _pos.y + 30f, 0f));
      
-        int count = m_bulletList.Count;
+        int count = m_damageFontList.Count;
         for (int i = 0; i < count; i++)
         {
-            if (m_bulletList[i].gameObject.activeSelf == false)
+            if (m_damageFontList[i].gameObject.activeSelf == false)
             {
-                m_bulletList[i].gameObject.SetActive(true);
-                m_bulletList[i].Damage(_pos, pos, _damage, _critical, _poison, false, _delay);
+                m_damageFontList[i].gameObject.SetActive(true);
+                m_damageFontList[i].Damage(_pos, pos, _damage, _critical, _poison, false, _delay);
                 return;
             }
         }
@@ -62,7 +62,7 @@ public class UIController : MonoSingleton<UIController>
         GameObject obj = NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "DAMAGE"));
         DamageFont damageText = obj.GetComponent<DamageFont>();
         damageText.Damage(_pos, pos, _damage, _critical, _poison, false, _delay);
-        m_bulletList.Add(damageText);
+        m_damageFontList.Add(damageText);
     }
 
     public void SetHeal(Vector3 _pos, int _value)
@@ -73,13 +73,13 @@ public class UIController : MonoSingleton<UIController>
         _pos = Camera.main.WorldToScreenPoint(_pos);
         _pos = UICamera.mainCamera.ScreenToWorldPoint(new Vector3(_pos.x, _pos.y + 30f, 0f));
 
-        int count = m_bulletList.Count;
+        int count = m_damageFontList.Count;
         for (int i = 0; i < count; i++)
         {
-            if (m_bulletList[i].gameObject.activeSelf == false)
+            if (m_damageFontList[i].gameObject.activeSelf == false)
             {
-                m_bulletList[i].gameObject.SetActive(true);
-                m_bulletList[i].Damage(_pos, pos, _value, false, false, true);
+                m_damageFontList[i].gameObject.SetActive(true);
+                m_damageFontList[i].Damage(_pos, pos, _value, false, false, true);
                 return;
             }
         }
@@ -87,7 +87,7 @@ public class UIController : MonoSingleton<UIController>
         GameObject obj = NGUITools.AddChild(this.gameObject, Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_UI + "DAMAGE"));
         DamageFont damageText = obj.GetComponent<DamageFont>();
         damageText.Damage(_pos, pos, _value, false, false, true);
-        m_bulletList.Add(damageText);      
+        m_damageFontList.Add(damageText);      
     }
 
     /// <summary>
