@@ -182,7 +182,7 @@ public class FishingSystem : MonoSingleton<FishingSystem>
                         UserData.Instance.SetCountFishing(1);
 
                         // The int overload excludes the upper bound, so the roll is 1 to 100.
-                        int rendom = UnityEngine.Random.Range(1, 101);
+                        int roll = UnityEngine.Random.Range(1, 101);
                         int curPercent = 0;
 
                         // Percents add up: with 30, 50, 20 a roll of 1-30 gives item 0, 31-80 item
@@ -191,7 +191,7 @@ public class FishingSystem : MonoSingleton<FishingSystem>
                         {
                             curPercent += (int)fishData.Percent[i];
 
-                            if (curPercent >= rendom)
+                            if (curPercent >= roll)
                             {
                                 var item = DataManager.ItemDB.ITEM_DATA[(int)fishData.GetItemIndex[i]];
 
