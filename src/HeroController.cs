@@ -192,14 +192,14 @@ public class HeroController : MonoBehaviour
     [PunRPC]
     public void RPC_CharacterLoad(string _data, PhotonMessageInfo _info)
     {
-        string[] _data2 = _data == null ? new string[0] : _data.Split(',');
-        if (_data2.Length < 5)
+        string[] _fields = _data == null ? new string[0] : _data.Split(',');
+        if (_fields.Length < 5)
             return;
 
         int[] _ids = new int[5];
         for (int i = 0; i < _ids.Length; i++)
         {
-            if (!int.TryParse(_data2[i], out _ids[i]))
+            if (!int.TryParse(_fields[i], out _ids[i]))
                 return;
             if ((i == 0 || _ids[i] != 0) && !HasItemData(_ids[i]))
                 return;
