@@ -25,11 +25,10 @@ public class UI_MainMenu : MonoSingleton<UI_MainMenu> {
 	{
 		if (m_adsTimer)
 		{
-			DateTime adsTime = m_adsTime;
 			// Remaining cooldown is measured against UnbiasedTime rather than DateTime.Now, so the
 			// label counts toward the stored deadline, e.g. deadline 12:10:00 and now 12:07:30
 			// gives 02:30.
-			TimeSpan timespan = adsTime - UnbiasedTime.Instance.Now();
+			TimeSpan timespan = m_adsTime - UnbiasedTime.Instance.Now();
 			
 			// Only the Minutes and Seconds components are shown, so a cooldown of an hour or more
 			// wraps: 1h 02m 05s displays as 02:05.
