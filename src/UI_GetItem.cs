@@ -36,8 +36,7 @@ public class UI_GetItem : MonoBehaviour
         Vector3 screenPos = Camera.main.WorldToScreenPoint(m_transform.position);
         screenPos = UICamera.mainCamera.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y + 30, 0.0f));
 
-        Vector3 position = new Vector3(screenPos.x, screenPos.y, 0.0f);
-        transform.position = position;
+        transform.position = new Vector3(screenPos.x, screenPos.y, 0.0f);
 
         switch (m_stateType)
         {
