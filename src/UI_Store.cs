@@ -30,7 +30,7 @@ public class UI_Store : UIWindow
     // 무기 3D 설정용
     float       m_speed;
     float       m_rotateXOffset;
-    float       m_postionYOffset;
+    float       m_positionYOffset;
     float       m_scale;
     GameObject  m_baseObj;
 
@@ -389,7 +389,7 @@ public class UI_Store : UIWindow
                 m_baseObj.transform.localEulerAngles        = new Vector3(0.0f, 180.0f, 0.0f);
                 m_baseObj.transform.localScale              = Vector3.one;
                 m_rotateXOffset                             = 0.0f;
-                m_postionYOffset                            = -70.0f;
+                m_positionYOffset                           = -70.0f;
                 m_scale                                     = 100.0f;
                 break;
             case ITEM_TYPE.HAIR_SKIN:
@@ -400,7 +400,7 @@ public class UI_Store : UIWindow
                 m_baseObj.transform.localEulerAngles        = new Vector3(-90.0f, 0.0f, 0.0f);
                 m_baseObj.transform.localScale              = Vector3.one;
                 m_rotateXOffset                             = 40.0f;
-                m_postionYOffset                            = 20.0f;
+                m_positionYOffset                           = 20.0f;
                 m_scale                                     = 200.0f;
                 break;
             case ITEM_TYPE.HEAD_SKIN:
@@ -411,7 +411,7 @@ public class UI_Store : UIWindow
                 m_baseObj.transform.localEulerAngles        = new Vector3(-90.0f, 0.0f, 0.0f);
                 m_baseObj.transform.localScale              = Vector3.one;
                 m_rotateXOffset                             = -40.0f;
-                m_postionYOffset                            = 0.0f;
+                m_positionYOffset                           = 0.0f;
                 m_scale                                     = 200.0f;
                 break;
             case ITEM_TYPE.BACK_SKIN:
@@ -422,7 +422,7 @@ public class UI_Store : UIWindow
                 m_baseObj.transform.localEulerAngles        = Vector3.zero;
                 m_baseObj.transform.localScale              = Vector3.one;
                 m_rotateXOffset                             = 40.0f;
-                m_postionYOffset                            = -40.0f;
+                m_positionYOffset                           = -40.0f;
                 m_scale                                     = 200.0f;
                 break;
             case ITEM_TYPE.LEFT_WEAPON_SKIN:
@@ -434,15 +434,15 @@ public class UI_Store : UIWindow
                 m_baseObj.transform.localEulerAngles        = new Vector3(0.0f, 0.0f, 0.0f);
                 m_baseObj.transform.localScale              = new Vector3(1.5f, 1.5f, 1.5f);
                 m_rotateXOffset                             = 40.0f;
-                m_postionYOffset                            = -40.0f;
+                m_positionYOffset                           = -40.0f;
                 m_scale                                     = 200.0f;
                 break;
         }
 
-        // Scale and height go on the parent, so m_scale and m_postionYOffset come from the last
+        // Scale and height go on the parent, so m_scale and m_positionYOffset come from the last
         // set case.
         m_trParent.localScale                       = new Vector3(m_scale, m_scale, m_scale);
-        m_trParent.localPosition                    = new Vector3( m_trParent.localPosition.x, m_postionYOffset, m_trParent.localPosition.z );
+        m_trParent.localPosition                    = new Vector3( m_trParent.localPosition.x, m_positionYOffset, m_trParent.localPosition.z );
         // A type without a preview (potions, materials, shields, pages) has no model to put on the layer.
         if (m_baseObj == null)
         {
