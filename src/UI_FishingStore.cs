@@ -24,7 +24,7 @@ public class UI_FishingStore : UIWindow
 
     float m_speed;
     float m_rotateXOffset;
-    float m_postionYOffset;
+    float m_positionYOffset;
     float m_scale;
 
     GameObject m_baseObj;
@@ -251,7 +251,7 @@ public class UI_FishingStore : UIWindow
                 m_baseObj.transform.localEulerAngles = new Vector3(0, 180f, 0);
                 m_baseObj.transform.localScale = Vector3.one;
                 m_rotateXOffset = 0f;
-                m_postionYOffset = -70f;
+                m_positionYOffset = -70f;
                 m_scale = 1000f;
                 break;
 
@@ -263,7 +263,7 @@ public class UI_FishingStore : UIWindow
                 m_baseObj.transform.localEulerAngles = new Vector3(0, 180f, 0);
                 m_baseObj.transform.localScale = Vector3.one;
                 m_rotateXOffset = 0f;
-                m_postionYOffset = -70;
+                m_positionYOffset = -70;
                 m_scale = 100f;
                 break;
 
@@ -275,7 +275,7 @@ public class UI_FishingStore : UIWindow
                 m_baseObj.transform.localEulerAngles = new Vector3(-90, 0, 0);
                 m_baseObj.transform.localScale = Vector3.one;
                 m_rotateXOffset = 40f;
-                m_postionYOffset = 20f;
+                m_positionYOffset = 20f;
                 m_scale = 200f;
                 break;
 
@@ -287,7 +287,7 @@ public class UI_FishingStore : UIWindow
                 m_baseObj.transform.localEulerAngles = new Vector3(-90, 0, 0);
                 m_baseObj.transform.localScale = Vector3.one;
                 m_rotateXOffset = -40f;
-                m_postionYOffset = 0f;
+                m_positionYOffset = 0f;
                 m_scale = 200f;
                 break;
 
@@ -299,7 +299,7 @@ public class UI_FishingStore : UIWindow
                 m_baseObj.transform.localEulerAngles = Vector3.zero;
                 m_baseObj.transform.localScale = Vector3.one;
                 m_rotateXOffset = 40f;
-                m_postionYOffset = -40f;
+                m_positionYOffset = -40f;
                 m_scale = 200f;
                 break;
 
@@ -312,7 +312,7 @@ public class UI_FishingStore : UIWindow
                 m_baseObj.transform.localEulerAngles = new Vector3(0, 0, 0);
                 m_baseObj.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
                 m_rotateXOffset = 40f;
-                m_postionYOffset = -40f;
+                m_positionYOffset = -40f;
                 m_scale = 200f;
                 break;
         }
@@ -320,7 +320,7 @@ public class UI_FishingStore : UIWindow
         // Scale and height apply to the parent, so every preview of a type is framed alike
         // whatever the prefab's own scale.
         m_trParent.localScale = new Vector3(m_scale, m_scale, m_scale);
-        m_trParent.localPosition = new Vector3(m_trParent.localPosition.x, m_postionYOffset, m_trParent.localPosition.z);
+        m_trParent.localPosition = new Vector3(m_trParent.localPosition.x, m_positionYOffset, m_trParent.localPosition.z);
         // The preview and all its children go on the layer the 3D item camera draws.
         m_baseObj.layer = LayerMask.NameToLayer("Item_3D_UI");
         NGUITools.SetChildLayer(m_baseObj.transform, LayerMask.NameToLayer("Item_3D_UI"));
