@@ -140,8 +140,8 @@ public class UI_SkillInfo : MonoBehaviour
 
 	public void OnClickSellSkill()
 	{
-		UIWindow uiSkillCompose = UIManager.Instance.ShowWindow(UIManager.WindowState.SellSkill);
-		uiSkillCompose.GetComponent<UI_SellSkill>().SetData(UI_SellSkill.BUTTON_TYPE.SELL);
+		UIWindow uiSellSkill = UIManager.Instance.ShowWindow(UIManager.WindowState.SellSkill);
+		uiSellSkill.GetComponent<UI_SellSkill>().SetData(UI_SellSkill.BUTTON_TYPE.SELL);
 	}
 
 	private void Refresh()
