@@ -380,7 +380,7 @@ public class UI_Store : UIWindow
         {
             case ITEM_TYPE.ARMOR_SKIN:
                 _itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_BASE + _itemData.PrefabName)) as GameObject;
+                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_BASE + _itemData.PrefabName));
                 // The network animator view is removed from the body prefab, since this preview
                 // copy is local only.
                 Destroy(m_baseObj.GetComponent<PhotonAnimatorView>());
@@ -394,7 +394,7 @@ public class UI_Store : UIWindow
                 break;
             case ITEM_TYPE.HAIR_SKIN:
                 _itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_HAIR + _itemData.PrefabName)) as GameObject;
+                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_HAIR + _itemData.PrefabName));
                 m_baseObj.transform.parent                  = m_trParent;
                 m_baseObj.transform.localPosition           = Vector3.zero;
                 m_baseObj.transform.localEulerAngles        = new Vector3(-90.0f, 0.0f, 0.0f);
@@ -405,7 +405,7 @@ public class UI_Store : UIWindow
                 break;
             case ITEM_TYPE.HEAD_SKIN:
                 _itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_HEAD + _itemData.PrefabName)) as GameObject;
+                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_HEAD + _itemData.PrefabName));
                 m_baseObj.transform.parent                  = m_trParent;
                 m_baseObj.transform.localPosition           = Vector3.zero;
                 m_baseObj.transform.localEulerAngles        = new Vector3(-90.0f, 0.0f, 0.0f);
@@ -416,7 +416,7 @@ public class UI_Store : UIWindow
                 break;
             case ITEM_TYPE.BACK_SKIN:
                 _itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_BACK + _itemData.PrefabName)) as GameObject;
+                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_BACK + _itemData.PrefabName));
                 m_baseObj.transform.parent                  = m_trParent;
                 m_baseObj.transform.localPosition           = Vector3.zero;
                 m_baseObj.transform.localEulerAngles        = Vector3.zero;
@@ -428,7 +428,7 @@ public class UI_Store : UIWindow
             case ITEM_TYPE.LEFT_WEAPON_SKIN:
             case ITEM_TYPE.RIGHT_WEAPON_SKIN:
                 _itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_WEAPON + _itemData.PrefabName)) as GameObject;
+                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_WEAPON + _itemData.PrefabName));
                 m_baseObj.transform.parent                  = m_trParent;
                 m_baseObj.transform.localPosition           = Vector3.zero;
                 m_baseObj.transform.localEulerAngles        = new Vector3(0.0f, 0.0f, 0.0f);
