@@ -245,7 +245,7 @@ public class UI_FishingStore : UIWindow
                 itemData = DataManager.ItemDB.ITEM_DATA[m_index];
                 // Each item type loads from its own resource folder and has its own tilt, height
                 // offset and scale for the preview.
-                m_baseObj = (GameObject)Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_ETC + itemData.PrefabName));
+                m_baseObj = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_ETC + itemData.PrefabName));
                 m_baseObj.transform.parent = m_trParent;
                 m_baseObj.transform.localPosition = Vector3.zero;
                 m_baseObj.transform.localEulerAngles = new Vector3(0, 180f, 0);
@@ -257,7 +257,7 @@ public class UI_FishingStore : UIWindow
 
             case ITEM_TYPE.ARMOR_SKIN:
                 itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = (GameObject)Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_BASE + itemData.PrefabName));
+                m_baseObj = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_BASE + itemData.PrefabName));
                 m_baseObj.transform.parent = m_trParent;
                 m_baseObj.transform.localPosition = Vector3.zero;
                 m_baseObj.transform.localEulerAngles = new Vector3(0, 180f, 0);
@@ -269,7 +269,7 @@ public class UI_FishingStore : UIWindow
 
             case ITEM_TYPE.HAIR_SKIN:
                 itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = (GameObject)Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_HAIR + itemData.PrefabName));
+                m_baseObj = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_HAIR + itemData.PrefabName));
                 m_baseObj.transform.parent = m_trParent;
                 m_baseObj.transform.localPosition = Vector3.zero;
                 m_baseObj.transform.localEulerAngles = new Vector3(-90, 0, 0);
@@ -281,7 +281,7 @@ public class UI_FishingStore : UIWindow
 
             case ITEM_TYPE.HEAD_SKIN:
                 itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = (GameObject)Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_HEAD + itemData.PrefabName));
+                m_baseObj = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_HEAD + itemData.PrefabName));
                 m_baseObj.transform.parent = m_trParent;
                 m_baseObj.transform.localPosition = Vector3.zero;
                 m_baseObj.transform.localEulerAngles = new Vector3(-90, 0, 0);
@@ -293,7 +293,7 @@ public class UI_FishingStore : UIWindow
 
             case ITEM_TYPE.BACK_SKIN:
                 itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = (GameObject)Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_BACK + itemData.PrefabName));
+                m_baseObj = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_BACK + itemData.PrefabName));
                 m_baseObj.transform.parent = m_trParent;
                 m_baseObj.transform.localPosition = Vector3.zero;
                 m_baseObj.transform.localEulerAngles = Vector3.zero;
@@ -306,7 +306,7 @@ public class UI_FishingStore : UIWindow
             case ITEM_TYPE.LEFT_WEAPON_SKIN:
             case ITEM_TYPE.RIGHT_WEAPON_SKIN:
                 itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = (GameObject)Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_WEAPON + itemData.PrefabName));
+                m_baseObj = Instantiate(Resources.Load<GameObject>(ResourcePath.PATH_RESOURCE_CHARACTER_WEAPON + itemData.PrefabName));
                 m_baseObj.transform.parent = m_trParent;
                 m_baseObj.transform.localPosition = Vector3.zero;
                 m_baseObj.transform.localEulerAngles = new Vector3(0, 0, 0);
