@@ -121,7 +121,7 @@ public class UI_Gacha : UIWindow
 
         for (int i = 0; i < m_gachaItemData.Count; i++)
         {
-            GameObject _obj = Instantiate(m_objItem) as GameObject;
+            GameObject _obj = Instantiate(m_objItem);
             _obj.gameObject.SetActive(true);
             _obj.transform.parent = m_trItemParent;
             _obj.transform.localScale = Vector3.one;
