@@ -33,7 +33,7 @@ public class UI_SkillInfo : MonoBehaviour
 		// -170.
 		for (int i = 2; i < 5; i++)
 		{
-			GameObject item = Instantiate(m_objLabelItem) as GameObject;
+			GameObject item = Instantiate(m_objLabelItem);
 			item.SetActive(true);
 			item.transform.parent = m_objJobListBorder.transform;
 			item.transform.localScale = Vector3.one;
