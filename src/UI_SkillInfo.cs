@@ -33,7 +33,7 @@ public class UI_SkillInfo : MonoBehaviour
 		// -170.
 		for (int i = 2; i < 5; i++)
 		{
-			GameObject item = Instantiate(m_objLabelItem) as GameObject;
+			GameObject item = Instantiate(m_objLabelItem);
 			item.SetActive(true);
 			item.transform.parent = m_objJobListBorder.transform;
 			item.transform.localScale = Vector3.one;
@@ -140,8 +140,8 @@ public class UI_SkillInfo : MonoBehaviour
 
 	public void OnClickSellSkill()
 	{
-		UIWindow uiSkillCompose = UIManager.Instance.ShowWindow(UIManager.WindowState.SellSkill);
-		uiSkillCompose.GetComponent<UI_SellSkill>().SetData(UI_SellSkill.BUTTON_TYPE.SELL);
+		UIWindow uiSellSkill = UIManager.Instance.ShowWindow(UIManager.WindowState.SellSkill);
+		uiSellSkill.GetComponent<UI_SellSkill>().SetData(UI_SellSkill.BUTTON_TYPE.SELL);
 	}
 
 	private void Refresh()

@@ -30,7 +30,7 @@ public class UI_Store : UIWindow
     // 무기 3D 설정용
     float       m_speed;
     float       m_rotateXOffset;
-    float       m_postionYOffset;
+    float       m_positionYOffset;
     float       m_scale;
     GameObject  m_baseObj;
 
@@ -380,7 +380,7 @@ public class UI_Store : UIWindow
         {
             case ITEM_TYPE.ARMOR_SKIN:
                 _itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_BASE + _itemData.PrefabName)) as GameObject;
+                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_BASE + _itemData.PrefabName));
                 // The network animator view is removed from the body prefab, since this preview
                 // copy is local only.
                 Destroy(m_baseObj.GetComponent<PhotonAnimatorView>());
@@ -389,60 +389,60 @@ public class UI_Store : UIWindow
                 m_baseObj.transform.localEulerAngles        = new Vector3(0.0f, 180.0f, 0.0f);
                 m_baseObj.transform.localScale              = Vector3.one;
                 m_rotateXOffset                             = 0.0f;
-                m_postionYOffset                            = -70.0f;
+                m_positionYOffset                           = -70.0f;
                 m_scale                                     = 100.0f;
                 break;
             case ITEM_TYPE.HAIR_SKIN:
                 _itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_HAIR + _itemData.PrefabName)) as GameObject;
+                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_HAIR + _itemData.PrefabName));
                 m_baseObj.transform.parent                  = m_trParent;
                 m_baseObj.transform.localPosition           = Vector3.zero;
                 m_baseObj.transform.localEulerAngles        = new Vector3(-90.0f, 0.0f, 0.0f);
                 m_baseObj.transform.localScale              = Vector3.one;
                 m_rotateXOffset                             = 40.0f;
-                m_postionYOffset                            = 20.0f;
+                m_positionYOffset                           = 20.0f;
                 m_scale                                     = 200.0f;
                 break;
             case ITEM_TYPE.HEAD_SKIN:
                 _itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_HEAD + _itemData.PrefabName)) as GameObject;
+                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_HEAD + _itemData.PrefabName));
                 m_baseObj.transform.parent                  = m_trParent;
                 m_baseObj.transform.localPosition           = Vector3.zero;
                 m_baseObj.transform.localEulerAngles        = new Vector3(-90.0f, 0.0f, 0.0f);
                 m_baseObj.transform.localScale              = Vector3.one;
                 m_rotateXOffset                             = -40.0f;
-                m_postionYOffset                            = 0.0f;
+                m_positionYOffset                           = 0.0f;
                 m_scale                                     = 200.0f;
                 break;
             case ITEM_TYPE.BACK_SKIN:
                 _itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_BACK + _itemData.PrefabName)) as GameObject;
+                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_BACK + _itemData.PrefabName));
                 m_baseObj.transform.parent                  = m_trParent;
                 m_baseObj.transform.localPosition           = Vector3.zero;
                 m_baseObj.transform.localEulerAngles        = Vector3.zero;
                 m_baseObj.transform.localScale              = Vector3.one;
                 m_rotateXOffset                             = 40.0f;
-                m_postionYOffset                            = -40.0f;
+                m_positionYOffset                           = -40.0f;
                 m_scale                                     = 200.0f;
                 break;
             case ITEM_TYPE.LEFT_WEAPON_SKIN:
             case ITEM_TYPE.RIGHT_WEAPON_SKIN:
                 _itemData = DataManager.ItemDB.ITEM_DATA[m_index];
-                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_WEAPON + _itemData.PrefabName)) as GameObject;
+                m_baseObj = Instantiate((GameObject)Resources.Load(ResourcePath.PATH_RESOURCE_CHARACTER_WEAPON + _itemData.PrefabName));
                 m_baseObj.transform.parent                  = m_trParent;
                 m_baseObj.transform.localPosition           = Vector3.zero;
                 m_baseObj.transform.localEulerAngles        = new Vector3(0.0f, 0.0f, 0.0f);
                 m_baseObj.transform.localScale              = new Vector3(1.5f, 1.5f, 1.5f);
                 m_rotateXOffset                             = 40.0f;
-                m_postionYOffset                            = -40.0f;
+                m_positionYOffset                           = -40.0f;
                 m_scale                                     = 200.0f;
                 break;
         }
 
-        // Scale and height go on the parent, so m_scale and m_postionYOffset come from the last
+        // Scale and height go on the parent, so m_scale and m_positionYOffset come from the last
         // set case.
         m_trParent.localScale                       = new Vector3(m_scale, m_scale, m_scale);
-        m_trParent.localPosition                    = new Vector3( m_trParent.localPosition.x, m_postionYOffset, m_trParent.localPosition.z );
+        m_trParent.localPosition                    = new Vector3( m_trParent.localPosition.x, m_positionYOffset, m_trParent.localPosition.z );
         // A type without a preview (potions, materials, shields, pages) has no model to put on the layer.
         if (m_baseObj == null)
         {
