@@ -214,16 +214,16 @@ public class UI_UserInfo : MonoBehaviour {
 	public void Refresh_Yes()
 	{
 		UIManager.Instance.HideWindow ();
-		// InitStatujs is handed to the ad manager as the completion callback, so stats are reset
+		// InitStatus is handed to the ad manager as the completion callback, so stats are reset
 		// only when that callback fires.
-		AdsManager.StatusInitShowAds (InitStatujs);
+		AdsManager.StatusInitShowAds (InitStatus);
 	}
 
 	/// <summary>
 	/// Refunds every point spent above the base values and restores them: 10 for each stat and 50
 	/// for Speed.
 	/// </summary>
-	void InitStatujs()
+	void InitStatus()
 	{
 		// Example: ShortAtk 15 and Speed 53 with every other stat at base gives cnt = 5 + 3 = 8
 		// points refunded. A stat below its base would make its term negative and lower the
