@@ -20,7 +20,7 @@ public class UI_SkinSelectPanel : UIWindow
     float m_speed = 0.0f;
 
     float m_rotateXOffset = 0.0f;
-    float m_postionYOffset = 0.0f;
+    float m_positionYOffset = 0.0f;
     float m_scale = 0.0f;
 
 	public override void DoHide()
@@ -363,7 +363,7 @@ public class UI_SkinSelectPanel : UIWindow
                 m_baseObj.transform.localScale = Vector3.one;
 
                 m_rotateXOffset = 0.0f;
-                m_postionYOffset = -70.0f;
+                m_positionYOffset = -70.0f;
                 m_scale = 100.0f;
                 break;
             case EQUIP_TYPE.HAIR:
@@ -375,7 +375,7 @@ public class UI_SkinSelectPanel : UIWindow
                 m_baseObj.transform.localScale = Vector3.one;
 
                 m_rotateXOffset = 40.0f;
-                m_postionYOffset = 20.0f;
+                m_positionYOffset = 20.0f;
                 m_scale = 200.0f;
                 break;
             case EQUIP_TYPE.HEAD:
@@ -387,7 +387,7 @@ public class UI_SkinSelectPanel : UIWindow
                 m_baseObj.transform.localScale = Vector3.one;
 
                 m_rotateXOffset = -40.0f;
-                m_postionYOffset = 0.0f;
+                m_positionYOffset = 0.0f;
                 m_scale = 200.0f;
                 break;
             case EQUIP_TYPE.BACK:
@@ -399,7 +399,7 @@ public class UI_SkinSelectPanel : UIWindow
                 m_baseObj.transform.localScale = Vector3.one;
 
                 m_rotateXOffset = 40.0f;
-                m_postionYOffset = -40.0f;
+                m_positionYOffset = -40.0f;
                 m_scale = 200.0f;
                 break;
             case EQUIP_TYPE.WEAPON:
@@ -421,7 +421,7 @@ public class UI_SkinSelectPanel : UIWindow
                 m_baseObj.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 
                 m_rotateXOffset = 40.0f;
-                m_postionYOffset = -40.0f;
+                m_positionYOffset = -40.0f;
                 m_scale = 200.0f;
                 break;
             case EQUIP_TYPE.SHIELD:
@@ -433,7 +433,7 @@ public class UI_SkinSelectPanel : UIWindow
                 m_baseObj.transform.localScale = Vector3.one;
 
                 m_rotateXOffset = 40.0f;
-                m_postionYOffset = -40.0f;
+                m_positionYOffset = -40.0f;
                 m_scale = 200.0f;
                 break;
         }
@@ -441,7 +441,7 @@ public class UI_SkinSelectPanel : UIWindow
         // The scale applies to the shared parent, so the 1.5 weapon scale becomes 300 overall.
         m_trParent.localScale = new Vector3(m_scale, m_scale, m_scale);
         // Only Y moves; the parent keeps its X and Z.
-        m_trParent.localPosition = new Vector3(m_trParent.localPosition.x, m_postionYOffset, m_trParent.localPosition.z);
+        m_trParent.localPosition = new Vector3(m_trParent.localPosition.x, m_positionYOffset, m_trParent.localPosition.z);
 
         // SetChildLayer covers the children, while the root's own layer is set separately on the
         // line before it.
