@@ -243,13 +243,13 @@ public class UI_Quest : UIWindow
 		m_grid.GetComponentInParent<UIScrollView>().ResetPosition();
 
 		// 현재 수량
-		int currntItemCount = UserData.Instance.GetItemCount((int)itemData.Index);
+		int currentItemCount = UserData.Instance.GetItemCount((int)itemData.Index);
 
-		m_labelCount.text = string.Format("{0}/{1}", currntItemCount, m_questData.Count);
+		m_labelCount.text = string.Format("{0}/{1}", currentItemCount, m_questData.Count);
 
 		// Progress for a normal quest is the item count the user holds right now, not a stored
 		// counter.
-		if (currntItemCount >= m_questData.Count)
+		if (currentItemCount >= m_questData.Count)
 		{
 			m_finish = true;
 		}

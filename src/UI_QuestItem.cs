@@ -88,9 +88,9 @@ public class UI_QuestItem : MonoBehaviour
 						$"[BFFF76FF]{itemData.Name}[-]아이템을 [BFFF76FF]{_data.Count}[-]개 구하라!";
 
 					// Progress is the live item count, so it can go above the target.
-					int currntItemCount = UserData.Instance.GetItemCount((int)itemData.Index);
+					int currentItemCount = UserData.Instance.GetItemCount((int)itemData.Index);
 
-					m_labelCount.text = string.Format("{0}/{1}", currntItemCount, _data.Count);
+					m_labelCount.text = string.Format("{0}/{1}", currentItemCount, _data.Count);
 
 					NGUITools.DestroyChildren(m_grid.transform);
 					for (int i = 0; i < _data.RewardType.Count; ++i)
