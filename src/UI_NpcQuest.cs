@@ -95,11 +95,11 @@ public class UI_NpcQuest : UIWindow
 		{
 			UIManager.Instance.HideWindow();
 
-			USER_NORMAL_QUEST defferQuest = UserData.Instance.NormalQuest.Find(I => I.Index == m_questData.Index);
+			USER_NORMAL_QUEST userNormalQuest = UserData.Instance.NormalQuest.Find(I => I.Index == m_questData.Index);
 			
 			if (m_questData.Count <= UserData.Instance.GetItemCount(m_questData.ItemIndex))
 			{
-				UserData.Instance.NormalQuest.Remove(defferQuest);
+				UserData.Instance.NormalQuest.Remove(userNormalQuest);
 				UserData.Instance.SetItemCount(m_questData.ItemIndex, m_questData.Count, false);
 
 				USER_NPC_QUEST userNpcQuest = UserData.Instance.NpcQuest.Find(I => I.NpcIndex == m_npcData.Index);
@@ -153,8 +153,8 @@ public class UI_NpcQuest : UIWindow
 
 	public void OnClickCancel()
 	{
-		USER_NORMAL_QUEST defferQuest = UserData.Instance.NormalQuest.Find(I => I.Index == m_questData.Index);
-		UserData.Instance.NormalQuest.Remove(defferQuest);
+		USER_NORMAL_QUEST userNormalQuest = UserData.Instance.NormalQuest.Find(I => I.Index == m_questData.Index);
+		UserData.Instance.NormalQuest.Remove(userNormalQuest);
 
 		UIManager.Instance.HideWindow(); ;
 	}
