@@ -133,11 +133,11 @@ public class UI_ItemDetail : UIWindow
         List<MONSTER_DATA> monsterList = new List<MONSTER_DATA>();
         // Finds every drop table containing the item, then every monster using one of those
         // tables; a monster appears once per matching table.
-        List<ITEM_DROP_DATA> itemDropIndex = DataManager.ItemDB.ITEM_DROP_DATA.FindAll(I => I.ItemIndex.Contains(_index));
+        List<ITEM_DROP_DATA> itemDropList = DataManager.ItemDB.ITEM_DROP_DATA.FindAll(I => I.ItemIndex.Contains(_index));
 
-        for (int i = 0; i < itemDropIndex.Count; i++)
+        for (int i = 0; i < itemDropList.Count; i++)
         {
-            List<MONSTER_DATA> data = DataManager.MonsterDB.MONSTER_DATA.FindAll(I => I.DropIndex == itemDropIndex[i].Index);
+            List<MONSTER_DATA> data = DataManager.MonsterDB.MONSTER_DATA.FindAll(I => I.DropIndex == itemDropList[i].Index);
 
             for (int j = 0; j < data.Count; j++)
             {
