@@ -64,7 +64,7 @@ public class UI_AchievementItem : MonoBehaviour
 
 		for (int i = 0; i < m_achievementData.RewardType.Count; i++) 
 		{
-			GameObject obj = Instantiate (m_objItem) as GameObject;
+			GameObject obj = Instantiate (m_objItem);
 			// Assigning parent keeps the world transform, so local position and scale are reset to
 			// let the grid lay the icon out.
 			obj.transform.parent = m_grid.transform;

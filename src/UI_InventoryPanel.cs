@@ -203,7 +203,7 @@ public class UI_InventoryPanel : UIWindow
 
     public void OnClickAddSlot()
     {
-        UIWindow window = (UIWindow)UIManager.Instance.ShowWindow( UIManager.WindowState.Message);
+        UIWindow window = UIManager.Instance.ShowWindow( UIManager.WindowState.Message);
         window.GetComponent<UI_Message>().SetData("[00ABFFFF]보석 20개[-]를 소모하여 [00ABFFFF]인벤토리 10칸[-]을\n확장 하시겠습니까?" ,"확장", "취소", OnClick_Yes, OnClick_No);
     }
 

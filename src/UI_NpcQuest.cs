@@ -53,7 +53,7 @@ public class UI_NpcQuest : UIWindow
 
 		for(int i = 0; i < m_questData.RewardType.Count; ++i)
 		{
-			GameObject obj = Instantiate(m_objItem) as GameObject;
+			GameObject obj = Instantiate(m_objItem);
 			obj.transform.parent = m_grid.transform;
 			obj.transform.localPosition = Vector3.zero;
 			obj.transform.localScale = Vector3.one;

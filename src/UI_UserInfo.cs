@@ -315,7 +315,7 @@ public class UI_UserInfo : MonoBehaviour {
 				var data = DataManager.ItemDB.ITEM_DATA[baseID];
 				m_baseObj = Instantiate(
 					Resources.Load<GameObject>(
-						ResourcePath.PATH_RESOURCE_CHARACTER_BASE + data.PrefabName)) as GameObject;		
+						ResourcePath.PATH_RESOURCE_CHARACTER_BASE + data.PrefabName));		
 				
 				// The Photon animator sync component is removed from this local preview copy.
 				Destroy(m_baseObj.GetComponent<PhotonAnimatorView>());
@@ -335,7 +335,7 @@ public class UI_UserInfo : MonoBehaviour {
 				try {
 					GameObject go = Instantiate(
 						Resources.Load<GameObject>(
-							ResourcePath.PATH_RESOURCE_CHARACTER_HAIR + data.PrefabName)) as GameObject;
+							ResourcePath.PATH_RESOURCE_CHARACTER_HAIR + data.PrefabName));
 					go.transform.parent = Utils.GetTransformByName(m_baseObj.transform, "Dummy Prop Head");
 					go.transform.localPosition = Vector3.zero;
 					go.transform.localEulerAngles = new Vector3(-90, 0, 0);
@@ -353,7 +353,7 @@ public class UI_UserInfo : MonoBehaviour {
 				try {
 					GameObject go = Instantiate(
 						Resources.Load<GameObject>(
-							ResourcePath.PATH_RESOURCE_CHARACTER_HEAD + data.PrefabName)) as GameObject;
+							ResourcePath.PATH_RESOURCE_CHARACTER_HEAD + data.PrefabName));
 					go.transform.parent = Utils.GetTransformByName(m_baseObj.transform, "Dummy Prop Head");
 					go.transform.localPosition = Vector3.zero;
 					go.transform.localEulerAngles = new Vector3(-90, 0, 0);
@@ -371,7 +371,7 @@ public class UI_UserInfo : MonoBehaviour {
 				try {
 					GameObject go = Instantiate(
 						Resources.Load<GameObject>(
-							ResourcePath.PATH_RESOURCE_CHARACTER_BACK + data.PrefabName)) as GameObject;
+							ResourcePath.PATH_RESOURCE_CHARACTER_BACK + data.PrefabName));
 					go.transform.parent = Utils.GetTransformByName(m_baseObj.transform, "Dummy Prop Back");
 					go.transform.localPosition = Vector3.zero;
 					go.transform.localEulerAngles = Vector3.zero;
@@ -389,7 +389,7 @@ public class UI_UserInfo : MonoBehaviour {
 				try {
 					GameObject go = Instantiate(
 						Resources.Load<GameObject>(
-							ResourcePath.PATH_RESOURCE_CHARACTER_WEAPON + data.PrefabName)) as GameObject;
+							ResourcePath.PATH_RESOURCE_CHARACTER_WEAPON + data.PrefabName));
 					// The weapon item type decides which hand it goes to; a weapon of any other
 					// type keeps no parent.
 					if(data.ItemType == ITEM_TYPE.LEFT_WEAPON_SKIN)
@@ -417,7 +417,7 @@ public class UI_UserInfo : MonoBehaviour {
 				try {
 					GameObject go = Instantiate(
 						Resources.Load<GameObject>(
-							ResourcePath.PATH_RESOURCE_CHARACTER_SHIELD + data.PrefabName)) as GameObject;
+							ResourcePath.PATH_RESOURCE_CHARACTER_SHIELD + data.PrefabName));
 					// The shield uses the same left-hand dummy as a left weapon.
 					go.transform.parent = Utils.GetTransformByName(m_baseObj.transform, "Dummy Prop Left");
 					go.transform.localPosition = Vector3.zero;
