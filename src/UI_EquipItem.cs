@@ -145,8 +145,6 @@ public class UI_EquipItem : MonoBehaviour
 
         ITEM_DATA itemData = DataManager.ItemDB.ITEM_DATA[_index];
 
-        int findCount = UserData.Instance.GetItemCount(_index);
-
         m_textureIcon.mainTexture = GlobalValue.GetItemTexture(itemData.SpriteName);
 
         if (_count > 0)
@@ -235,8 +233,6 @@ public class UI_EquipItem : MonoBehaviour
         else
         {
             ITEM_DATA itemData = DataManager.ItemDB.ITEM_DATA[_index];
-
-            int findCount = UserData.Instance.GetItemCount(_index);
 
             m_textureIcon.mainTexture = GlobalValue.GetItemTexture(itemData.SpriteName);
 
