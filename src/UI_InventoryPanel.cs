@@ -234,8 +234,8 @@ public class UI_InventoryPanel : UIWindow
     void ChangeWindow(USER_WINDOW_TYPE _windowType)
     {
         m_windowType = _windowType;
-        // Loops over five tabs, the same count as MAX; m_objType needs at least five entries.
-        for (int i = 0, cnt = 5; i < cnt; i++ )
+        // Loops over all MAX (five) tabs; m_objType needs at least that many entries.
+        for (int i = 0, cnt = (int)USER_WINDOW_TYPE.MAX; i < cnt; i++ )
         {
             if (i == (int)_windowType)
             {
