@@ -156,7 +156,7 @@ public class UI_NpcQuest : UIWindow
 		USER_NORMAL_QUEST userNormalQuest = UserData.Instance.NormalQuest.Find(I => I.Index == m_questData.Index);
 		UserData.Instance.NormalQuest.Remove(userNormalQuest);
 
-		UIManager.Instance.HideWindow(); ;
+		UIManager.Instance.HideWindow();
 	}
 
 	public void OnClickRefresh()
