@@ -203,7 +203,7 @@ public class UI_InventoryPanel : UIWindow
 
     public void OnClickAddSlot()
     {
-        UIWindow window = (UIWindow)UIManager.Instance.ShowWindow( UIManager.WindowState.Message);
+        UIWindow window = UIManager.Instance.ShowWindow( UIManager.WindowState.Message);
         window.GetComponent<UI_Message>().SetData("[00ABFFFF]보석 20개[-]를 소모하여 [00ABFFFF]인벤토리 10칸[-]을\n확장 하시겠습니까?" ,"확장", "취소", OnClick_Yes, OnClick_No);
     }
 
@@ -234,8 +234,8 @@ public class UI_InventoryPanel : UIWindow
     void ChangeWindow(USER_WINDOW_TYPE _windowType)
     {
         m_windowType = _windowType;
-        // Loops over five tabs, the same count as MAX; m_objType needs at least five entries.
-        for (int i = 0, cnt = 5; i < cnt; i++ )
+        // Loops over all MAX (five) tabs; m_objType needs at least that many entries.
+        for (int i = 0, cnt = (int)USER_WINDOW_TYPE.MAX; i < cnt; i++ )
         {
             if (i == (int)_windowType)
             {

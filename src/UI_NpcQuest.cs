@@ -53,7 +53,7 @@ public class UI_NpcQuest : UIWindow
 
 		for(int i = 0; i < m_questData.RewardType.Count; ++i)
 		{
-			GameObject obj = Instantiate(m_objItem) as GameObject;
+			GameObject obj = Instantiate(m_objItem);
 			obj.transform.parent = m_grid.transform;
 			obj.transform.localPosition = Vector3.zero;
 			obj.transform.localScale = Vector3.one;
@@ -95,11 +95,11 @@ public class UI_NpcQuest : UIWindow
 		{
 			UIManager.Instance.HideWindow();
 
-			USER_NORMAL_QUEST defferQuest = UserData.Instance.NormalQuest.Find(I => I.Index == m_questData.Index);
+			USER_NORMAL_QUEST userNormalQuest = UserData.Instance.NormalQuest.Find(I => I.Index == m_questData.Index);
 			
 			if (m_questData.Count <= UserData.Instance.GetItemCount(m_questData.ItemIndex))
 			{
-				UserData.Instance.NormalQuest.Remove(defferQuest);
+				UserData.Instance.NormalQuest.Remove(userNormalQuest);
 				UserData.Instance.SetItemCount(m_questData.ItemIndex, m_questData.Count, false);
 
 				USER_NPC_QUEST userNpcQuest = UserData.Instance.NpcQuest.Find(I => I.NpcIndex == m_npcData.Index);
@@ -153,10 +153,10 @@ public class UI_NpcQuest : UIWindow
 
 	public void OnClickCancel()
 	{
-		USER_NORMAL_QUEST defferQuest = UserData.Instance.NormalQuest.Find(I => I.Index == m_questData.Index);
-		UserData.Instance.NormalQuest.Remove(defferQuest);
+		USER_NORMAL_QUEST userNormalQuest = UserData.Instance.NormalQuest.Find(I => I.Index == m_questData.Index);
+		UserData.Instance.NormalQuest.Remove(userNormalQuest);
 
-		UIManager.Instance.HideWindow(); ;
+		UIManager.Instance.HideWindow();
 	}
 
 	public void OnClickRefresh()
