@@ -183,7 +183,7 @@ public class MapManager : MonoBehaviour
             int dungeonIndexIndex = UnityEngine.Random.Range(0, m_dungeonIndexList.Count);
             userDungeonData.PositionIndex = m_dungeonIndexList[dungeonIndexIndex];
             // The upper bound is exclusive, so the values 0 to 3 cover the four dungeon types.
-            userDungeonData.DungeonType = (DUNGEON_TYPE)UnityEngine.Random.Range(0, 4);
+            userDungeonData.DungeonType = (DUNGEON_TYPE)UnityEngine.Random.Range(0, (int)DUNGEON_TYPE.MAX);
             userDungeonData.Clear = false;
 
             m_dungeonIndexList.Remove(m_dungeonIndexList[dungeonIndexIndex]);
