@@ -96,7 +96,7 @@ public class UI_CharacterSelect : UIWindow
 
         // Character objects are ordered from job value 2, so KNIGHT, ARCHER and WIZARD are
         // expected to map to slots 0 to 2 in that order.
-        int index = (int)UserData.Instance.BattleInit.BattleSelectCharacter - 2;
+        int index = (int)UserData.Instance.BattleInit.BattleSelectCharacter - (int)JOB_TYPE.KNIGHT;
 
         for(int i = 0; i < 3; i++)
         {
