@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GlobalValue
 {
-    public static readonly byte MULTI_MAX_PAYER = 7;
+    public static readonly byte MULTI_MAX_PLAYER = 7;
     /// <summary>
     /// These read as seconds, like 20 * 60 below: 10800 is 3 hours, 43200 is 12 hours, and
     /// STAMINA_NEXT_TIME is 1200, or 20 minutes.

@@ -33,7 +33,7 @@ public class PhotonManager : MonoSingleton<PhotonManager>
     private void JoinRoom(string _roomName, bool _isVisible)
     {
         RoomOptions roomOptions = new RoomOptions();
-        roomOptions.MaxPlayers = GlobalValue.MULTI_MAX_PAYER;
+        roomOptions.MaxPlayers = GlobalValue.MULTI_MAX_PLAYER;
         roomOptions.IsVisible = _isVisible;
         PhotonNetwork.JoinOrCreateRoom(_roomName, roomOptions, TypedLobby.Default);
     }

@@ -85,7 +85,7 @@ public class UI_Multi : UIWindow
             RoomInfo _room = GetRoomInfo(_index + 1);
             if (_room == null)
             {
-                _go.GetComponent<UI_MultiItem>().SetData((_index + 1).ToString(), 0, GlobalValue.MULTI_MAX_PAYER);
+                _go.GetComponent<UI_MultiItem>().SetData((_index + 1).ToString(), 0, GlobalValue.MULTI_MAX_PLAYER);
             }
             else
             {
