@@ -39,16 +39,12 @@ public class GlobalValue
     {
         // Resources.Load returns null when nothing exists at prefix + name, so unknown names give
         // callers null.
-        Texture texture = Resources.Load<Texture>(ResourcePath.PATH_RESOURCE_ITEM_ICON + _name);
-
-        return texture;
+        return Resources.Load<Texture>(ResourcePath.PATH_RESOURCE_ITEM_ICON + _name);
     }
 
     public static Texture GetMonsterTexture(string _name)
     {
-        Texture texture = Resources.Load<Texture>(ResourcePath.PATH_RESOURCE_MONSTER_ICON + _name);
-
-        return texture;
+        return Resources.Load<Texture>(ResourcePath.PATH_RESOURCE_MONSTER_ICON + _name);
     }
 
     /// <summary>
