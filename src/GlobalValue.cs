@@ -65,16 +65,16 @@ public class GlobalValue
 
     public static string GetCashName(CASH_TYPE _cashType)
     {
-        string cashSprite = string.Empty;
+        string cashName = string.Empty;
         switch (_cashType)
         {
-            case CASH_TYPE.CASH: cashSprite = "보석"; break;
-            case CASH_TYPE.GOLD: cashSprite = "골드"; break;
-            case CASH_TYPE.STAMINA: cashSprite = "스테미너"; break;
-            case CASH_TYPE.GACGHA: cashSprite = "가차"; break;
-            case CASH_TYPE.MONEY: cashSprite = "현금"; break;
+            case CASH_TYPE.CASH: cashName = "보석"; break;
+            case CASH_TYPE.GOLD: cashName = "골드"; break;
+            case CASH_TYPE.STAMINA: cashName = "스테미너"; break;
+            case CASH_TYPE.GACGHA: cashName = "가차"; break;
+            case CASH_TYPE.MONEY: cashName = "현금"; break;
         }
-        return cashSprite;
+        return cashName;
     }
 
     /// <summary>
