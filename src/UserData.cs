@@ -881,17 +881,16 @@ public class UserData : ScriptableObject
 		Debug.Log("Conflict Detected: ");
 
 		GP_Snapshot local_snapshot = _result.Snapshot;
-		// Despite its name this holds the conflicting snapshot from the service, compared against
-		// the local one below.
-		GP_Snapshot remove_snapshot = _result.ConflictingSnapshot;
+		// The conflicting snapshot from the service, compared against the local one below.
+		GP_Snapshot remote_snapshot = _result.ConflictingSnapshot;
 
 		GP_Snapshot most_recent_snapshot = local_snapshot;
 
 		// Keeps the local snapshot on equal timestamps; only a strictly newer conflicting snapshot
 		// replaces it.
-		if (local_snapshot.meta.LastModifiedTimestamp < remove_snapshot.meta.LastModifiedTimestamp)
+		if (local_snapshot.meta.LastModifiedTimestamp < remote_snapshot.meta.LastModifiedTimestamp)
 		{
-			most_recent_snapshot = remove_snapshot;
+			most_recent_snapshot = remote_snapshot;
 		}
 
 		_result.Resolve(most_recent_snapshot);
