@@ -91,8 +91,7 @@ public class UserData : ScriptableObject
 
 	public USER_ACHIEVEMENT GetAchievementData(int _index)
 	{
-		USER_ACHIEVEMENT achievementData = Achievement.Find((USER_ACHIEVEMENT I) => I.Index == _index);
-		return achievementData;
+		return Achievement.Find((USER_ACHIEVEMENT I) => I.Index == _index);
 	}
 	public int GetAchievementDataCount(int _index)
 	{
@@ -144,8 +143,7 @@ public class UserData : ScriptableObject
 
 	public USER_NPC_QUEST GetNpcQuest(int _npcIndex)
 	{
-		USER_NPC_QUEST npcData = NpcQuest.Find((USER_NPC_QUEST I) => I.NpcIndex == _npcIndex);
-		return npcData;
+		return NpcQuest.Find((USER_NPC_QUEST I) => I.NpcIndex == _npcIndex);
 	}
 
 	public bool ExistNpcQuest(int _npcIndex)
@@ -239,8 +237,7 @@ public class UserData : ScriptableObject
 
 	public UserItemData GetItem(int _index)
 	{
-		UserItemData itemData = UserItemList.Find((UserItemData I) => I.Index == _index);
-		return itemData;
+		return UserItemList.Find((UserItemData I) => I.Index == _index);
 	}
 
 	public int GetItemCount(int _index)
