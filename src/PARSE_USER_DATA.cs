@@ -419,14 +419,14 @@ public class PARSE_USER_DATA
         length = PARSE_DATA.DungeonData.Count;
         for (int i = 0; i < length; i++)
         {
-            USER_DUNGEON_DATA _user_Dungoen_Data = new USER_DUNGEON_DATA();
+            USER_DUNGEON_DATA _user_Dungeon_Data = new USER_DUNGEON_DATA();
             // This is the reverse of the mapping in Save: the stored PotionIndex goes back into
             // PositionIndex.
-            _user_Dungoen_Data.PositionIndex = PARSE_DATA.DungeonData[i].PotionIndex;
-            _user_Dungoen_Data.DungeonIndex = PARSE_DATA.DungeonData[i].DungeonIndex;
-            _user_Dungoen_Data.Clear = PARSE_DATA.DungeonData[i].Clear;
-            _user_Dungoen_Data.DungeonType = PARSE_DATA.DungeonData[i].DungeonType;
-            UserData.Instance.DungeonData.Add(_user_Dungoen_Data);
+            _user_Dungeon_Data.PositionIndex = PARSE_DATA.DungeonData[i].PotionIndex;
+            _user_Dungeon_Data.DungeonIndex = PARSE_DATA.DungeonData[i].DungeonIndex;
+            _user_Dungeon_Data.Clear = PARSE_DATA.DungeonData[i].Clear;
+            _user_Dungeon_Data.DungeonType = PARSE_DATA.DungeonData[i].DungeonType;
+            UserData.Instance.DungeonData.Add(_user_Dungeon_Data);
         }
         length = PARSE_DATA.ShopItemList.Count;
         for (int i = 0; i < length; i++)
