@@ -272,11 +272,11 @@ public class PARSE_USER_DATA
         length = _userData.Achievement.Count;
         for (int i = 0; i < length; i++)
         {
-            PARSE_USER_ACHIEVEMENT PARSE_User_Quest = new PARSE_USER_ACHIEVEMENT();
-            PARSE_User_Quest.Index = _userData.Achievement[i].Index;
-            PARSE_User_Quest.Count = _userData.Achievement[i].Count;
-            PARSE_User_Quest.Finish = _userData.Achievement[i].Finish;
-            PARSE_DATA.Achievement.Add(PARSE_User_Quest);
+            PARSE_USER_ACHIEVEMENT PARSE_User_Achievement = new PARSE_USER_ACHIEVEMENT();
+            PARSE_User_Achievement.Index = _userData.Achievement[i].Index;
+            PARSE_User_Achievement.Count = _userData.Achievement[i].Count;
+            PARSE_User_Achievement.Finish = _userData.Achievement[i].Finish;
+            PARSE_DATA.Achievement.Add(PARSE_User_Achievement);
         }
 
         // BattleInit has its own Save that copies from the runtime object, so its fields are not
