@@ -26,17 +26,17 @@ public class RaidSpawnDB
     {
         m_raidSpawnData.Clear();
 
-        var csvRandomDungeonSpawnData = Resources.Load<RaidSpawnTable>(ResourcePath.PATH_RESOURCE_TABLE + "RaidSpawnTable");
+        var csvRaidSpawnData = Resources.Load<RaidSpawnTable>(ResourcePath.PATH_RESOURCE_TABLE + "RaidSpawnTable");
 
-        int nSize = csvRandomDungeonSpawnData.param.Count;
+        int nSize = csvRaidSpawnData.param.Count;
         for (int i = 0; i < nSize; i++)
         {
             RAID_SPAWN_DATA spawnData = new RAID_SPAWN_DATA();
 
-            spawnData.Index = csvRandomDungeonSpawnData.param[i].Index;
-            spawnData.BossMonsterIndex = csvRandomDungeonSpawnData.param[i].BossMonsterIndex;
-            spawnData.Comment = csvRandomDungeonSpawnData.param[i].Comment;
-            spawnData.Exp = csvRandomDungeonSpawnData.param[i].Exp;
+            spawnData.Index = csvRaidSpawnData.param[i].Index;
+            spawnData.BossMonsterIndex = csvRaidSpawnData.param[i].BossMonsterIndex;
+            spawnData.Comment = csvRaidSpawnData.param[i].Comment;
+            spawnData.Exp = csvRaidSpawnData.param[i].Exp;
 
             m_raidSpawnData.Add(spawnData);
         }
