@@ -54,11 +54,11 @@ public class DefenseSpawnDB
 						data.SpawnList.Add(p, new List<SPAWN_MONSTER_DATA>());
 					}
 					
-					SPAWN_MONSTER_DATA data1 = new SPAWN_MONSTER_DATA();
-					data1.Index = int.Parse(monsterIndex[p]);
-					data1.Count = int.Parse(monsterCount[p]);
+					SPAWN_MONSTER_DATA monsterData = new SPAWN_MONSTER_DATA();
+					monsterData.Index = int.Parse(monsterIndex[p]);
+					monsterData.Count = int.Parse(monsterCount[p]);
 					
-					data.SpawnList[p].Add(data1);
+					data.SpawnList[p].Add(monsterData);
 				}
 			}
 			
@@ -70,13 +70,13 @@ public class DefenseSpawnDB
 				string[] monsterCount = table.param[i].MonsterCount2.Split (',');
 				for(int p = 0; p < monsterIndex.Length; p++)
 				{				
-					SPAWN_MONSTER_DATA data1 = new SPAWN_MONSTER_DATA();
-					data1.Index = int.Parse(monsterIndex[p]);
-					data1.Count = int.Parse(monsterCount[p]);
+					SPAWN_MONSTER_DATA monsterData = new SPAWN_MONSTER_DATA();
+					monsterData.Index = int.Parse(monsterIndex[p]);
+					monsterData.Count = int.Parse(monsterCount[p]);
 					
 					// With column 1 "3,5" and column 2 "7", key 0 holds monsters 3 and 7 and key 1
 					// holds only 5.
-					data.SpawnList[p].Add(data1);
+					data.SpawnList[p].Add(monsterData);
 				}
 			}
 			
@@ -87,11 +87,11 @@ public class DefenseSpawnDB
 				string[] monsterCount = table.param[i].MonsterCount3.Split (',');
 				for(int p = 0; p < monsterIndex.Length; p++)
 				{				
-					SPAWN_MONSTER_DATA data1 = new SPAWN_MONSTER_DATA();
-					data1.Index = int.Parse(monsterIndex[p]);
-					data1.Count = int.Parse(monsterCount[p]);
+					SPAWN_MONSTER_DATA monsterData = new SPAWN_MONSTER_DATA();
+					monsterData.Index = int.Parse(monsterIndex[p]);
+					monsterData.Count = int.Parse(monsterCount[p]);
 					
-					data.SpawnList[p].Add(data1);
+					data.SpawnList[p].Add(monsterData);
 				}
 			}
 			
@@ -101,11 +101,11 @@ public class DefenseSpawnDB
 				string[] monsterCount = table.param[i].MonsterCount4.Split (',');
 				for(int p = 0; p < monsterIndex.Length; p++)
 				{				
-					SPAWN_MONSTER_DATA data1 = new SPAWN_MONSTER_DATA();
-					data1.Index = int.Parse(monsterIndex[p]);
-					data1.Count = int.Parse(monsterCount[p]);
+					SPAWN_MONSTER_DATA monsterData = new SPAWN_MONSTER_DATA();
+					monsterData.Index = int.Parse(monsterIndex[p]);
+					monsterData.Count = int.Parse(monsterCount[p]);
 					
-					data.SpawnList[p].Add(data1);
+					data.SpawnList[p].Add(monsterData);
 				}
 			}
 			
