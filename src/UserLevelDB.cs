@@ -79,27 +79,27 @@ public class UserLevelDB
             
         }
 
-		UserETCLevelTable table2 = Resources.Load<UserETCLevelTable>(ResourcePath.PATH_RESOURCE_TABLE + "UserETCLevelTable");
+		UserETCLevelTable etcTable = Resources.Load<UserETCLevelTable>(ResourcePath.PATH_RESOURCE_TABLE + "UserETCLevelTable");
 
-		nCount = table2.param.Count;
+		nCount = etcTable.param.Count;
 		// Each row fills two tables. Fishing and compose share the row's Level but take separate
 		// MaxExp and Name columns.
 		for (int i = 0; i < nCount; i++) {
 
-			USER_ETC_LEVEL_DATA data1 = new USER_ETC_LEVEL_DATA ();
-			USER_ETC_LEVEL_DATA data2 = new USER_ETC_LEVEL_DATA ();
+			USER_ETC_LEVEL_DATA fishingData = new USER_ETC_LEVEL_DATA ();
+			USER_ETC_LEVEL_DATA composeData = new USER_ETC_LEVEL_DATA ();
 
-			data1.Level = table2.param [i].Level;
-			data1.MaxExp = table2.param [i].FishingMaxExp;
-			data1.Name = table2.param [i].FishingName;
+			fishingData.Level = etcTable.param [i].Level;
+			fishingData.MaxExp = etcTable.param [i].FishingMaxExp;
+			fishingData.Name = etcTable.param [i].FishingName;
 
-			m_userFishingLevelData.Add (data1.Level, data1);
+			m_userFishingLevelData.Add (fishingData.Level, fishingData);
 
-			data2.Level = table2.param [i].Level;
-			data2.MaxExp = table2.param [i].ComposeMaxExp;
-			data2.Name = table2.param [i].ComposeName;
+			composeData.Level = etcTable.param [i].Level;
+			composeData.MaxExp = etcTable.param [i].ComposeMaxExp;
+			composeData.Name = etcTable.param [i].ComposeName;
 
-			m_userComposeLevelData.Add (data2.Level, data2);
+			m_userComposeLevelData.Add (composeData.Level, composeData);
 		}
     }
 }
