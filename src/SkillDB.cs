@@ -44,39 +44,39 @@ public class SkillDB
     {
         m_skillData.Clear();
 
-        var skilldb = Resources.Load<SkillTable>(ResourcePath.PATH_RESOURCE_TABLE + "SkillTable");
+        var skillTable = Resources.Load<SkillTable>(ResourcePath.PATH_RESOURCE_TABLE + "SkillTable");
 
-        int count = skilldb.param.Count;
+        int count = skillTable.param.Count;
         for (int i = 0; i < count; i++)
         {
             SKILL_DATA data = new SKILL_DATA();
-            data.Index = skilldb.param[i].index;
-            data.SkillIndex = skilldb.param[i].skillIndex;
-            data.JobType = (JOB_TYPE)skilldb.param[i].classType;
-            data.SkillClass = (SKILL_CLASS)skilldb.param[i].skillClass;
-            data.Name = skilldb.param[i].name;
-            data.TextureName = skilldb.param[i].TextureName;
-            data.PrefabName = skilldb.param[i].PrefabName;
-            data.Level = skilldb.param[i].level;
-            data.MissileCount = skilldb.param[i].missileCount;
-            data.ContinuousCount = skilldb.param[i].continuousCount;
-            data.HitCount = skilldb.param[i].hitCount;
-            data.EffectType = (SKILL_EFFECT_TYPE)skilldb.param[i].skillType;
+            data.Index = skillTable.param[i].index;
+            data.SkillIndex = skillTable.param[i].skillIndex;
+            data.JobType = (JOB_TYPE)skillTable.param[i].classType;
+            data.SkillClass = (SKILL_CLASS)skillTable.param[i].skillClass;
+            data.Name = skillTable.param[i].name;
+            data.TextureName = skillTable.param[i].TextureName;
+            data.PrefabName = skillTable.param[i].PrefabName;
+            data.Level = skillTable.param[i].level;
+            data.MissileCount = skillTable.param[i].missileCount;
+            data.ContinuousCount = skillTable.param[i].continuousCount;
+            data.HitCount = skillTable.param[i].hitCount;
+            data.EffectType = (SKILL_EFFECT_TYPE)skillTable.param[i].skillType;
             // Table values are in tenths; for example 1500 becomes 150.0. The 10f makes this a
             // float division, so 15 becomes 1.5 rather than 1.
-            data.DamagePercent = skilldb.param[i].damagePercent / 10f;
+            data.DamagePercent = skillTable.param[i].damagePercent / 10f;
             // Same tenths scaling as DamagePercent.
-            data.EffectValue1 = skilldb.param[i].effectValue1 / 10f;
-            data.EffectValue2 = skilldb.param[i].effectValue2 / 10f;
+            data.EffectValue1 = skillTable.param[i].effectValue1 / 10f;
+            data.EffectValue2 = skillTable.param[i].effectValue2 / 10f;
             // Range and the timing columns are copied without scaling, unlike the three values
             // above.
-            data.Range = skilldb.param[i].range;
-            data.FirstCoolTime = skilldb.param[i].firstCoolTime;
-            data.CoolTime = skilldb.param[i].coolTime;
-            data.OffsetY = skilldb.param[i].offsetY;
-            data.ColliderSize = skilldb.param[i].colliderSize;
-            data.Energy = skilldb.param[i].energy;
-            data.Comment = skilldb.param[i].Comment;
+            data.Range = skillTable.param[i].range;
+            data.FirstCoolTime = skillTable.param[i].firstCoolTime;
+            data.CoolTime = skillTable.param[i].coolTime;
+            data.OffsetY = skillTable.param[i].offsetY;
+            data.ColliderSize = skillTable.param[i].colliderSize;
+            data.Energy = skillTable.param[i].energy;
+            data.Comment = skillTable.param[i].Comment;
             
             m_skillData.Add(data);
         }
