@@ -31,7 +31,7 @@ public class RandomDungeonSpawnDB
             if (!csvRandomDungeonSpawnData.param[i].MonsterIndex1.Equals("None"))
             {
                 var data = csvRandomDungeonSpawnData.param[i].MonsterIndex1.Split(',');
-                for (int j = 0, dummyLength = data.Length; j < dummyLength; j++)
+                for (int j = 0, nLength = data.Length; j < nLength; j++)
                 {
                     SPAWN_MONSTER_DATA spawn_monster_data = new SPAWN_MONSTER_DATA();
                     spawn_monster_data.Index = int.Parse(data[j]);
