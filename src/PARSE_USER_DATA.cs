@@ -272,11 +272,11 @@ public class PARSE_USER_DATA
         length = _userData.Achievement.Count;
         for (int i = 0; i < length; i++)
         {
-            PARSE_USER_ACHIEVEMENT PARSE_User_Quest = new PARSE_USER_ACHIEVEMENT();
-            PARSE_User_Quest.Index = _userData.Achievement[i].Index;
-            PARSE_User_Quest.Count = _userData.Achievement[i].Count;
-            PARSE_User_Quest.Finish = _userData.Achievement[i].Finish;
-            PARSE_DATA.Achievement.Add(PARSE_User_Quest);
+            PARSE_USER_ACHIEVEMENT PARSE_User_Achievement = new PARSE_USER_ACHIEVEMENT();
+            PARSE_User_Achievement.Index = _userData.Achievement[i].Index;
+            PARSE_User_Achievement.Count = _userData.Achievement[i].Count;
+            PARSE_User_Achievement.Finish = _userData.Achievement[i].Finish;
+            PARSE_DATA.Achievement.Add(PARSE_User_Achievement);
         }
 
         // BattleInit has its own Save that copies from the runtime object, so its fields are not
@@ -419,14 +419,14 @@ public class PARSE_USER_DATA
         length = PARSE_DATA.DungeonData.Count;
         for (int i = 0; i < length; i++)
         {
-            USER_DUNGEON_DATA _user_Dungoen_Data = new USER_DUNGEON_DATA();
+            USER_DUNGEON_DATA _user_Dungeon_Data = new USER_DUNGEON_DATA();
             // This is the reverse of the mapping in Save: the stored PotionIndex goes back into
             // PositionIndex.
-            _user_Dungoen_Data.PositionIndex = PARSE_DATA.DungeonData[i].PotionIndex;
-            _user_Dungoen_Data.DungeonIndex = PARSE_DATA.DungeonData[i].DungeonIndex;
-            _user_Dungoen_Data.Clear = PARSE_DATA.DungeonData[i].Clear;
-            _user_Dungoen_Data.DungeonType = PARSE_DATA.DungeonData[i].DungeonType;
-            UserData.Instance.DungeonData.Add(_user_Dungoen_Data);
+            _user_Dungeon_Data.PositionIndex = PARSE_DATA.DungeonData[i].PotionIndex;
+            _user_Dungeon_Data.DungeonIndex = PARSE_DATA.DungeonData[i].DungeonIndex;
+            _user_Dungeon_Data.Clear = PARSE_DATA.DungeonData[i].Clear;
+            _user_Dungeon_Data.DungeonType = PARSE_DATA.DungeonData[i].DungeonType;
+            UserData.Instance.DungeonData.Add(_user_Dungeon_Data);
         }
         length = PARSE_DATA.ShopItemList.Count;
         for (int i = 0; i < length; i++)

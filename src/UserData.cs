@@ -91,8 +91,7 @@ public class UserData : ScriptableObject
 
 	public USER_ACHIEVEMENT GetAchievementData(int _index)
 	{
-		USER_ACHIEVEMENT achievementData = Achievement.Find((USER_ACHIEVEMENT I) => I.Index == _index);
-		return achievementData;
+		return Achievement.Find((USER_ACHIEVEMENT I) => I.Index == _index);
 	}
 	public int GetAchievementDataCount(int _index)
 	{
@@ -144,8 +143,7 @@ public class UserData : ScriptableObject
 
 	public USER_NPC_QUEST GetNpcQuest(int _npcIndex)
 	{
-		USER_NPC_QUEST npcData = NpcQuest.Find((USER_NPC_QUEST I) => I.NpcIndex == _npcIndex);
-		return npcData;
+		return NpcQuest.Find((USER_NPC_QUEST I) => I.NpcIndex == _npcIndex);
 	}
 
 	public bool ExistNpcQuest(int _npcIndex)
@@ -239,8 +237,7 @@ public class UserData : ScriptableObject
 
 	public UserItemData GetItem(int _index)
 	{
-		UserItemData itemData = UserItemList.Find((UserItemData I) => I.Index == _index);
-		return itemData;
+		return UserItemList.Find((UserItemData I) => I.Index == _index);
 	}
 
 	public int GetItemCount(int _index)
@@ -881,17 +878,16 @@ public class UserData : ScriptableObject
 		Debug.Log("Conflict Detected: ");
 
 		GP_Snapshot local_snapshot = _result.Snapshot;
-		// Despite its name this holds the conflicting snapshot from the service, compared against
-		// the local one below.
-		GP_Snapshot remove_snapshot = _result.ConflictingSnapshot;
+		// The conflicting snapshot from the service, compared against the local one below.
+		GP_Snapshot remote_snapshot = _result.ConflictingSnapshot;
 
 		GP_Snapshot most_recent_snapshot = local_snapshot;
 
 		// Keeps the local snapshot on equal timestamps; only a strictly newer conflicting snapshot
 		// replaces it.
-		if (local_snapshot.meta.LastModifiedTimestamp < remove_snapshot.meta.LastModifiedTimestamp)
+		if (local_snapshot.meta.LastModifiedTimestamp < remote_snapshot.meta.LastModifiedTimestamp)
 		{
-			most_recent_snapshot = remove_snapshot;
+			most_recent_snapshot = remote_snapshot;
 		}
 
 		_result.Resolve(most_recent_snapshot);
