@@ -152,13 +152,13 @@ public class HeroCtrl : CharacterCtrl
             int cnt = data.EffectType.Count;
             for (int i = 0; i < cnt; i++)
             {
-                SetNameTitmeData(data.EffectType[i], (int)data.EffectValue[i]);
+                SetNameTitleData(data.EffectType[i], (int)data.EffectValue[i]);
             }
         }
     }
     #endregion 초기화
 
-    private void SetNameTitmeData(STATAUS_TYPE _type, int _value)
+    private void SetNameTitleData(STATAUS_TYPE _type, int _value)
     {
         switch (_type)
         {
