@@ -340,14 +340,14 @@ public class HeroCtrl : CharacterCtrl
 
     public void SetBuff(bool _percent, int _value, int _time, USE_ITEM_TYPE _itemType)
     {
-        StartCoroutine(SetBuffCroutine(_percent, _value, _time, _itemType));
+        StartCoroutine(SetBuffCoroutine(_percent, _value, _time, _itemType));
     }
 
     /// <summary>
     /// Applies a timed stat change and then undoes it. _value is in hundredths of a percent when
     /// _percent is set, so 500 means +5%. With atk 100 that adds 5, giving 105.
     /// </summary>
-    private IEnumerator SetBuffCroutine(bool _percent, int _value, int _time, USE_ITEM_TYPE _itemType)
+    private IEnumerator SetBuffCoroutine(bool _percent, int _value, int _time, USE_ITEM_TYPE _itemType)
     {
         m_buffList.Add(_itemType);
         ParticleSystem _particle = null;
