@@ -792,17 +792,17 @@ public class HeroCtrl : CharacterCtrl
     #region Attack Archer
     private void OnAttackArcherInit()
     {
-        OnExitState = OnAttackAcherExit;
-        OnUpdate = OnAttackAcherUpdate;
-        OnAnimationEnd = OnAttackAcherAnimationEnd;
+        OnExitState = OnAttackArcherExit;
+        OnUpdate = OnAttackArcherUpdate;
+        OnAnimationEnd = OnAttackArcherAnimationEnd;
     }
 
-    private void OnAttackAcherExit()
+    private void OnAttackArcherExit()
     {
 
     }
 
-    private void OnAttackAcherUpdate()
+    private void OnAttackArcherUpdate()
     {
         transform.LookAt(transform.position + m_controllerManagerRotate.JoyStick);
         if (m_isAttack && !m_rotate)
@@ -817,7 +817,7 @@ public class HeroCtrl : CharacterCtrl
         }
     }
 
-    private void OnAttackAcherAnimationEnd()
+    private void OnAttackArcherAnimationEnd()
     {
         if (m_move)
         {
