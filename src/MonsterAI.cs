@@ -632,7 +632,7 @@ public class MonsterAI : CharacterCtrl
     {
         OnExitState = null;
         OnUpdate = null;
-        OnAnimationEnd = OnDieAnmationEnd;
+        OnAnimationEnd = OnDieAnimationEnd;
         OnColliderEnter = null;
         OnColliderExit = null;
         MonoSingleton<MinimapManager>.Instance.DisablePoint(transform);
@@ -642,7 +642,7 @@ public class MonsterAI : CharacterCtrl
         SetAnimation(0, false);
     }
 
-    void OnDieAnmationEnd()
+    void OnDieAnimationEnd()
     {
         if (!m_deadZone)
         {
