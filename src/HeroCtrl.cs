@@ -714,9 +714,9 @@ public class HeroCtrl : CharacterCtrl
         OnEnterState();
     }
 
-    protected override void SetAnimation(int _atmNumber = 0, bool _loop = true)
+    protected override void SetAnimation(int _atkMotion = 0, bool _loop = true)
     {
-        base.SetAnimation(_atmNumber, _loop);
+        base.SetAnimation(_atkMotion, _loop);
         if (!_loop)
         {
             StartCoroutine(SetAnimationLoop());
