@@ -593,7 +593,7 @@ public class CharacterCtrl : MonoBehaviour
         return t_Value;
     }
 
-    public virtual void SetDamage(int _atk, Transform _trasnform = null, float _delay = 0.0f)
+    public virtual void SetDamage(int _atk, Transform _transform = null, float _delay = 0.0f)
     {
         if (!m_isAlive)
         {
@@ -617,11 +617,11 @@ public class CharacterCtrl : MonoBehaviour
         if (OnDamageCallback != null)
             OnDamageCallback();
 
-        if (_trasnform != null)
+        if (_transform != null)
         {
-            if (m_targetTransform != _trasnform)
+            if (m_targetTransform != _transform)
             {
-                m_targetTransform = _trasnform;
+                m_targetTransform = _transform;
             }
         }
 

@@ -281,9 +281,9 @@ public class MonsterAI : CharacterCtrl
 #region 데미지 계산
 
     // 데미지 계산
-    public override void SetDamage(int _atk, Transform _trasnform = null, float _delay = 0.0f)
+    public override void SetDamage(int _atk, Transform _transform = null, float _delay = 0.0f)
     {
-        base.SetDamage(_atk, _trasnform, _delay);
+        base.SetDamage(_atk, _transform, _delay);
         // Every hit on a monster charges the hero's energy by a tenth of the damage dealt: 50
         // damage adds 5 energy.
         MonoSingleton<BattleManager>.Instance.HERO_CTRL.HERO_CURRENT_ENERGY += _atk * 0.1f;
