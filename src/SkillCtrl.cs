@@ -17,7 +17,7 @@ public class SkillCtrl : MonoBehaviour
     private DelegateVoid        m_UpdateCallback;
     private ParticleSystem      m_particleSystem;
 
-    List<Transform>             m_hitTraget = new List<Transform>();
+    List<Transform>             m_hitTarget = new List<Transform>();
     List<float>                 m_hitTime   = new List<float>();
 
     public void Init(CHARACTER_TYPE _characterType,Vector3 _pos, float _angle, int _atk, Transform _transform, SKILL_DATA _skillData)
@@ -37,7 +37,7 @@ public class SkillCtrl : MonoBehaviour
         m_characterType       = _characterType;
         m_atk                 = _atk;
         // Pooled instances keep their lists between uses, so they must be cleared here.
-        m_hitTraget.Clear();
+        m_hitTarget.Clear();
         m_hitTime.Clear();
 
         switch(m_skillData.SkillClass)
@@ -101,7 +101,7 @@ public class SkillCtrl : MonoBehaviour
             if(m_hitTime[i] <= 0)
             {
                 m_hitTime.Remove(m_hitTime[i]);
-                m_hitTraget.RemoveAt(i);
+                m_hitTarget.RemoveAt(i);
                 // Breaking after a removal keeps the index inside the shrunk list; other expired
                 // entries are handled on later frames.
                 break;
@@ -174,7 +174,7 @@ public class SkillCtrl : MonoBehaviour
             case SKILL_CLASS.MISSILE:
             case SKILL_CLASS.TARGET_MISSILE:
                 // Missiles hit each target once per use, since their entries never expire.
-                if (m_hitTraget.Contains(other.transform))
+                if (m_hitTarget.Contains(other.transform))
                 {
                     return;
                 }
@@ -195,7 +195,7 @@ public class SkillCtrl : MonoBehaviour
 
                         SkillEffect(other.transform);
                         m_hitCount--;
-                        m_hitTraget.Add(other.transform);
+                        m_hitTarget.Add(other.transform);
                         if (m_hitCount <= 0)
                         {
                             gameObject.SetActive(false);
@@ -215,7 +215,7 @@ public class SkillCtrl : MonoBehaviour
 
                         SkillEffect(other.transform);
                         m_hitCount--;
-                        m_hitTraget.Add(other.transform);
+                        m_hitTarget.Add(other.transform);
                         if (m_hitCount <= 0)
                         {
                             gameObject.SetActive(false);
@@ -225,7 +225,7 @@ public class SkillCtrl : MonoBehaviour
 
                 break;
             default:
-                if (m_hitTraget.Contains(other.transform))
+                if (m_hitTarget.Contains(other.transform))
                 {
                     return;
                 }
@@ -243,7 +243,7 @@ public class SkillCtrl : MonoBehaviour
 
                         SkillEffect(other.transform);
                         m_hitCount--;
-                        m_hitTraget.Add(other.transform);
+                        m_hitTarget.Add(other.transform);
                         // Area skills record a cooldown for each hit target, which TargetUpdate
                         // counts down.
                         m_hitTime.Add(m_skillData.CoolTime);
@@ -261,7 +261,7 @@ public class SkillCtrl : MonoBehaviour
 
                         SkillEffect(other.transform);
                         m_hitCount--;
-                        m_hitTraget.Add(other.transform);
+                        m_hitTarget.Add(other.transform);
                         m_hitTime.Add(m_skillData.CoolTime);
                         if (m_hitCount <= 0)
                         {
