@@ -13,7 +13,7 @@ public class BulletCtrl : MonoBehaviour
     /// <summary>
     /// Maximum travel distance from the start point before the bullet disappears.
     /// </summary>
-    private float m_dinstance = 20.0f;
+    private float m_distance = 20.0f;
     private Vector3 m_distancePos;
 
     private RaycastHit m_hit;
@@ -48,7 +48,7 @@ public class BulletCtrl : MonoBehaviour
     {
         // Moves 30 units per second, so the 20 unit range lasts about 0.67 seconds.
         transform.Translate(Vector3.forward * Time.deltaTime * 30.0f, Space.Self);
-        if (Vector3.Distance(m_distancePos, transform.position) > m_dinstance)
+        if (Vector3.Distance(m_distancePos, transform.position) > m_distance)
         {
             gameObject.SetActive(false);
         }
