@@ -45,7 +45,7 @@ public class CharacterCtrl : MonoBehaviour
 
     protected bool m_isWave = false;
     protected int m_monsterIndex;
-    protected float m_pullGage;
+    protected float m_pullGauge;
 
     protected bool m_isBoss = false; // 보스유무
     protected bool m_deadZone = false; // 데드존 유무

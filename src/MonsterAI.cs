@@ -825,7 +825,7 @@ public class MonsterAI : CharacterCtrl
 
         // 게이지 초기화
         SetAnimation();
-        m_pullGage = 0.2f;
+        m_pullGauge = 0.2f;
     }
 
     // 끌려올때 업데이트
@@ -835,11 +835,11 @@ public class MonsterAI : CharacterCtrl
         // 0.2 drained at 2 per second), then forces stun.
         Vector3 _normalizeVector3 = Vector3.Normalize(m_pullVector3 - transform.position);
         m_navMeshAgent.Move(_normalizeVector3 * 10.0f * Time.deltaTime);
-        m_pullGage -= 2.0f * Time.deltaTime;
+        m_pullGauge -= 2.0f * Time.deltaTime;
 
         float _distance = Vector3.Distance(m_pullVector3, this.transform.position);
 
-        if (m_pullGage <= 0.0f || _distance < 2.0f)
+        if (m_pullGauge <= 0.0f || _distance < 2.0f)
         {
             SetState(BATTLE_STATE.STUN, true);
         }
@@ -855,7 +855,7 @@ public class MonsterAI : CharacterCtrl
 
         // 게이지 초기화
         SetAnimation();
-        m_pullGage = 0.2f;
+        m_pullGauge = 0.2f;
     }
 
     void OnPushUpdate()
@@ -864,11 +864,11 @@ public class MonsterAI : CharacterCtrl
         // Same timing as pull but away from the point at 50 units a second, about 5 units in
         // total.
         m_navMeshAgent.Move(-_normalizeVector3 * 50.0f * Time.deltaTime);
-        m_pullGage -= 2.0f * Time.deltaTime;
+        m_pullGauge -= 2.0f * Time.deltaTime;
 
         float _distance = Vector3.Distance(m_pullVector3, this.transform.position);
 
-        if (m_pullGage <= 0.0f || _distance < 2.0f)
+        if (m_pullGauge <= 0.0f || _distance < 2.0f)
         {
             SetState(BATTLE_STATE.STUN, true);
         }
