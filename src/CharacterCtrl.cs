@@ -289,7 +289,7 @@ public class CharacterCtrl : MonoBehaviour
         get { return (int)m_skillData_3.Energy; }
     }
 
-    public NavMeshAgent NaveMeshAgent
+    public NavMeshAgent NavMeshAgent
     {
         get { return m_navMeshAgent; }
     }

@@ -59,8 +59,8 @@ public class RandomDungeonManager : MonoSingleton<RandomDungeonManager>
             m_dungeon.Build();
             // Turning the agent off and on makes it attach to the navigation mesh of the new
             // layout.
-            MonoSingleton<BattleManager>.Instance.HERO_CTRL.NaveMeshAgent.enabled = false;
-            MonoSingleton<BattleManager>.Instance.HERO_CTRL.NaveMeshAgent.enabled = true;
+            MonoSingleton<BattleManager>.Instance.HERO_CTRL.NavMeshAgent.enabled = false;
+            MonoSingleton<BattleManager>.Instance.HERO_CTRL.NavMeshAgent.enabled = true;
 
         }
     }
