@@ -214,9 +214,9 @@ public class BattleManager : MonoSingleton<BattleManager>
             monster = Instantiate(monster);
             monster.transform.position = _pos;
             monster.transform.localScale = _scale;
-            MonsterAI aI = monster.GetComponent<MonsterAI>();
-            aI.SetData(DataManager.MonsterDB.MONSTER_DATA[_index], _movePos, _isWave, _grade);
-            aI.OnDieCallback = _dieCallback;
+            MonsterAI monsterAI = monster.GetComponent<MonsterAI>();
+            monsterAI.SetData(DataManager.MonsterDB.MONSTER_DATA[_index], _movePos, _isWave, _grade);
+            monsterAI.OnDieCallback = _dieCallback;
             MonoSingleton<BattleManager>.Instance.MONSTER_LIST.Add(monster.transform, monster.GetComponent<MonsterAI>());
             MonoSingleton<MinimapManager>.Instance.AddSpritePoint(monster.transform);
         }
