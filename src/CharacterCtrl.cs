@@ -167,12 +167,12 @@ public class CharacterCtrl : MonoBehaviour
 
     public int HERO_ATK
     {
-        get { return (int)m_atk; }
+        get { return m_atk; }
     }
 
     public int HERO_DEF
     {
-        get { return (int)m_def; }
+        get { return m_def; }
     }
 
     public float HERO_MOVE_SPEED

@@ -647,7 +647,7 @@ public class MonsterAI : CharacterCtrl
         if (!m_deadZone)
         {
             // Monsters killed by the dead zone give no hero experience.
-            MonoSingleton<BattleManager>.Instance.HERO_CTRL.AddExp((int)(5));
+            MonoSingleton<BattleManager>.Instance.HERO_CTRL.AddExp(5);
         }
      
         // Deactivated rather than destroyed so Refresh can reuse it; the callback runs after
