@@ -45,7 +45,7 @@ public class CharacterCtrl : MonoBehaviour
 
     protected bool m_isWave = false;
     protected int m_monsterIndex;
-    protected float m_pullGage;
+    protected float m_pullGauge;
 
     protected bool m_isBoss = false; // 보스유무
     protected bool m_deadZone = false; // 데드존 유무
@@ -167,12 +167,12 @@ public class CharacterCtrl : MonoBehaviour
 
     public int HERO_ATK
     {
-        get { return (int)m_atk; }
+        get { return m_atk; }
     }
 
     public int HERO_DEF
     {
-        get { return (int)m_def; }
+        get { return m_def; }
     }
 
     public float HERO_MOVE_SPEED
@@ -289,7 +289,7 @@ public class CharacterCtrl : MonoBehaviour
         get { return (int)m_skillData_3.Energy; }
     }
 
-    public NavMeshAgent NaveMeshAgent
+    public NavMeshAgent NavMeshAgent
     {
         get { return m_navMeshAgent; }
     }
@@ -593,7 +593,7 @@ public class CharacterCtrl : MonoBehaviour
         return t_Value;
     }
 
-    public virtual void SetDamage(int _atk, Transform _trasnform = null, float _delay = 0.0f)
+    public virtual void SetDamage(int _atk, Transform _transform = null, float _delay = 0.0f)
     {
         if (!m_isAlive)
         {
@@ -617,11 +617,11 @@ public class CharacterCtrl : MonoBehaviour
         if (OnDamageCallback != null)
             OnDamageCallback();
 
-        if (_trasnform != null)
+        if (_transform != null)
         {
-            if (m_targetTransform != _trasnform)
+            if (m_targetTransform != _transform)
             {
-                m_targetTransform = _trasnform;
+                m_targetTransform = _transform;
             }
         }
 

@@ -152,13 +152,13 @@ public class HeroCtrl : CharacterCtrl
             int cnt = data.EffectType.Count;
             for (int i = 0; i < cnt; i++)
             {
-                SetNameTitmeData(data.EffectType[i], (int)data.EffectValue[i]);
+                SetNameTitleData(data.EffectType[i], (int)data.EffectValue[i]);
             }
         }
     }
     #endregion 초기화
 
-    private void SetNameTitmeData(STATAUS_TYPE _type, int _value)
+    private void SetNameTitleData(STATAUS_TYPE _type, int _value)
     {
         switch (_type)
         {
@@ -340,14 +340,14 @@ public class HeroCtrl : CharacterCtrl
 
     public void SetBuff(bool _percent, int _value, int _time, USE_ITEM_TYPE _itemType)
     {
-        StartCoroutine(SetBuffCroutine(_percent, _value, _time, _itemType));
+        StartCoroutine(SetBuffCoroutine(_percent, _value, _time, _itemType));
     }
 
     /// <summary>
     /// Applies a timed stat change and then undoes it. _value is in hundredths of a percent when
     /// _percent is set, so 500 means +5%. With atk 100 that adds 5, giving 105.
     /// </summary>
-    private IEnumerator SetBuffCroutine(bool _percent, int _value, int _time, USE_ITEM_TYPE _itemType)
+    private IEnumerator SetBuffCoroutine(bool _percent, int _value, int _time, USE_ITEM_TYPE _itemType)
     {
         m_buffList.Add(_itemType);
         ParticleSystem _particle = null;
@@ -714,9 +714,9 @@ public class HeroCtrl : CharacterCtrl
         OnEnterState();
     }
 
-    protected override void SetAnimation(int _atmNumber = 0, bool _loop = true)
+    protected override void SetAnimation(int _atkMotion = 0, bool _loop = true)
     {
-        base.SetAnimation(_atmNumber, _loop);
+        base.SetAnimation(_atkMotion, _loop);
         if (!_loop)
         {
             StartCoroutine(SetAnimationLoop());
@@ -792,17 +792,17 @@ public class HeroCtrl : CharacterCtrl
     #region Attack Archer
     private void OnAttackArcherInit()
     {
-        OnExitState = OnAttackAcherExit;
-        OnUpdate = OnAttackAcherUpdate;
-        OnAnimationEnd = OnAttackAcherAnimationEnd;
+        OnExitState = OnAttackArcherExit;
+        OnUpdate = OnAttackArcherUpdate;
+        OnAnimationEnd = OnAttackArcherAnimationEnd;
     }
 
-    private void OnAttackAcherExit()
+    private void OnAttackArcherExit()
     {
 
     }
 
-    private void OnAttackAcherUpdate()
+    private void OnAttackArcherUpdate()
     {
         transform.LookAt(transform.position + m_controllerManagerRotate.JoyStick);
         if (m_isAttack && !m_rotate)
@@ -817,7 +817,7 @@ public class HeroCtrl : CharacterCtrl
         }
     }
 
-    private void OnAttackAcherAnimationEnd()
+    private void OnAttackArcherAnimationEnd()
     {
         if (m_move)
         {

@@ -281,9 +281,9 @@ public class MonsterAI : CharacterCtrl
 #region 데미지 계산
 
     // 데미지 계산
-    public override void SetDamage(int _atk, Transform _trasnform = null, float _delay = 0.0f)
+    public override void SetDamage(int _atk, Transform _transform = null, float _delay = 0.0f)
     {
-        base.SetDamage(_atk, _trasnform, _delay);
+        base.SetDamage(_atk, _transform, _delay);
         // Every hit on a monster charges the hero's energy by a tenth of the damage dealt: 50
         // damage adds 5 energy.
         MonoSingleton<BattleManager>.Instance.HERO_CTRL.HERO_CURRENT_ENERGY += _atk * 0.1f;
@@ -532,9 +532,9 @@ public class MonsterAI : CharacterCtrl
         OnUpdate();
     }
 
-    protected override void SetAnimation(int _atmNumber = 0, bool _loop = true)
+    protected override void SetAnimation(int _atkMotion = 0, bool _loop = true)
     {
-        base.SetAnimation(_atmNumber, _loop);
+        base.SetAnimation(_atkMotion, _loop);
 
         if (!_loop)
         {
@@ -632,7 +632,7 @@ public class MonsterAI : CharacterCtrl
     {
         OnExitState = null;
         OnUpdate = null;
-        OnAnimationEnd = OnDieAnmationEnd;
+        OnAnimationEnd = OnDieAnimationEnd;
         OnColliderEnter = null;
         OnColliderExit = null;
         MonoSingleton<MinimapManager>.Instance.DisablePoint(transform);
@@ -642,12 +642,12 @@ public class MonsterAI : CharacterCtrl
         SetAnimation(0, false);
     }
 
-    void OnDieAnmationEnd()
+    void OnDieAnimationEnd()
     {
         if (!m_deadZone)
         {
             // Monsters killed by the dead zone give no hero experience.
-            MonoSingleton<BattleManager>.Instance.HERO_CTRL.AddExp((int)(5));
+            MonoSingleton<BattleManager>.Instance.HERO_CTRL.AddExp(5);
         }
      
         // Deactivated rather than destroyed so Refresh can reuse it; the callback runs after
@@ -825,7 +825,7 @@ public class MonsterAI : CharacterCtrl
 
         // 게이지 초기화
         SetAnimation();
-        m_pullGage = 0.2f;
+        m_pullGauge = 0.2f;
     }
 
     // 끌려올때 업데이트
@@ -835,11 +835,11 @@ public class MonsterAI : CharacterCtrl
         // 0.2 drained at 2 per second), then forces stun.
         Vector3 _normalizeVector3 = Vector3.Normalize(m_pullVector3 - transform.position);
         m_navMeshAgent.Move(_normalizeVector3 * 10.0f * Time.deltaTime);
-        m_pullGage -= 2.0f * Time.deltaTime;
+        m_pullGauge -= 2.0f * Time.deltaTime;
 
         float _distance = Vector3.Distance(m_pullVector3, this.transform.position);
 
-        if (m_pullGage <= 0.0f || _distance < 2.0f)
+        if (m_pullGauge <= 0.0f || _distance < 2.0f)
         {
             SetState(BATTLE_STATE.STUN, true);
         }
@@ -855,7 +855,7 @@ public class MonsterAI : CharacterCtrl
 
         // 게이지 초기화
         SetAnimation();
-        m_pullGage = 0.2f;
+        m_pullGauge = 0.2f;
     }
 
     void OnPushUpdate()
@@ -864,11 +864,11 @@ public class MonsterAI : CharacterCtrl
         // Same timing as pull but away from the point at 50 units a second, about 5 units in
         // total.
         m_navMeshAgent.Move(-_normalizeVector3 * 50.0f * Time.deltaTime);
-        m_pullGage -= 2.0f * Time.deltaTime;
+        m_pullGauge -= 2.0f * Time.deltaTime;
 
         float _distance = Vector3.Distance(m_pullVector3, this.transform.position);
 
-        if (m_pullGage <= 0.0f || _distance < 2.0f)
+        if (m_pullGauge <= 0.0f || _distance < 2.0f)
         {
             SetState(BATTLE_STATE.STUN, true);
         }
