@@ -21,7 +21,7 @@ public class UI_NpcQuest : UIWindow
 
 	public void SetData(int _index)
 	{
-		if (UserData.Instance.GetNormalQuest(_index) == false)
+		if (UserData.Instance.ExistNormalQuest(_index) == false)
 		{
 			m_objEnable.SetActive(true);
 			m_objQuest.SetActive(false);
@@ -85,7 +85,7 @@ public class UI_NpcQuest : UIWindow
 
 	public void OnClickYes()
 	{
-		if(UserData.Instance.GetNormalQuest(m_npcData.Index) == false)
+		if(UserData.Instance.ExistNormalQuest(m_npcData.Index) == false)
 		{
 			MonoSingleton<NoticeManager>.Instance.ShowMessage("퀘스트 수락했습니다.", "UI");
 			UserData.Instance.SetNormalQuest(m_npcData.Index, m_questData.Index);

@@ -171,7 +171,7 @@ public class UserData : ScriptableObject
 		}
 	}
 
-	public bool GetNormalQuest(int _npcIndex)
+	public bool ExistNormalQuest(int _npcIndex)
 	{
 		if (!NormalQuest.Exists((USER_NORMAL_QUEST I) => I.NpcIndex == _npcIndex))
 		{
